@@ -25,7 +25,7 @@ namespace CrimpControlSoftware
                 //Process to get the logo picture which should be in the same folder as application file.
                 string exeLocation = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
                 string exePath     = Path.GetDirectoryName(exeLocation);//get the path of the executable file to access to one of the folder files
-                string LogoPicture = exePath + "\\logo.bmp";//get the logo picture file name
+                string LogoPicture = Path.Combine(exePath, "logo.bmp");//get the logo picture file name (Image.FromFile takes no backslash path under Mono)
                
                 //Create the PDF object.  2 first params are pdf properties title and author
                 string doc_title = "Certificate of Operation";
@@ -786,25 +786,25 @@ namespace CrimpControlSoftware
                     else
                         hist_file.WriteLine("Name of the tool: " + history.toolName);
                     if (Properties.Settings.Default.language.Contains("fr"))
-                        hist_file.WriteLine("Numéro de série: " + history.toolVersion);
+                        hist_file.WriteLine("Numéro de série: " + history.toolID);
                     else if (Properties.Settings.Default.language.Contains("de"))
-                        hist_file.WriteLine("Seriennummer: " + history.toolVersion);
+                        hist_file.WriteLine("Seriennummer: " + history.toolID);
                     else if (Properties.Settings.Default.language.Contains("it"))
-                        hist_file.WriteLine("Numero di serie: " + history.toolVersion);
+                        hist_file.WriteLine("Numero di serie: " + history.toolID);
                     else if (Properties.Settings.Default.language.Contains("es"))
-                        hist_file.WriteLine("Número de serie: " + history.toolVersion);
+                        hist_file.WriteLine("Número de serie: " + history.toolID);
                     else
-                        hist_file.WriteLine("Serial number: " + history.toolVersion);
+                        hist_file.WriteLine("Serial number: " + history.toolID);
                     if (Properties.Settings.Default.language.Contains("fr"))
-                        hist_file.WriteLine("Version: " + history.toolID);
+                        hist_file.WriteLine("Version: " + history.toolVersion);
                     else if (Properties.Settings.Default.language.Contains("de"))
-                        hist_file.WriteLine("Version: " + history.toolID);
+                        hist_file.WriteLine("Version: " + history.toolVersion);
                     else if (Properties.Settings.Default.language.Contains("it"))
-                        hist_file.WriteLine("Versione: " + history.toolID);
+                        hist_file.WriteLine("Versione: " + history.toolVersion);
                     else if (Properties.Settings.Default.language.Contains("es"))
-                        hist_file.WriteLine("Versión: " + history.toolID);
+                        hist_file.WriteLine("Versión: " + history.toolVersion);
                     else
-                        hist_file.WriteLine("Version: " + history.toolID);
+                        hist_file.WriteLine("Version: " + history.toolVersion);
                     if (Properties.Settings.Default.language.Contains("fr"))
                         hist_file.WriteLine("Cycles de l'outil: " + history.nb_tool);
                     else if (Properties.Settings.Default.language.Contains("de"))
@@ -1028,7 +1028,7 @@ namespace CrimpControlSoftware
                         sheet0.Cells[4, 0].Value = "Número de serie: ";
                     else
                         sheet0.Cells[4, 0].Value = "Serial number: ";
-                    sheet0.Cells[4, 1].Value = history.toolVersion;
+                    sheet0.Cells[4, 1].Value = history.toolID;
                     if (Properties.Settings.Default.language.Contains("fr"))
                         sheet0.Cells[5, 0].Value = "Version: ";
                     else if (Properties.Settings.Default.language.Contains("de"))
@@ -1039,7 +1039,7 @@ namespace CrimpControlSoftware
                         sheet0.Cells[5, 0].Value = "Version: ";
                     else
                         sheet0.Cells[5, 0].Value = "Version: ";
-                    sheet0.Cells[5, 1].Value = history.toolID;
+                    sheet0.Cells[5, 1].Value = history.toolVersion;
                     if (Properties.Settings.Default.language.Contains("fr"))
                         sheet0.Cells[6, 0].Value = "Cycles de l'outil: ";
                     else if (Properties.Settings.Default.language.Contains("de"))

@@ -22,10 +22,98 @@ namespace CrimpControlSoftware
 
             mainMenu = new MenuStrip();
             ToolStripMenuItem fileMenu = new ToolStripMenuItem("&File");
+            fileMenu.DropDownItems.Add("&Open...", null, OnOpen);
+            fileMenu.DropDownItems.Add("&Save...", null, OnSave);
             fileMenu.DropDownItems.Add("E&xit", null, delegate { this.Close(); });
+            ToolStripMenuItem toolMenu = new ToolStripMenuItem("&Tool");
+            toolMenu.DropDownItems.Add("&Read tool", null, delegate { Device.ReadTool(); });
+            toolMenu.DropDownItems.Add("&Write settings to tool", null, OnWriteSettings);
+            toolMenu.DropDownItems.Add("Reset tool &history", null, OnResetHistory);
+            toolMenu.DropDownItems.Add("Save history re&cord", null, delegate { Device.SaveHistoryRecord(); });
+            toolMenu.DropDownItems.Add("Save settings &set...", null, OnSaveSettingsSet);
             mainMenu.Items.Add(fileMenu);
+            mainMenu.Items.Add(toolMenu);
             this.MainMenuStrip = mainMenu;
             this.Controls.Add(mainMenu);
+
+            DeviceForm device = new DeviceForm();
+            device.MdiParent = this;
+            device.WindowState = FormWindowState.Maximized;
+            device.Show();
+        }
+
+        /// <summary>
+        /// The tool window the menu acts on.
+        /// </summary>
+        private DeviceForm Device
+        {
+            get { return (DeviceForm)(this.ActiveMdiChild ?? this.MdiChildren[0]); }
+        }
+
+        private void OnOpen(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Tool document (*.xml)|*.xml";
+            if (dialog.ShowDialog() == DialogResult.OK && !Device.OpenDocument(dialog.FileName))
+                MessageBox.Show("The file is not a tool document.", "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        private void OnSave(object sender, EventArgs e)
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "Tool document (*.xml)|*.xml";
+            if (dialog.ShowDialog() == DialogResult.OK)
+                Device.SaveDocument(dialog.FileName);
+        }
+
+        private void OnWriteSettings(object sender, EventArgs e)
+        {
+            if (!Device.WriteSettings())
+                MessageBox.Show("The settings could not be written to the tool.", "Write", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        private void OnResetHistory(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("Reset the tool's history?", "Reset history", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
+                && !Device.ResetHistory())
+                MessageBox.Show("The tool's history could not be reset.", "Reset history", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        private void OnSaveSettingsSet(object sender, EventArgs e)
+        {
+            string name = AskText("Save settings set", "Name of the settings set:", Device.doc.mSettingsDoc.Parameters_Name);
+            if (!String.IsNullOrEmpty(name))
+                Device.SaveSettingsSet(name);
+        }
+
+        /// <summary>
+        /// Asks for one line of text; null when cancelled.
+        /// </summary>
+        public static string AskText(string title, string prompt, string text)
+        {
+            Form form = new Form();
+            form.Text = title;
+            form.FormBorderStyle = FormBorderStyle.FixedDialog;
+            form.StartPosition = FormStartPosition.CenterParent;
+            form.ClientSize = new System.Drawing.Size(360, 100);
+            Label label = new Label();
+            label.Text = prompt;
+            label.SetBounds(12, 10, 336, 20);
+            TextBox box = new TextBox();
+            box.Text = text;
+            box.SetBounds(12, 34, 336, 24);
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.DialogResult = DialogResult.OK;
+            ok.SetBounds(192, 66, 75, 26);
+            Button cancel = new Button();
+            cancel.Text = "Cancel";
+            cancel.DialogResult = DialogResult.Cancel;
+            cancel.SetBounds(273, 66, 75, 26);
+            form.Controls.AddRange(new Control[] { label, box, ok, cancel });
+            form.AcceptButton = ok;
+            form.CancelButton = cancel;
+            return form.ShowDialog() == DialogResult.OK ? box.Text : null;
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)

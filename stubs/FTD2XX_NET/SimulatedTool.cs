@@ -1,0 +1,377 @@
+// FTD2XX_NET.SimulatedTool: the crimping tool behind the FT232R, a stand-in written for this
+// project (the tool is not here). For the life of the process it keeps its 105-digit settings
+// frame, its live crimp counter, its cycle history and the chip's EEPROM description. Through
+// FTDI.Write/Read it answers "R " (the frame), "C " (the live counter, 5 digits), "S " (clears the
+// history, "DONE"), "E " (clears the live counter, "DONE"), "W" + 105 characters (the new frame; the
+// live counter is cleared) and "H " (the history, one "crimp number;0 or 1\n" a cycle). On its
+// virtual COM port (ComPort) it answers "M" with "OK", streams one crimp cycle on "G" until "T",
+// answers " A " with the temperature line "001D\n" (20 degrees) and takes " D ".
+// CRIMP_TOOL_UNPLUGGED=1 in the environment unplugs it (no device, no COM port).
+//
+// The cycle, one line "IIII;DDDD\n" every 20 ms, the first 60 ms after "G" (I: motor current in
+// 0.1 A, D: 10 x the change of I from the previous line, 16-bit two's complement, both hex):
+// lines 0-2 idle, 3 the motor-start spike (150), 4-13 the decay to the free-running 40, 14-39 free
+// running, 40-139 the crimp ramp from 40 up to the cycle's peak, 140 the drop to 0 that ends the
+// cycle, then 0 until "T". The peaks follow Peaks, one cycle after the other. Each cycle counts one
+// crimp and adds a history line: 0 (conform) when its highest current lies in
+// [Motor_I_High, Motor_I_Over) of the frame, else 1; a cycle stopped by "T" after its spike counts
+// with the highest current it reached. The pressure follows the current on the crimp ramp
+// (PressurePerCount bar a count, none before the ramp and after the drop); a cycle stopped on the
+// ramp holds its pressure, which leaks away by LeakPerSecond of it a second.
+
+using System;
+using System.Diagnostics;
+using System.Text;
+using System.Threading;
+
+namespace FTD2XX_NET
+{
+    public static class SimulatedTool
+    {
+        public const string SerialNumber = "FT000001";
+        public const string ComPort = "COM7";
+
+        /// <summary>
+        /// The FT232R's own description: a tool never given its identity (no "part|serial|version").
+        /// </summary>
+        public const string ChipDescription = "FT232R USB UART";
+
+        /// <summary>
+        /// The frame that USBManager's SettingsToDevice makes of new SettingsClass().
+        /// </summary>
+        public const string DefaultFrame = "01400150011000800200010008000000050000520000000100000301002001001000010000"
+            + "0002000050005000505107003000020";
+
+        public const int FrameLength = 105;
+
+        public static readonly int[] Peaks = { 240, 250, 180 };
+        public const double PressurePerCount = 2.5;
+        public const double LeakPerSecond = 0.002;
+
+        private const int Spike = 150;
+        private const int FreeRunning = 40;
+        private const int SpikeAt = 3;
+        private const int RampFrom = 40;
+        private const int DropAt = 140;
+        private const int FirstLineMs = 60;
+
+        private static readonly object sync = new object();
+        private static string frame;
+        private static string description;
+        private static int live;
+        private static int cycles;
+        private static StringBuilder history;
+        private static StringBuilder frameIn;
+        private static int cbus;
+        private static bool inBootMode;
+
+        // the cycle being streamed (streamer is null when none is)
+        private static Link streamer;
+        private static int generation;
+        private static int sample;
+        private static int lastCurrent;
+        private static int highestCurrent;
+        private static bool counted;
+        private static double pressure;
+        private static double peakPressure;
+        private static double heldPressure;
+        private static DateTime heldSince;
+
+        static SimulatedTool()
+        {
+            Reset();
+        }
+
+        public static bool Unplugged
+        {
+            get { return Environment.GetEnvironmentVariable("CRIMP_TOOL_UNPLUGGED") == "1"; }
+        }
+
+        public static string Frame
+        {
+            get { lock (sync) return frame; }
+        }
+
+        public static int LiveCounter
+        {
+            get { lock (sync) return live; }
+        }
+
+        public static string History
+        {
+            get { lock (sync) return history.ToString(); }
+        }
+
+        /// <summary>
+        /// Cycles streamed since the start (or Reset).
+        /// </summary>
+        public static int Cycles
+        {
+            get { lock (sync) return cycles; }
+        }
+
+        public static string Description
+        {
+            get { lock (sync) return description; }
+            internal set { lock (sync) description = value; }
+        }
+
+        /// <summary>
+        /// Set by SwitchToFlashMode's CBUS sequence 0xFF, 0xF2, 0xF0; cleared by 0xFF, 0xF8, 0xF0
+        /// and by CyclePort.
+        /// </summary>
+        public static bool InBootMode
+        {
+            get { lock (sync) return inBootMode; }
+        }
+
+        /// <summary>
+        /// The pressure in the tool now, in bar: the streamed one during a cycle, then the one held.
+        /// </summary>
+        public static double Pressure
+        {
+            get
+            {
+                lock (sync)
+                {
+                    if (streamer != null)
+                        return pressure;
+                    double kept = 1 - LeakPerSecond * (DateTime.Now - heldSince).TotalSeconds;
+                    return heldPressure * Math.Max(0, kept);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The highest pressure of the last (or current) cycle streamed, in bar.
+        /// </summary>
+        public static double PeakPressure
+        {
+            get { lock (sync) return peakPressure; }
+        }
+
+        /// <summary>
+        /// Back to the state at start: default frame, no crimps, no history, the chip's description.
+        /// </summary>
+        public static void Reset()
+        {
+            lock (sync)
+            {
+                frame = DefaultFrame;
+                description = ChipDescription;
+                live = 0;
+                cycles = 0;
+                history = new StringBuilder();
+                frameIn = null;
+                cbus = 0;
+                inBootMode = false;
+                streamer = null;
+                generation++;
+                pressure = 0;
+                peakPressure = 0;
+                heldPressure = 0;
+            }
+        }
+
+        /// <summary>
+        /// Bytes written through D2XX; returns the tool's answer.
+        /// </summary>
+        internal static string Command(string data)
+        {
+            lock (sync)
+            {
+                StringBuilder reply = new StringBuilder();
+                foreach (char ch in data)
+                {
+                    if (frameIn != null)
+                    {
+                        frameIn.Append(ch);
+                        if (frameIn.Length == FrameLength)
+                        {
+                            frame = frameIn.ToString();
+                            frameIn = null;
+                            live = 0;
+                        }
+                    }
+                    else if (ch == 'R')
+                        reply.Append(frame);
+                    else if (ch == 'C')
+                        reply.Append(live.ToString("00000"));
+                    else if (ch == 'S')
+                    {
+                        history.Length = 0;
+                        reply.Append("DONE");
+                    }
+                    else if (ch == 'E')
+                    {
+                        live = 0;
+                        reply.Append("DONE");
+                    }
+                    else if (ch == 'W')
+                        frameIn = new StringBuilder();
+                    else if (ch == 'H')
+                        reply.Append(history);
+                }
+                return reply.ToString();
+            }
+        }
+
+        internal static void SetCbus(byte mask)
+        {
+            lock (sync)
+            {
+                cbus = ((cbus << 8) | mask) & 0xFFFFFF;
+                if (cbus == 0xFFF2F0)
+                    inBootMode = true;
+                else if (cbus == 0xFFF8F0)
+                    inBootMode = false;
+            }
+        }
+
+        internal static void Restart()
+        {
+            lock (sync)
+            {
+                cbus = 0;
+                inBootMode = false;
+            }
+        }
+
+        private static int Current(int n, int peak)
+        {
+            if (n < SpikeAt || n >= DropAt)
+                return 0;
+            if (n <= SpikeAt + 10)
+                return Spike - (Spike - FreeRunning) * (n - SpikeAt) / 10;
+            if (n < RampFrom)
+                return FreeRunning;
+            return FreeRunning + (peak - FreeRunning) * (n - RampFrom + 1) / (DropAt - RampFrom);
+        }
+
+        private static int FrameNumber(int offset, int width)
+        {
+            int value;
+            return int.TryParse(frame.Substring(offset, width), out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// Counts the cycle being streamed, once, with the tool's verdict.
+        /// </summary>
+        private static void CountCycle()
+        {
+            if (counted)
+                return;
+            counted = true;
+            cycles++;
+            live++;
+            bool conform = highestCurrent >= FrameNumber(16, 4) && highestCurrent < FrameNumber(24, 4);
+            history.Append(FrameNumber(28, 5) + live).Append(conform ? ";0\n" : ";1\n");
+        }
+
+        private static int StartStream(Link link)
+        {
+            lock (sync)
+            {
+                if (streamer != null)
+                    return -1;
+                streamer = link;
+                sample = 0;
+                lastCurrent = 0;
+                highestCurrent = 0;
+                counted = false;
+                pressure = 0;
+                peakPressure = 0;
+                heldPressure = 0;
+                return ++generation;
+            }
+        }
+
+        private static void StopStream(Link link)
+        {
+            lock (sync)
+            {
+                if (streamer != link)
+                    return;
+                streamer = null;
+                if (sample > SpikeAt)
+                    CountCycle();
+                heldPressure = pressure;
+                heldSince = DateTime.Now;
+            }
+        }
+
+        /// <summary>
+        /// The next line of the stream numbered gen, or null once that stream has stopped.
+        /// </summary>
+        private static string NextSample(int gen)
+        {
+            lock (sync)
+            {
+                if (streamer == null || gen != generation)
+                    return null;
+                int n = sample++;
+                int current = Current(n, Peaks[cycles % Peaks.Length]);
+                int change = 10 * (current - lastCurrent);
+                lastCurrent = current;
+                bool crimping = n >= RampFrom && n < DropAt;
+                pressure = crimping ? PressurePerCount * current : 0;
+                peakPressure = Math.Max(peakPressure, pressure);
+                if (crimping)
+                    highestCurrent = Math.Max(highestCurrent, current);
+                if (n == DropAt)
+                    CountCycle();
+                return current.ToString("X4") + ";" + ((ushort)change).ToString("X4") + "\n";
+            }
+        }
+
+        /// <summary>
+        /// The tool's end of its virtual COM port.
+        /// </summary>
+        internal sealed class Link : SimulatedLink
+        {
+            public Link(Action<string> toHost) : base(toHost)
+            {
+            }
+
+            public override void Receive(string data)
+            {
+                foreach (char ch in data)
+                {
+                    if (ch == 'M')
+                        Send("OK", 5);
+                    else if (ch == 'G')
+                    {
+                        int gen = StartStream(this);
+                        if (gen >= 0)
+                            new Thread(() => Stream(gen)) { IsBackground = true }.Start();
+                    }
+                    else if (ch == 'T')
+                        StopStream(this);
+                    else if (ch == 'A')
+                        Send("001D\n", 20);
+                }
+            }
+
+            public override void Close()
+            {
+                StopStream(this);
+                base.Close();
+            }
+
+            private void Stream(int gen)
+            {
+                Stopwatch clock = Stopwatch.StartNew();
+                for (int n = 0; ; n++)
+                {
+                    int wait = FirstLineMs + 20 * n - (int)clock.ElapsedMilliseconds;
+                    if (wait > 0)
+                        Thread.Sleep(wait);
+                    string line = NextSample(gen);
+                    if (line == null)
+                        return;
+                    Deliver(line);
+                }
+            }
+        }
+    }
+}
