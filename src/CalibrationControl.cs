@@ -193,9 +193,9 @@ namespace CrimpControlSoftware {
             // Each cycle sample counts 0.02 in duration units, so 250 samples display as 5.0.
             this.CDuration.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataCycleN * 0.02));
             this.CTemp.Text = string.Format("{0:0}", this.oscillo.dataTemperatue);
-            // The disjunct value is the measured peak plus the configured offset. Example: raw
-            // Imax 123 with an offset of 1.5 gives 13.8.
-            this.Calib_IDisj.Text = string.Format("{0:0.0}", (double)((this.oscillo.dataImax * 0.1) + Convert.ToDouble(this.CalibrationSet.calibIDisjAbove)));
+            // The disjunct value is the measured peak plus the configured offset, stored with a
+            // comma ("10,5"). Example: raw Imax 123 with an offset of 1.5 gives 13.8.
+            this.Calib_IDisj.Text = string.Format("{0:0.0}", (double)((this.oscillo.dataImax * 0.1) + double.Parse(this.CalibrationSet.calibIDisjAbove.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture)));
 
             this.CalibrationData.dataDImax = this.Calib_DImax.Text;
             this.CalibrationData.dataDIuser = this.Calib_DIhigh.Text;

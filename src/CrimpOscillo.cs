@@ -442,11 +442,10 @@ namespace CrimpControlSoftware
 
                                     if (rescale)
                                     {
-                                        // The scroll overload is called with the page number, so
-                                        // the redraw starts at sample a and not at the start of
-                                        // the page.
+                                        // The scroll overload takes a sample index: the first
+                                        // sample of page a.
                                         this.ReScale();
-                                        this.ReDrawScope(a);
+                                        this.ReDrawScope((int)(a * this.X * this.gainX));
                                     }
                                     else
                                     {
@@ -577,11 +576,11 @@ namespace CrimpControlSoftware
                             this.Imotor.Add(i1);
 
                             int i2 = System.Convert.ToInt32(results[1], 16);
-                            // The rate field arrives unsigned in 16 bits, and values above 32767
-                            // are shifted down by 65535 to read as negative. For example, 0x8000 =
-                            // 32768 becomes 3.
+                            // The rate field arrives unsigned in 16 bits, two's complement: values
+                            // above 32767 are shifted down by 65536 to read as negative. For
+                            // example, 0xFFFF = 65535 becomes -1.
                             if (i2 > 32767)
-                                i2 -= 65535;
+                                i2 -= 65536;
 
                             this.dImotor.Add(i2);
                             // d2i is used as a ring of 4 slots even though it holds 8, and
@@ -1201,7 +1200,7 @@ namespace CrimpControlSoftware
                         string txt = "";
 
                         if (ix < dI.Length)
-                            txt = "X=" + (ix * 0.02).ToString() + "s ; dI=" + (dI[ix] * 0.1).ToString() + "A/s ; dI=" + (d2I[ix] * 0.1).ToString() + "A/s2";
+                            txt = "X=" + (ix * 0.02).ToString() + "s ; dI=" + (dI[ix] * 0.1).ToString() + "A/s ; d2I=" + (d2I[ix] * 0.1).ToString() + "A/s2";
 
                         this.toolTip1.SetToolTip(this.pbWaveDerived, txt);
                     }

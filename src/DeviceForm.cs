@@ -23,6 +23,7 @@ namespace CrimpControlSoftware
         public ToolSettingsControl toolSettingsControl = new ToolSettingsControl();
         public UserPageControl userPageControl = new UserPageControl();
         public HistoryRecordControl historyRecordControl = new HistoryRecordControl();
+        public CalibrationControl calibrationControl = new CalibrationControl();
 
         // The tool's history as last read, kept for the history record.
         private HistoryCollection history = new HistoryCollection();
@@ -44,6 +45,8 @@ namespace CrimpControlSoftware
             AddPage("Tool settings", toolSettingsControl);
             AddPage("Tool history", userPageControl);
             AddPage("History records", historyRecordControl);
+            AddPage("Calibration", calibrationControl);
+            calibrationControl.OnCalibrationTestEnd += delegate { Logger.log("DeviceForm: calibration test result " + calibrationControl.CalibrationTestResult); };
 
             this.Controls.Add(pages);
             this.Controls.Add(identity);
@@ -127,6 +130,7 @@ namespace CrimpControlSoftware
                 doc.mID = usb.GetSerialNumber();
             }
             SettingsToForm(settings);
+            calibrationControl.ToolSettingsUpdate(doc);
 
             history = usb.DeviceReadHistory();
             userPageControl.UpdateHistory(history);

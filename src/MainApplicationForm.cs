@@ -31,8 +31,13 @@ namespace CrimpControlSoftware
             toolMenu.DropDownItems.Add("Reset tool &history", null, OnResetHistory);
             toolMenu.DropDownItems.Add("Save history re&cord", null, delegate { Device.SaveHistoryRecord(); });
             toolMenu.DropDownItems.Add("Save settings &set...", null, OnSaveSettingsSet);
+            ToolStripMenuItem calibrationMenu = new ToolStripMenuItem("&Calibration");
+            calibrationMenu.DropDownItems.Add("Save calibration &data...", null, delegate { Device.calibrationControl.SaveCalibrationDataAsXmL(); });
+            calibrationMenu.DropDownItems.Add("Save calibration curve as &text...", null, delegate { Device.calibrationControl.SaveCalibrationCurveAsText(); });
+            calibrationMenu.DropDownItems.Add("Save calibration curve as &image...", null, delegate { Device.calibrationControl.SaveCalibrationCurveAsImage(); });
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(toolMenu);
+            mainMenu.Items.Add(calibrationMenu);
             this.MainMenuStrip = mainMenu;
             this.Controls.Add(mainMenu);
 

@@ -10,14 +10,16 @@
 //
 // The cycle, one line "IIII;DDDD\n" every 20 ms, the first 60 ms after "G" (I: motor current in
 // 0.1 A, D: 10 x the change of I from the previous line, 16-bit two's complement, both hex):
-// lines 0-2 idle, 3 the motor-start spike (150), 4-13 the decay to the free-running 40, 14-39 free
-// running, 40-139 the crimp ramp from 40 up to the cycle's peak, 140 the drop to 0 that ends the
-// cycle, then 0 until "T". The peaks follow Peaks, one cycle after the other. Each cycle counts one
-// crimp and adds a history line: 0 (conform) when its highest current lies in
-// [Motor_I_High, Motor_I_Over) of the frame, else 1; a cycle stopped by "T" after its spike counts
-// with the highest current it reached. The pressure follows the current on the crimp ramp
-// (PressurePerCount bar a count, none before the ramp and after the drop); a cycle stopped on the
-// ramp holds its pressure, which leaks away by LeakPerSecond of it a second.
+// lines 0-2 idle, 3-12 the motor-start rise to 150 (D 150, the run's largest), 13-23 the decay
+// to the free-running 40 (D -100), 24-39 free running, 40-139 the crimp ramp from 40 up to the
+// cycle's peak (D 10 or 20), from 140 the drop back to 0 (D -150) that ends the cycle, then 0
+// until "T". Everything stays inside CrimpOscillo's default display ranges (I up to 22.0 A, D and
+// its 4-sample difference within +-360), so the scope never rescales. The peaks follow Peaks, one
+// cycle after the other. Each cycle counts one crimp and adds a history line: 0 (conform) when its
+// highest current lies in [Motor_I_High, Motor_I_Over) of the frame, else 1; a cycle stopped by "T"
+// after its start counts with the highest current it reached. The pressure follows the current on
+// the crimp ramp (PressurePerCount bar a count, none before the ramp and from the drop on); a cycle
+// stopped on the ramp holds its pressure, which leaks away by LeakPerSecond of it a second.
 
 using System;
 using System.Diagnostics;
@@ -44,8 +46,8 @@ namespace FTD2XX_NET
 
         public const int FrameLength = 105;
 
-        public static readonly int[] Peaks = { 240, 250, 180 };
-        public const double PressurePerCount = 2.5;
+        public static readonly int[] Peaks = { 210, 215, 180 };
+        public const double PressurePerCount = 3.0;
         public const double LeakPerSecond = 0.002;
 
         private const int Spike = 150;
@@ -69,6 +71,7 @@ namespace FTD2XX_NET
         private static Link streamer;
         private static int generation;
         private static int sample;
+        private static int peak;
         private static int lastCurrent;
         private static int highestCurrent;
         private static bool counted;
@@ -237,15 +240,19 @@ namespace FTD2XX_NET
             }
         }
 
-        private static int Current(int n, int peak)
+        private static int Current(int n)
         {
-            if (n < SpikeAt || n >= DropAt)
+            if (n < SpikeAt)
                 return 0;
-            if (n <= SpikeAt + 10)
-                return Spike - (Spike - FreeRunning) * (n - SpikeAt) / 10;
+            if (n < SpikeAt + 10)
+                return Spike * (n - SpikeAt + 1) / 10;
+            if (n < SpikeAt + 21)
+                return Spike - (Spike - FreeRunning) * (n - SpikeAt - 9) / 11;
             if (n < RampFrom)
                 return FreeRunning;
-            return FreeRunning + (peak - FreeRunning) * (n - RampFrom + 1) / (DropAt - RampFrom);
+            if (n < DropAt)
+                return FreeRunning + (peak - FreeRunning) * (n - RampFrom + 1) / (DropAt - RampFrom);
+            return Math.Max(0, peak - 15 * (n - DropAt + 1));
         }
 
         private static int FrameNumber(int offset, int width)
@@ -276,6 +283,7 @@ namespace FTD2XX_NET
                     return -1;
                 streamer = link;
                 sample = 0;
+                peak = Peaks[cycles % Peaks.Length];
                 lastCurrent = 0;
                 highestCurrent = 0;
                 counted = false;
@@ -310,7 +318,7 @@ namespace FTD2XX_NET
                 if (streamer == null || gen != generation)
                     return null;
                 int n = sample++;
-                int current = Current(n, Peaks[cycles % Peaks.Length]);
+                int current = Current(n);
                 int change = 10 * (current - lastCurrent);
                 lastCurrent = current;
                 bool crimping = n >= RampFrom && n < DropAt;
