@@ -24,10 +24,10 @@ namespace CrimpControlSoftware
         public UserPageControl userPageControl = new UserPageControl();
         public HistoryRecordControl historyRecordControl = new HistoryRecordControl();
         public CalibrationControl calibrationControl = new CalibrationControl();
+        public PressureSensorControl pressureSensorControl = new PressureSensorControl();
 
         // The tool's history as last read, kept for the history record.
         private HistoryCollection history = new HistoryCollection();
-        private CalibrationSetClass calibrationSet = new CalibrationSetClass();
 
         public DeviceForm()
         {
@@ -47,6 +47,8 @@ namespace CrimpControlSoftware
             AddPage("History records", historyRecordControl);
             AddPage("Calibration", calibrationControl);
             calibrationControl.OnCalibrationTestEnd += delegate { Logger.log("DeviceForm: calibration test result " + calibrationControl.CalibrationTestResult); };
+            AddPage("Pressure test", pressureSensorControl);
+            pressureSensorControl.OnPressureTestEnd += delegate { Logger.log("DeviceForm: pressure test leakage " + pressureSensorControl.Result_Leakage_min); };
 
             this.Controls.Add(pages);
             this.Controls.Add(identity);
@@ -89,9 +91,13 @@ namespace CrimpControlSoftware
             VersionLabel.Text = doc.mVersion;
         }
 
+        /// <summary>
+        /// The calibration set chosen on one page is the set of both test pages.
+        /// </summary>
         public void SetCalibrationSettings(CalibrationSetClass settings)
         {
-            calibrationSet = settings;
+            calibrationControl.SetCalibrationSettings(settings);
+            pressureSensorControl.SetCalibrationSettings(settings);
         }
 
         /// <summary>
@@ -204,14 +210,9 @@ namespace CrimpControlSoftware
             catch
             {
             }
-            HistoryRecordClass record = new HistoryRecordClass(history, doc, worksite, GetRemarks());
+            HistoryRecordClass record = new HistoryRecordClass(history, doc, worksite, pressureSensorControl.GetRemarks());
             historyRecordControl.AddRecordList(record);
             return record;
-        }
-
-        private string[] GetRemarks()
-        {
-            return new string[] { "", "", "", "", "", "" };
         }
 
         /// <summary>

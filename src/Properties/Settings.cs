@@ -12,6 +12,17 @@ namespace CrimpControlSoftware.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Every value is set again before saving: Mono's settings provider writes a setting that
+        /// was never set as empty instead of its default.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsProperty property in this.Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string language

@@ -20,6 +20,22 @@
 // after its start counts with the highest current it reached. The pressure follows the current on
 // the crimp ramp (PressurePerCount bar a count, none before the ramp and from the drop on); a cycle
 // stopped on the ramp holds its pressure, which leaks away by LeakPerSecond of it a second.
+//
+// Boot mode: after SwitchToFlashMode's CBUS sequence (InBootMode) the MCU runs the R8C standard
+// serial I/O boot loader, which answers on the virtual COM port instead of the commands above,
+// until DeviceReset's sequence or CyclePort (each boot mode entry starts a new session; the baud
+// rate is not modelled). It waits for 16 x 0x00 then 0xB0 (answered 0xB0); then: 0xB0 (answered
+// 0xB0), 0x70 read status (SRD: bit 7 ready, bit 5 erase error, bit 4 program error, both for a
+// bad command sequence; SRD1: bits 3-2 ID check, 00 none, 01 refused, 11 verified), 0x50 clear
+// status, 0xFB version (8 bytes, BootVersion), 0xF5 L M H n + n ID bytes (verified when the
+// address is 0x00FFDF, n 7 and the bytes equal the flash's ID code at 0xFFDF, 0xFFE3, 0xFFEB,
+// 0xFFEF, 0xFFF3, 0xFFF7, 0xFFFB; any ID is verified while the reset vector 0xFFFC-0xFFFE is
+// erased), and once the ID is verified: 0x20 M H 0xD0 block erase, 0x41 M H + 256 bytes page
+// program (a bit can only be programmed from 1 to 0: else program error), 0xFF M H page read (256
+// bytes). Commands before the ID check passes are swallowed; 0x00 is ignored. The flash is
+// R8C/2x-like: FlashStart 0x4000 up to FlashEnd 0xFFFF in 1 KB blocks (FlashBlockSize), erased
+// 0xFF; an erase or program outside it sets the error bit. An erase keeps the MCU busy (SRD bit 7
+// clear) for EraseMs, a page program for ProgramMs. The flash lasts until Reset.
 
 using System;
 using System.Diagnostics;
@@ -46,6 +62,12 @@ namespace FTD2XX_NET
 
         public const int FrameLength = 105;
 
+        public const int FlashStart = 0x4000;
+        public const int FlashEnd = 0x10000;
+        public const int FlashBlockSize = 0x400;
+        public const int FlashPageSize = 256;
+        public const string BootVersion = "VER.1.00";
+
         public static readonly int[] Peaks = { 210, 215, 180 };
         public const double PressurePerCount = 3.0;
         public const double LeakPerSecond = 0.002;
@@ -56,6 +78,9 @@ namespace FTD2XX_NET
         private const int RampFrom = 40;
         private const int DropAt = 140;
         private const int FirstLineMs = 60;
+        private const int EraseMs = 3;
+        private const int ProgramMs = 1;
+        private static readonly int[] IdAddresses = { 0xFFDF, 0xFFE3, 0xFFEB, 0xFFEF, 0xFFF3, 0xFFF7, 0xFFFB };
 
         private static readonly object sync = new object();
         private static string frame;
@@ -79,6 +104,16 @@ namespace FTD2XX_NET
         private static double peakPressure;
         private static double heldPressure;
         private static DateTime heldSince;
+
+        // boot mode: the flash (the whole 64 KB address space, only FlashStart-FlashEnd programmable)
+        // and the boot loader's session
+        private static readonly byte[] flash = new byte[0x10000];
+        private static readonly Stopwatch clock = Stopwatch.StartNew();
+        private static bool synced;
+        private static int zeros;
+        private static int idState;
+        private static int errors;
+        private static long busyUntil;
 
         static SimulatedTool()
         {
@@ -129,6 +164,32 @@ namespace FTD2XX_NET
         }
 
         /// <summary>
+        /// A copy of the flash, indexed by address (0x0000-0xFFFF); erased bytes are 0xFF.
+        /// </summary>
+        public static byte[] Flash
+        {
+            get { lock (sync) return (byte[])flash.Clone(); }
+        }
+
+        /// <summary>
+        /// How many bytes of the flash hold something else than the erased 0xFF.
+        /// </summary>
+        public static int ProgrammedBytes
+        {
+            get
+            {
+                lock (sync)
+                {
+                    int count = 0;
+                    foreach (byte b in flash)
+                        if (b != 0xFF)
+                            count++;
+                    return count;
+                }
+            }
+        }
+
+        /// <summary>
         /// The pressure in the tool now, in bar: the streamed one during a cycle, then the one held.
         /// </summary>
         public static double Pressure
@@ -173,6 +234,9 @@ namespace FTD2XX_NET
                 pressure = 0;
                 peakPressure = 0;
                 heldPressure = 0;
+                for (int i = 0; i < flash.Length; i++)
+                    flash[i] = 0xFF;
+                NewBootSession();
             }
         }
 
@@ -225,7 +289,10 @@ namespace FTD2XX_NET
             {
                 cbus = ((cbus << 8) | mask) & 0xFFFFFF;
                 if (cbus == 0xFFF2F0)
+                {
                     inBootMode = true;
+                    NewBootSession();
+                }
                 else if (cbus == 0xFFF8F0)
                     inBootMode = false;
             }
@@ -238,6 +305,115 @@ namespace FTD2XX_NET
                 cbus = 0;
                 inBootMode = false;
             }
+        }
+
+        private static void NewBootSession()
+        {
+            synced = false;
+            zeros = 0;
+            idState = 0;
+            errors = 0;
+            busyUntil = 0;
+        }
+
+        /// <summary>
+        /// Takes the complete boot mode commands at the head of pending (what the host wrote, one
+        /// char per byte) and returns the boot loader's answer.
+        /// </summary>
+        private static string BootCommands(StringBuilder pending)
+        {
+            lock (sync)
+            {
+                StringBuilder reply = new StringBuilder();
+                while (pending.Length > 0)
+                {
+                    int cmd = pending[0];
+                    if (!synced)
+                    {
+                        if (cmd == 0xB0 && zeros >= 16)
+                        {
+                            synced = true;
+                            reply.Append('\xB0');
+                        }
+                        zeros = cmd == 0 ? zeros + 1 : 0;
+                        pending.Remove(0, 1);
+                        continue;
+                    }
+                    int length = cmd == 0x20 ? 4 : cmd == 0x41 ? 3 + FlashPageSize : cmd == 0xFF ? 3
+                        : cmd == 0xF5 ? (pending.Length < 5 ? int.MaxValue : 5 + pending[4]) : 1;
+                    if (pending.Length < length)
+                        break;
+                    string command = pending.ToString(0, length);
+                    pending.Remove(0, length);
+                    reply.Append(BootCommand(command));
+                }
+                return reply.ToString();
+            }
+        }
+
+        private static string BootCommand(string command)
+        {
+            int cmd = command[0];
+            int address = command.Length >= 3 ? (command[1] << 8) | (command[2] << 16) : 0;
+            if (cmd == 0xB0)
+                return "\xB0";
+            if (cmd == 0x70)
+            {
+                int srd = (clock.ElapsedMilliseconds >= busyUntil ? 0x80 : 0) | errors;
+                return new string(new[] { (char)srd, (char)(idState << 2) });
+            }
+            if (cmd == 0x50)
+                errors = 0;
+            else if (cmd == 0xFB)
+                return BootVersion;
+            else if (cmd == 0xF5)
+            {
+                bool blank = flash[0xFFFC] == 0xFF && flash[0xFFFD] == 0xFF && flash[0xFFFE] == 0xFF;
+                bool match = command[1] == 0xDF && command[2] == 0xFF && command[3] == 0 && command[4] == 7;
+                for (int i = 0; match && i < 7; i++)
+                    match = command[5 + i] == flash[IdAddresses[i]];
+                idState = match || blank ? 3 : 1;
+            }
+            else if (idState != 3)
+                return "";
+            else if (cmd == 0x20)
+            {
+                if (command[3] != 0xD0)
+                    errors |= 0x30;
+                else if (address < FlashStart || address >= FlashEnd)
+                    errors |= 0x20;
+                else
+                {
+                    int block = address & ~(FlashBlockSize - 1);
+                    for (int i = 0; i < FlashBlockSize; i++)
+                        flash[block + i] = 0xFF;
+                    busyUntil = clock.ElapsedMilliseconds + EraseMs;
+                }
+            }
+            else if (cmd == 0x41)
+            {
+                if (address < FlashStart || address >= FlashEnd)
+                    errors |= 0x10;
+                else
+                {
+                    for (int i = 0; i < FlashPageSize; i++)
+                    {
+                        byte data = (byte)command[3 + i];
+                        if ((flash[address + i] & data) != data)
+                            errors |= 0x10;
+                        flash[address + i] &= data;
+                    }
+                    busyUntil = clock.ElapsedMilliseconds + ProgramMs;
+                }
+            }
+            else if (cmd == 0xFF)
+            {
+                char[] page = new char[FlashPageSize];
+                for (int i = 0; i < FlashPageSize; i++)
+                    page[i] = (char)(address + i < flash.Length ? flash[address + i] : 0xFF);
+                return new string(page);
+            }
+            return "";
         }
 
         private static int Current(int n)
@@ -337,12 +513,26 @@ namespace FTD2XX_NET
         /// </summary>
         internal sealed class Link : SimulatedLink
         {
+            private readonly StringBuilder boot = new StringBuilder();
+
             public Link(Action<string> toHost) : base(toHost)
             {
             }
 
             public override void Receive(string data)
             {
+                if (InBootMode)
+                {
+                    string reply;
+                    lock (boot)
+                    {
+                        boot.Append(data);
+                        reply = BootCommands(boot);
+                    }
+                    if (reply.Length > 0)
+                        Deliver(reply);
+                    return;
+                }
                 foreach (char ch in data)
                 {
                     if (ch == 'M')

@@ -125,6 +125,26 @@ namespace System.IO.Ports
             }
         }
 
+        public void DiscardInBuffer()
+        {
+            CheckOpen();
+            lock (input)
+                input.Length = 0;
+        }
+
+        /// <summary>
+        /// Waits, up to ReadTimeout, for at least one byte, and takes up to count of them.
+        /// </summary>
+        public int Read(byte[] buffer, int offset, int count)
+        {
+            if (count <= 0)
+                return 0;
+            string text = Read(have => Math.Min(have.Length, count));
+            for (int i = 0; i < text.Length; i++)
+                buffer[offset + i] = (byte)text[i];
+            return text.Length;
+        }
+
         public int ReadChar()
         {
             return Read(text => text.Length > 0 ? 1 : 0)[0];
