@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using FTD2XX_NET;
+using Xunit;
+
+// The tool stand-in and its ports are one device shared by every test.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CrimpControlSoftware.Tests
+{
+    /// <summary>
+    /// A fresh program folder (the settings files and History.xml) in the program's settings and a
+    /// fresh tool behind the USB stand-in, as a first start leaves them.
+    /// </summary>
+    public static class TestEnvironment
+    {
+        public static string Folder;
+
+        public static void Start()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "crimp-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Properties.Settings.Default.language = "en";
+            Properties.Settings.Default.parameterPath = Path.Combine(Folder, "Settings.xml");
+            Properties.Settings.Default.historyPath = Path.Combine(Folder, "History.xml");
+            File.WriteAllText(Properties.Settings.Default.historyPath, "");
+            Environment.SetEnvironmentVariable("CRIMP_TOOL_UNPLUGGED", null);
+            SimulatedTool.Reset();
+            SimulatedPressureSensor.Reset();
+        }
+
+        /// <summary>
+        /// Runs the message loop until done() holds; false after timeoutMs.
+        /// </summary>
+        public static bool Pump(Func<bool> done, int timeoutMs)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (!done())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Answers with its default button each dialog (message box, warning) that opens while
+        /// the returned timer runs; the texts of the closed ones are collected in seen.
+        /// </summary>
+        public static Timer AnswerDialogs(System.Collections.Generic.List<string> seen)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Modal)
+                    {
+                        seen.Add(form.Text + ": " + TextOf(form));
+                        if (form.AcceptButton != null)
+                            form.AcceptButton.PerformClick();
+                        else
+                            form.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static string TextOf(Control control)
+        {
+            string text = "";
+            // Mono's message box paints its text: it is in the form's own fields.
+            foreach (System.Reflection.FieldInfo field in control.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                if (field.FieldType == typeof(string))
+                    text += field.GetValue(control) + " ";
+            }
+            foreach (Control child in control.Controls)
+                text += child.Text + " " + TextOf(child);
+            return text;
+        }
+    }
+}
