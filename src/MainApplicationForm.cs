@@ -35,9 +35,15 @@ namespace CrimpControlSoftware
             calibrationMenu.DropDownItems.Add("Save calibration &data...", null, delegate { Device.calibrationControl.SaveCalibrationDataAsXmL(); });
             calibrationMenu.DropDownItems.Add("Save calibration curve as &text...", null, delegate { Device.calibrationControl.SaveCalibrationCurveAsText(); });
             calibrationMenu.DropDownItems.Add("Save calibration curve as &image...", null, delegate { Device.calibrationControl.SaveCalibrationCurveAsImage(); });
+            ToolStripMenuItem historyMenu = new ToolStripMenuItem("&History");
+            historyMenu.DropDownItems.Add("&Certificate...", null, OnCertificate);
+            historyMenu.DropDownItems.Add("Export to &CSV...", null, delegate { WithSelectedRecord(CertificateGenerator.ExportHistoryToCSV); });
+            historyMenu.DropDownItems.Add("Export to &Excel...", null, delegate { WithSelectedRecord(CertificateGenerator.ExportHistoryToExcel); });
+            historyMenu.DropDownItems.Add("&Users...", null, delegate { ChooseUser(); });
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(toolMenu);
             mainMenu.Items.Add(calibrationMenu);
+            mainMenu.Items.Add(historyMenu);
             this.MainMenuStrip = mainMenu;
             this.Controls.Add(mainMenu);
 
@@ -53,6 +59,37 @@ namespace CrimpControlSoftware
         private DeviceForm Device
         {
             get { return (DeviceForm)(this.ActiveMdiChild ?? this.MdiChildren[0]); }
+        }
+
+        /// <summary>
+        /// Runs job on the record selected in the history records list.
+        /// </summary>
+        private void WithSelectedRecord(Action<HistoryRecordClass> job)
+        {
+            HistoryRecordClass record = Device.historyRecordControl.GetSelectedRecord();
+            if (record == null)
+                MessageBox.Show("Select a record in the history records list first.", "History", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+                job(record);
+        }
+
+        private void OnCertificate(object sender, EventArgs e)
+        {
+            WithSelectedRecord(delegate (HistoryRecordClass record)
+            {
+                UserDataClass user = ChooseUser();
+                if (user != null)
+                    CertificateGenerator.CreateCertificate(Device.doc, record, user);
+            });
+        }
+
+        /// <summary>
+        /// The operator chosen (or created) in the users dialog; null when cancelled.
+        /// </summary>
+        private UserDataClass ChooseUser()
+        {
+            UserDataForm users = new UserDataForm();
+            return users.ShowDialog() == DialogResult.OK ? users.selection : null;
         }
 
         private void OnOpen(object sender, EventArgs e)

@@ -47,10 +47,11 @@ namespace CrimpControlSoftware.Tests
         }
 
         /// <summary>
-        /// Answers with its default button each dialog (message box, warning) that opens while
-        /// the returned timer runs; the texts of the closed ones are collected in seen.
+        /// Answers with its default button each dialog (message box, warning, file dialog given
+        /// fileName) that opens while the returned timer runs; the texts of the closed ones are
+        /// collected in seen.
         /// </summary>
-        public static Timer AnswerDialogs(System.Collections.Generic.List<string> seen)
+        public static Timer AnswerDialogs(System.Collections.Generic.List<string> seen, string fileName = null)
         {
             Timer timer = new Timer();
             timer.Interval = 200;
@@ -61,6 +62,9 @@ namespace CrimpControlSoftware.Tests
                     if (form.Modal)
                     {
                         seen.Add(form.Text + ": " + TextOf(form));
+                        ComboBox name = FileNameBox(form);
+                        if (name != null)
+                            name.Text = fileName;
                         if (form.AcceptButton != null)
                             form.AcceptButton.PerformClick();
                         else
@@ -71,6 +75,20 @@ namespace CrimpControlSoftware.Tests
             };
             timer.Start();
             return timer;
+        }
+
+        private static ComboBox FileNameBox(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                ComboBox box = child as ComboBox;
+                if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown)
+                    return box;
+                box = FileNameBox(child);
+                if (box != null)
+                    return box;
+            }
+            return null;
         }
 
         private static string TextOf(Control control)
