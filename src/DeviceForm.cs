@@ -216,6 +216,73 @@ namespace CrimpControlSoftware
         }
 
         /// <summary>
+        /// A connector to the database server through the network options, as the factory run
+        /// builds it.
+        /// </summary>
+        internal SqlNetConnector CreateConnector()
+        {
+            if (!netOptions.proxyUse)
+                return new SqlNetConnector();
+            if (netOptions.proxyDefault)
+                return new SqlNetConnector(netOptions.Username, netOptions.Password);
+            return new SqlNetConnector(netOptions.proxyAddress, netOptions.Username, netOptions.Password);
+        }
+
+        /// <summary>
+        /// Sends every set of Settings.xml, SettingsCalibration.xml and SettingsFactory.xml to the
+        /// server: as a new set when the server holds none of its name, else as a change.
+        /// </summary>
+        internal void SendLocalSets(SqlNetConnector client)
+        {
+            string path = Properties.Settings.Default.parameterPath;
+            SettingsCollection toolSets = (SettingsCollection)client.GetXMLfromSQL("ToolSetCollection");
+            using (FileStream stream = new FileStream(path, FileMode.Open))
+            {
+                foreach (SettingsClass set in SettingsCollection.LoadFromXML(stream))
+                {
+                    bool held = false;
+                    foreach (SettingsClass other in toolSets)
+                        held |= other.Parameters_Name == set.Parameters_Name;
+                    Logger.log("DeviceForm: " + (held ? client.ToolSetChangeSql(set) : client.ToolSetToSql(set)));
+                }
+            }
+            CalibrationSetCollection calibrationSets = (CalibrationSetCollection)client.GetXMLfromSQL("CalibrationSetCollection");
+            using (FileStream stream = new FileStream(path.Insert(path.IndexOf(".xml", 1), "Calibration"), FileMode.Open))
+            {
+                foreach (CalibrationSetClass set in CalibrationSetCollection.LoadFromXML(stream))
+                {
+                    bool held = false;
+                    foreach (CalibrationSetClass other in calibrationSets)
+                        held |= other.Parameters_Name == set.Parameters_Name;
+                    Logger.log("DeviceForm: " + (held ? client.CalibrationSetChangeSql(set) : client.CalibrationSetToSql(set)));
+                }
+            }
+            FactoryConfigurationCollection factorySets = (FactoryConfigurationCollection)client.GetXMLfromSQL("FactoryConfigurationCollection");
+            using (FileStream stream = new FileStream(path.Insert(path.IndexOf(".xml", 1), "Factory"), FileMode.Open))
+            {
+                foreach (FactoryConfigurationClass set in FactoryConfigurationCollection.LoadFromXML(stream))
+                {
+                    bool held = false;
+                    foreach (FactoryConfigurationClass other in factorySets)
+                        held |= other.name == set.name;
+                    Logger.log("DeviceForm: " + (held ? client.FactorySetChangeSql(set) : client.FactorySetToSql(set)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends the calibration page's figures with the pressure page's results for the tool's
+        /// serial number, the numbers with a decimal comma as the factory run sends them.
+        /// </summary>
+        internal string ExportCalibrationResults(SqlNetConnector client)
+        {
+            return client.CalibrationDataToSql(calibrationControl.CalibrationData, doc.mID,
+                Convert.ToString(pressureSensorControl.Result_Strength).Replace('.', ','),
+                Convert.ToString(pressureSensorControl.Result_Leakage_min).Replace('.', ','),
+                Convert.ToString(pressureSensorControl.Result_Leakage_max).Replace('.', ','));
+        }
+
+        /// <summary>
         /// Saves the document's settings under name in Settings.xml, replacing a set of that name.
         /// </summary>
         public void SaveSettingsSet(string name)

@@ -40,10 +40,20 @@ namespace CrimpControlSoftware
             historyMenu.DropDownItems.Add("Export to &CSV...", null, delegate { WithSelectedRecord(CertificateGenerator.ExportHistoryToCSV); });
             historyMenu.DropDownItems.Add("Export to &Excel...", null, delegate { WithSelectedRecord(CertificateGenerator.ExportHistoryToExcel); });
             historyMenu.DropDownItems.Add("&Users...", null, delegate { ChooseUser(); });
+            ToolStripMenuItem databaseMenu = new ToolStripMenuItem("&Database");
+            databaseMenu.DropDownItems.Add("&Synchronize", null, delegate { Device.CreateConnector().SynchronizeDatabase(); });
+            databaseMenu.DropDownItems.Add("Send &local sets", null, delegate { WithServer(Device.SendLocalSets); });
+            databaseMenu.DropDownItems.Add("Export &calibration results", null, delegate { WithServer(delegate (SqlNetConnector client) { MessageBox.Show(Device.ExportCalibrationResults(client), "Database"); }); });
+            databaseMenu.DropDownItems.Add("&Register...", null, OnRegister);
+            databaseMenu.DropDownItems.Add("&Access code...", null, OnAccessCode);
+            ToolStripMenuItem optionsMenu = new ToolStripMenuItem("&Options");
+            optionsMenu.DropDownItems.Add("&Network...", null, OnNetworkOptions);
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(toolMenu);
             mainMenu.Items.Add(calibrationMenu);
             mainMenu.Items.Add(historyMenu);
+            mainMenu.Items.Add(databaseMenu);
+            mainMenu.Items.Add(optionsMenu);
             this.MainMenuStrip = mainMenu;
             this.Controls.Add(mainMenu);
 
@@ -90,6 +100,50 @@ namespace CrimpControlSoftware
         {
             UserDataForm users = new UserDataForm();
             return users.ShowDialog() == DialogResult.OK ? users.selection : null;
+        }
+
+        /// <summary>
+        /// Runs job with a connector to the server, once the server answers as the factory run
+        /// checks it.
+        /// </summary>
+        private void WithServer(Action<SqlNetConnector> job)
+        {
+            SqlNetConnector client = Device.CreateConnector();
+            if (client.ConnectionAvailable("http://www.toolmaker.example/"))
+                job(client);
+            else
+                MessageBox.Show("Database Server connection impossible!", "Network Connection", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        private void OnRegister(object sender, EventArgs e)
+        {
+            UserDataClass user = ChooseUser();
+            if (user == null)
+                return;
+            string form = "";
+            foreach (System.Reflection.FieldInfo field in typeof(UserDataClass).GetFields())
+                form += (form.Length > 0 ? "&" : "") + field.Name + "=" + Uri.EscapeDataString((string)field.GetValue(user));
+            string reply = Device.CreateConnector().RegisterUser(form);
+            if (reply.Length > 0)
+                MessageBox.Show(reply, "Register");
+        }
+
+        private void OnAccessCode(object sender, EventArgs e)
+        {
+            UserDataClass user = ChooseUser();
+            if (user == null)
+                return;
+            string reply = Device.CreateConnector().getAccessCode(user.username);
+            if (reply.Length > 0)
+                MessageBox.Show(reply, "Access code");
+        }
+
+        private void OnNetworkOptions(object sender, EventArgs e)
+        {
+            SqlNetOptionsForm form = new SqlNetOptionsForm();
+            form.SetOptions(Device.netOptions);
+            if (form.ShowDialog() == DialogResult.OK)
+                Device.netOptions = form.GetProxyOptions();
         }
 
         private void OnOpen(object sender, EventArgs e)

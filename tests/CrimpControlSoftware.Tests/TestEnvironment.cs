@@ -65,7 +65,10 @@ namespace CrimpControlSoftware.Tests
                         ComboBox name = FileNameBox(form);
                         if (name != null)
                             name.Text = fileName;
-                        if (form.AcceptButton != null)
+                        Button yes = YesButton(form);
+                        if (yes != null)
+                            yes.PerformClick();
+                        else if (form.AcceptButton != null)
                             form.AcceptButton.PerformClick();
                         else
                             form.Close();
@@ -75,6 +78,17 @@ namespace CrimpControlSoftware.Tests
             };
             timer.Start();
             return timer;
+        }
+
+        private static Button YesButton(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                Button button = child as Button;
+                if (button != null && button.DialogResult == DialogResult.Yes)
+                    return button;
+            }
+            return null;
         }
 
         private static ComboBox FileNameBox(Control control)
