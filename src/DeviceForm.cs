@@ -25,6 +25,7 @@ namespace CrimpControlSoftware
         public HistoryRecordControl historyRecordControl = new HistoryRecordControl();
         public CalibrationControl calibrationControl = new CalibrationControl();
         public PressureSensorControl pressureSensorControl = new PressureSensorControl();
+        public FactoryControl factoryControl = new FactoryControl();
 
         // The tool's history as last read, kept for the history record.
         private HistoryCollection history = new HistoryCollection();
@@ -49,6 +50,7 @@ namespace CrimpControlSoftware
             calibrationControl.OnCalibrationTestEnd += delegate { Logger.log("DeviceForm: calibration test result " + calibrationControl.CalibrationTestResult); };
             AddPage("Pressure test", pressureSensorControl);
             pressureSensorControl.OnPressureTestEnd += delegate { Logger.log("DeviceForm: pressure test leakage " + pressureSensorControl.Result_Leakage_min); };
+            AddPage("Factory", factoryControl);
 
             this.Controls.Add(pages);
             this.Controls.Add(identity);
