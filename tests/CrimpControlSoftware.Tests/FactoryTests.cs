@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using FTD2XX_NET;
+using Xunit;
+
+namespace CrimpControlSoftware.Tests
+{
+    public class FactoryTests
+    {
+        public FactoryTests()
+        {
+            TestEnvironment.Start();
+        }
+
+        private static string Record(int type, int address, byte[] data)
+        {
+            byte[] bytes = new byte[] { (byte)(data.Length + 3), (byte)(address >> 8), (byte)address }.Concat(data).ToArray();
+            return "S" + type + BitConverter.ToString(bytes).Replace("-", "") + ((byte)~bytes.Sum(b => b)).ToString("X2");
+        }
+
+        /// <summary>
+        /// A firmware file of 600 bytes from 0x8000, as the factory run finds it.
+        /// </summary>
+        private static byte[] WriteFirmware(string path)
+        {
+            byte[] image = Enumerable.Range(0, 600).Select(i => (byte)(i * 7 + 1)).ToArray();
+            using (StreamWriter file = new StreamWriter(path))
+            {
+                file.WriteLine(Record(0, 0, new byte[] { 0x46, 0x57 }));
+                for (int offset = 0; offset < image.Length; offset += 32)
+                    file.WriteLine(Record(1, 0x8000 + offset, image.Skip(offset).Take(32).ToArray()));
+                file.WriteLine(Record(9, 0x8000, new byte[0]));
+            }
+            return image;
+        }
+
+        [Fact]
+        public void FirmwareIsProgrammedThroughTheBootModeAndABadFileIsRefused()
+        {
+            string path = Path.Combine(TestEnvironment.Folder, "Firmware_v6.2.mot");
+            byte[] image = WriteFirmware(path);
+            USBManager usb = new USBManager();
+            Assert.Equal("OK", usb.SwitchToFlashMode());
+
+            Assert.True(new R8CFlashClass().FlashFile(path, usb.getSerialPort(), 0, false));
+            Assert.Equal(image, SimulatedTool.Flash.Skip(0x8000).Take(image.Length).ToArray());
+            Assert.Equal(0xFF, SimulatedTool.Flash[0x8000 + image.Length]);
+
+            string bad = Path.Combine(TestEnvironment.Folder, "bad.mot");
+            File.WriteAllText(bad, File.ReadAllText(path).Replace("S123", "S124"));
+            Assert.False(new R8CFlashClass().FlashFile(bad, usb.getSerialPort(), 0, false));
+            Assert.False(new R8CFlashClass().FlashFile(Path.Combine(TestEnvironment.Folder, "missing.mot"), usb.getSerialPort(), 0, false));
+            usb.DeviceReset();
+        }
+
+        private static bool Verify(string tempMin, string tempMax)
+        {
+            DiagnosticControl diagnostic = new DiagnosticControl();
+            System.Windows.Forms.Form form = new System.Windows.Forms.Form();
+            form.Controls.Add(diagnostic);
+            form.Show();
+            bool ended = false;
+            diagnostic.OnDiagnosticUpdate += delegate { ended = true; };
+            CalibrationSetClass set = new CalibrationSetClass();
+            set.calibTempMin = tempMin;
+            set.calibTempMax = tempMax;
+            Assert.True(diagnostic.StartIt(set));
+            Assert.True(TestEnvironment.Pump(() => ended, 20000));
+            form.Close();
+            return diagnostic.TestResult;
+        }
+
+        [Fact]
+        public void VerificationPassesWithinTheSetsTemperatureRangeAndFailsOutsideIt()
+        {
+            // The stand-in tool reads 20 degrees.
+            Assert.True(Verify("19,5", "20,5"));
+            Assert.False(Verify("25", "50"));
+            Assert.False(SimulatedTool.InBootMode);
+        }
+    }
+}
