@@ -62,10 +62,10 @@ namespace CrimpControlSoftware.Tests
                     if (form.Modal)
                     {
                         seen.Add(form.Text + ": " + TextOf(form));
-                        ComboBox name = FileNameBox(form);
+                        ComboBox name = Find<ComboBox>(form, box => box.DropDownStyle == ComboBoxStyle.DropDown);
                         if (name != null)
                             name.Text = fileName;
-                        Button yes = YesButton(form);
+                        Button yes = Find<Button>(form, button => button.DialogResult == DialogResult.Yes);
                         if (yes != null)
                             yes.PerformClick();
                         else if (form.AcceptButton != null)
@@ -80,27 +80,15 @@ namespace CrimpControlSoftware.Tests
             return timer;
         }
 
-        private static Button YesButton(Control control)
+        private static T Find<T>(Control control, Func<T, bool> match) where T : Control
         {
             foreach (Control child in control.Controls)
             {
-                Button button = child as Button;
-                if (button != null && button.DialogResult == DialogResult.Yes)
-                    return button;
-            }
-            return null;
-        }
-
-        private static ComboBox FileNameBox(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                ComboBox box = child as ComboBox;
-                if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown)
-                    return box;
-                box = FileNameBox(child);
-                if (box != null)
-                    return box;
+                T found = child as T;
+                if (found == null || !match(found))
+                    found = Find(child, match);
+                if (found != null)
+                    return found;
             }
             return null;
         }
