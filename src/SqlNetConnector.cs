@@ -241,6 +241,7 @@ namespace CrimpControlSoftware
                     StreamReader STR_Stream = new StreamReader(respStream);
                     retVal = STR_Stream.ReadToEnd();
                 }
+                HW_Response.Close();
             }
             catch (Exception e)
             {
@@ -370,6 +371,7 @@ namespace CrimpControlSoftware
                 readerSettings.DtdProcessing = DtdProcessing.Prohibit;
                 readerSettings.XmlResolver = null;
                 toRead.ReadXml(XmlReader.Create(STR_Stream, readerSettings));
+                HW_Response.Close();
 
                 // Write to memory stream
                 MemoryStream stream = new System.IO.MemoryStream();

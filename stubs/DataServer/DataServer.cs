@@ -50,10 +50,6 @@ namespace DataServer
                 {
                     c.Response.StatusCode = status;
                     c.Response.ContentType = type + "; charset=utf-8";
-                    // Chunked, not Content-Length: the connector never closes the responses of
-                    // getXMLfromSQL and Post, and Mono's HttpWebRequest frees their connection
-                    // only at the end of a chunked body (with a length, the third request hangs).
-                    c.Response.SendChunked = true;
                     c.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     c.Response.Close();
                 }
