@@ -1117,7 +1117,13 @@ namespace CrimpControlSoftware
                     pressureResult = 0;
                     OnLeakageUpdate();
                 }
-
+                finally
+                {
+                    // Under Mono the message box leaves this thread-pool thread with a Windows Forms
+                    // synchronization context that nothing pumps: later work run on the thread, such
+                    // as a network request's continuation, would be posted there and never run.
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                }
             }
 
             public bool StartIt(CalibrationSetClass calibObj, bool warningbox)
