@@ -383,9 +383,9 @@ namespace CrimpControlSoftware
                                         temp_i2off += (int)(d2Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
                                     }
 
-                                    i1 = (int)(i1 / this.gainX);
-                                    i2 = (int)(i2 / this.gainX);
-                                    temp_i2off = (int)(temp_i2off / this.gainX);
+                                    i1 = (int)(i1 / Math.Ceiling(this.gainX));
+                                    i2 = (int)(i2 / Math.Ceiling(this.gainX));
+                                    temp_i2off = (int)(temp_i2off / Math.Ceiling(this.gainX));
                                 }
 
                                 // Pixel column within the current page. For example, gainX = 1,
@@ -722,9 +722,9 @@ namespace CrimpControlSoftware
                                 d2yi2 += (int)(this.d2Imotor[pointcounter - (int)this.gainX + i] * 1f * this.gain_di);
                             }
 
-                            yi1 = (int)(yi1 / this.gainX);
-                            yi2 = (int)(yi2 / this.gainX);
-                            d2yi2 = (int)(d2yi2 / this.gainX);
+                            yi1 = (int)(yi1 / Math.Ceiling(this.gainX));
+                            yi2 = (int)(yi2 / Math.Ceiling(this.gainX));
+                            d2yi2 = (int)(d2yi2 / Math.Ceiling(this.gainX));
                         }
 
                         int x0 = (int)(pointcounter / this.gainX) - a * (this.pbWaveOsci.Width);
@@ -791,9 +791,9 @@ namespace CrimpControlSoftware
                                 d2yi2 += (int)(this.d2Imotor[pointcounter - (int)this.gainX + i] * 1f * this.gain_di);
                             }
 
-                            yi1 = (int)(yi1 / this.gainX);
-                            yi2 = (int)(yi2 / this.gainX);
-                            d2yi2 = (int)(d2yi2 / this.gainX);
+                            yi1 = (int)(yi1 / Math.Ceiling(this.gainX));
+                            yi2 = (int)(yi2 / Math.Ceiling(this.gainX));
+                            d2yi2 = (int)(d2yi2 / Math.Ceiling(this.gainX));
                         }
 
                         // The x position is counted from the scroll start, so any sample can sit

@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
 using Xunit;
 
 namespace CrimpControlSoftware.Tests
@@ -44,6 +47,65 @@ namespace CrimpControlSoftware.Tests
             Assert.True(device.calibrationControl.StartIt(set, false));
             Assert.True(TestEnvironment.Pump(() => ended, 20000));
             return device.calibrationControl.CalibrationTestResult;
+        }
+
+        /// <summary>
+        /// The highest point of the current trace (red) in the scope's upper box.
+        /// </summary>
+        private static Point Peak(DeviceForm device)
+        {
+            Bitmap image = (Bitmap)((PictureBox)device.calibrationControl.Controls.Find("pbWaveOsci", true)[0]).Image;
+            for (int y = 0; y < image.Height; y++)
+                for (int x = 0; x < image.Width; x++)
+                    if (image.GetPixel(x, y).ToArgb() == Color.Red.ToArgb())
+                        return new Point(x, y);
+            return Point.Empty;
+        }
+
+        [Fact]
+        public void DisplayScaleIsSavedAndACycleAtAShortSpanKeepsItsPeakHeight()
+        {
+            DeviceForm device = new DeviceForm();
+            device.Show();
+            device.ReadTool();
+            device.pages.SelectedTab = (TabPage)device.calibrationControl.Parent;
+            Calibrate(device, new CalibrationSetClass());
+            Point atDefaultSpan = Peak(device);
+
+            using (Timer answer = new Timer())
+            {
+                answer.Interval = 200;
+                answer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        if (form is UserSettingsDialog)
+                        {
+                            ((NumericUpDown)form.Controls.Find("numericXmax", true)[0]).Value = 5;
+                            ((Button)form.Controls.Find("button1", true)[0]).PerformClick();
+                            return;
+                        }
+                    }
+                };
+                answer.Start();
+                foreach (Control button in device.calibrationControl.Controls.Find("button2", true))
+                    if (button.Text == "Display scale...")
+                        ((Button)button).PerformClick();
+            }
+            string saved = File.ReadAllText(Path.Combine(TestEnvironment.ProgramFolder, "DisplaySettings.xml"));
+            Assert.Contains("<tmax>50</tmax>", saved);
+            Assert.Contains("<imax>250</imax>", saved);
+
+            // The stand-in's first cycle again (peak 21.0 A), seen on the first page.
+            FTD2XX_NET.SimulatedTool.Reset();
+            Calibrate(device, new CalibrationSetClass());
+            ((HScrollBar)device.calibrationControl.Controls.Find("hScrollBar1", true)[0]).Value = 0;
+            Point atShortSpan = Peak(device);
+            // At the same height, within the pen's width.
+            Assert.InRange(atShortSpan.Y, atDefaultSpan.Y - 1, atDefaultSpan.Y + 1);
+            // Half the span: the peak about twice as far from the left edge.
+            Assert.InRange(atShortSpan.X, 2 * atDefaultSpan.X - 6, 2 * atDefaultSpan.X + 6);
+            device.Close();
         }
 
         [Fact]

@@ -16,6 +16,10 @@ namespace CrimpControlSoftware.Tests
     public static class TestEnvironment
     {
         public static string Folder;
+        /// <summary>
+        /// The program's own folder, where it keeps its display scale and first-start files.
+        /// </summary>
+        public static readonly string ProgramFolder = Path.GetDirectoryName(typeof(CrimpOscillo).Assembly.Location);
 
         public static void Start()
         {
@@ -28,6 +32,7 @@ namespace CrimpControlSoftware.Tests
             Environment.SetEnvironmentVariable("CRIMP_TOOL_UNPLUGGED", null);
             SimulatedTool.Reset();
             SimulatedPressureSensor.Reset();
+            File.Delete(Path.Combine(ProgramFolder, "DisplaySettings.xml"));
         }
 
         /// <summary>
