@@ -232,11 +232,13 @@ namespace CrimpControlSoftware
 
         /// <summary>
         /// Sends every set of Settings.xml, SettingsCalibration.xml and SettingsFactory.xml to the
-        /// server: as a new set when the server holds none of its name, else as a change.
+        /// server: as a new set when the server holds none of its name, else as a change. Returns
+        /// the server's replies, a line each.
         /// </summary>
-        internal void SendLocalSets(SqlNetConnector client)
+        internal string SendLocalSets(SqlNetConnector client)
         {
             string path = Properties.Settings.Default.parameterPath;
+            System.Collections.Generic.List<string> replies = new System.Collections.Generic.List<string>();
             SettingsCollection toolSets = (SettingsCollection)client.GetXMLfromSQL("ToolSetCollection");
             using (FileStream stream = new FileStream(path, FileMode.Open))
             {
@@ -245,7 +247,7 @@ namespace CrimpControlSoftware
                     bool held = false;
                     foreach (SettingsClass other in toolSets)
                         held |= other.Parameters_Name == set.Parameters_Name;
-                    Logger.log("DeviceForm: " + (held ? client.ToolSetChangeSql(set) : client.ToolSetToSql(set)));
+                    replies.Add(held ? client.ToolSetChangeSql(set) : client.ToolSetToSql(set));
                 }
             }
             CalibrationSetCollection calibrationSets = (CalibrationSetCollection)client.GetXMLfromSQL("CalibrationSetCollection");
@@ -256,7 +258,7 @@ namespace CrimpControlSoftware
                     bool held = false;
                     foreach (CalibrationSetClass other in calibrationSets)
                         held |= other.Parameters_Name == set.Parameters_Name;
-                    Logger.log("DeviceForm: " + (held ? client.CalibrationSetChangeSql(set) : client.CalibrationSetToSql(set)));
+                    replies.Add(held ? client.CalibrationSetChangeSql(set) : client.CalibrationSetToSql(set));
                 }
             }
             FactoryConfigurationCollection factorySets = (FactoryConfigurationCollection)client.GetXMLfromSQL("FactoryConfigurationCollection");
@@ -267,9 +269,12 @@ namespace CrimpControlSoftware
                     bool held = false;
                     foreach (FactoryConfigurationClass other in factorySets)
                         held |= other.name == set.name;
-                    Logger.log("DeviceForm: " + (held ? client.FactorySetChangeSql(set) : client.FactorySetToSql(set)));
+                    replies.Add(held ? client.FactorySetChangeSql(set) : client.FactorySetToSql(set));
                 }
             }
+            foreach (string reply in replies)
+                Logger.log("DeviceForm: " + reply);
+            return String.Join("\r\n", replies.ToArray());
         }
 
         /// <summary>

@@ -41,8 +41,8 @@ namespace CrimpControlSoftware
             historyMenu.DropDownItems.Add("Export to &Excel...", null, delegate { WithSelectedRecord(CertificateGenerator.ExportHistoryToExcel); });
             historyMenu.DropDownItems.Add("&Users...", null, delegate { ChooseUser(); });
             ToolStripMenuItem databaseMenu = new ToolStripMenuItem("&Database");
-            databaseMenu.DropDownItems.Add("&Synchronize", null, delegate { Device.CreateConnector().SynchronizeDatabase(); });
-            databaseMenu.DropDownItems.Add("Send &local sets", null, delegate { WithServer(Device.SendLocalSets); });
+            databaseMenu.DropDownItems.Add("&Synchronize", null, delegate { WithConnector(delegate (SqlNetConnector client) { client.SynchronizeDatabase(); }); });
+            databaseMenu.DropDownItems.Add("Send &local sets", null, delegate { WithServer(delegate (SqlNetConnector client) { MessageBox.Show(Device.SendLocalSets(client), "Database"); }); });
             databaseMenu.DropDownItems.Add("Export &calibration results", null, delegate { WithServer(delegate (SqlNetConnector client) { MessageBox.Show(Device.ExportCalibrationResults(client), "Database"); }); });
             databaseMenu.DropDownItems.Add("&Register...", null, OnRegister);
             databaseMenu.DropDownItems.Add("&Access code...", null, OnAccessCode);
@@ -103,16 +103,37 @@ namespace CrimpControlSoftware
         }
 
         /// <summary>
+        /// Runs job with a connector to the server, built inside a try as the factory run builds
+        /// it: a proxy address that is no URI gives no connector.
+        /// </summary>
+        private void WithConnector(Action<SqlNetConnector> job)
+        {
+            SqlNetConnector client;
+            try
+            {
+                client = Device.CreateConnector();
+            }
+            catch
+            {
+                MessageBox.Show("Database Server connection impossible!", "Network Connection", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            job(client);
+        }
+
+        /// <summary>
         /// Runs job with a connector to the server, once the server answers as the factory run
         /// checks it.
         /// </summary>
         private void WithServer(Action<SqlNetConnector> job)
         {
-            SqlNetConnector client = Device.CreateConnector();
-            if (client.ConnectionAvailable("http://www.toolmaker.example/"))
-                job(client);
-            else
-                MessageBox.Show("Database Server connection impossible!", "Network Connection", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            WithConnector(delegate (SqlNetConnector client)
+            {
+                if (client.ConnectionAvailable("http://www.toolmaker.example/"))
+                    job(client);
+                else
+                    MessageBox.Show("Database Server connection impossible!", "Network Connection", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            });
         }
 
         private void OnRegister(object sender, EventArgs e)
@@ -123,9 +144,12 @@ namespace CrimpControlSoftware
             string form = "";
             foreach (System.Reflection.FieldInfo field in typeof(UserDataClass).GetFields())
                 form += (form.Length > 0 ? "&" : "") + field.Name + "=" + Uri.EscapeDataString((string)field.GetValue(user));
-            string reply = Device.CreateConnector().RegisterUser(form);
-            if (reply.Length > 0)
-                MessageBox.Show(reply, "Register");
+            WithConnector(delegate (SqlNetConnector client)
+            {
+                string reply = client.RegisterUser(form);
+                if (reply.Length > 0)
+                    MessageBox.Show(reply, "Register");
+            });
         }
 
         private void OnAccessCode(object sender, EventArgs e)
@@ -133,9 +157,12 @@ namespace CrimpControlSoftware
             UserDataClass user = ChooseUser();
             if (user == null)
                 return;
-            string reply = Device.CreateConnector().getAccessCode(user.username);
-            if (reply.Length > 0)
-                MessageBox.Show(reply, "Access code");
+            WithConnector(delegate (SqlNetConnector client)
+            {
+                string reply = client.getAccessCode(user.username);
+                if (reply.Length > 0)
+                    MessageBox.Show(reply, "Access code");
+            });
         }
 
         private void OnNetworkOptions(object sender, EventArgs e)

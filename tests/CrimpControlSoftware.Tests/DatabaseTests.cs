@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Windows.Forms;
 using Xunit;
 
 namespace CrimpControlSoftware.Tests
@@ -14,11 +15,12 @@ namespace CrimpControlSoftware.Tests
     {
         private const int Port = 18085;
         private Process server;
-        private DeviceForm device = new DeviceForm();
+        private DeviceForm device;
 
         public DatabaseTests()
         {
             TestEnvironment.Start();
+            device = new DeviceForm();
             server = Process.Start(new ProcessStartInfo("mono", "DataServer.exe " + Port + " " + Path.Combine(TestEnvironment.Folder, "server"))
             {
                 WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
@@ -63,12 +65,12 @@ namespace CrimpControlSoftware.Tests
             WriteLocalSets("Workshop", "Std", "5");
             device.SendLocalSets(device.CreateConnector());
             WriteLocalSets("Workshop", "Std", "8");
-            device.SendLocalSets(device.CreateConnector());
+            Assert.Contains("Success: changed Workshop", device.SendLocalSets(device.CreateConnector()));
 
             TestEnvironment.Start();
             WriteLocalSets("Other", "Other", "5");
             List<string> seen = new List<string>();
-            using (System.Windows.Forms.Timer answer = TestEnvironment.AnswerDialogs(seen))
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen))
                 device.CreateConnector().SynchronizeDatabase();
 
             string path = Properties.Settings.Default.parameterPath;
@@ -85,6 +87,36 @@ namespace CrimpControlSoftware.Tests
             Assert.Equal("10,5", calibrations[0].calibIDisjAbove);
             FactoryConfigurationCollection factories = (FactoryConfigurationCollection)device.CreateConnector().GetXMLfromSQL("FactoryConfigurationCollection");
             Assert.Equal("Line 1", factories[0].name);
+        }
+
+        private static void Click(MainApplicationForm main, string menu, string item)
+        {
+            foreach (ToolStripMenuItem top in main.MainMenuStrip.Items)
+                if (top.Text == menu)
+                    foreach (ToolStripItem entry in top.DropDownItems)
+                        if (entry.Text == item)
+                            entry.PerformClick();
+        }
+
+        [Fact]
+        public void MenuTellsOfAMistypedProxyAddressAndShowsTheRepliesToTheSetsSent()
+        {
+            WriteLocalSets("Workshop", "Std", "5");
+            MainApplicationForm main = new MainApplicationForm();
+            main.Show();
+            DeviceForm window = (DeviceForm)main.MdiChildren[0];
+            window.netOptions = device.netOptions;
+            window.netOptions.proxyAddress = "127.0.0.1:" + Port;
+            List<string> seen = new List<string>();
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen))
+            {
+                Click(main, "&Database", "&Synchronize");
+                Assert.Contains(seen, text => text.Contains("Database Server connection impossible!"));
+                window.netOptions.proxyAddress = "http://127.0.0.1:" + Port;
+                Click(main, "&Database", "Send &local sets");
+            }
+            Assert.Contains(seen, text => text.Contains("Success: added Workshop") && text.Contains("Success: added Std") && text.Contains("Success: added Line 1"));
+            main.Close();
         }
 
         [Fact]
@@ -121,7 +153,7 @@ namespace CrimpControlSoftware.Tests
         {
             device.netOptions = new SqlNetOptions();
             List<string> seen = new List<string>();
-            using (System.Windows.Forms.Timer answer = TestEnvironment.AnswerDialogs(seen))
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen))
                 Assert.Equal("", device.CreateConnector().getAccessCode("jdoe"));
             Assert.Contains(seen, text => text.Contains("Database Server connection impossible!"));
         }

@@ -25,6 +25,8 @@ namespace CrimpControlSoftware.Tests
         {
             Folder = Path.Combine(Path.GetTempPath(), "crimp-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
+            // The program's current folder, where the main window keeps its log.
+            Environment.CurrentDirectory = Folder;
             Properties.Settings.Default.language = "en";
             Properties.Settings.Default.parameterPath = Path.Combine(Folder, "Settings.xml");
             Properties.Settings.Default.historyPath = Path.Combine(Folder, "History.xml");
