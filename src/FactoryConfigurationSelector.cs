@@ -15,6 +15,7 @@ namespace CrimpControlSoftware
         private ListBox list = new ListBox();
         private static readonly string[] captions = { "Name", "Tool name", "Firmware", "Settings set", "Calibration set" };
         private TextBox[] boxes = new TextBox[captions.Length];
+        private FactoryConfigurationClass shown;
 
         public FactoryConfigurationSelector(string path)
         {
@@ -41,7 +42,8 @@ namespace CrimpControlSoftware
             }
             foreach (FactoryConfigurationClass config in configs)
                 list.Items.Add(config.name);
-            list.SelectedIndexChanged += delegate { ConfigToForm(); };
+            // The edits of the configuration shown so far go back into it first.
+            list.SelectedIndexChanged += delegate { FormToConfig(); ConfigToForm(); };
             this.Controls.Add(list);
             AddButton("Add...", 12, OnAdd);
             AddButton("Save", 100, OnSave);
@@ -67,26 +69,26 @@ namespace CrimpControlSoftware
 
         private void ConfigToForm()
         {
-            FactoryConfigurationClass config = configs[list.SelectedIndex];
+            FactoryConfigurationClass config = shown = configs[list.SelectedIndex];
             string[] values = { config.name, config.toolname, config.firmware, config.settings, config.calibration };
             for (int i = 0; i < boxes.Length; i++)
                 boxes[i].Text = values[i];
         }
 
         /// <summary>
-        /// The fields go back into the selected configuration.
+        /// The fields go back into the configuration they show.
         /// </summary>
         private void FormToConfig()
         {
-            if (list.SelectedIndex < 0)
+            if (shown == null)
                 return;
-            FactoryConfigurationClass config = configs[list.SelectedIndex];
+            FactoryConfigurationClass config = shown;
             config.name = boxes[0].Text;
             config.toolname = boxes[1].Text;
             config.firmware = boxes[2].Text;
             config.settings = boxes[3].Text;
             config.calibration = boxes[4].Text;
-            list.Items[list.SelectedIndex] = config.name;
+            list.Items[configs.IndexOf(config)] = config.name;
         }
 
         private void OnAdd(object sender, EventArgs e)

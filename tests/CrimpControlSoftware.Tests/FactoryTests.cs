@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using FTD2XX_NET;
 using Xunit;
 
@@ -54,10 +55,76 @@ namespace CrimpControlSoftware.Tests
             usb.DeviceReset();
         }
 
+        [Fact]
+        public void ConfigurationsAddedAndEditedKeepTheirValuesAcrossSwitchesAndOneIsChosen()
+        {
+            DeviceForm device = new DeviceForm();
+            device.Show();
+            device.pages.SelectedTab = (TabPage)device.factoryControl.Parent;
+            string[] names = { "LineA", "LineB" };
+            int added = 0;
+            int step = 0;
+            using (Timer answer = new Timer())
+            {
+                answer.Interval = 200;
+                answer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal);
+                    if (dialog == null)
+                        return;
+                    TextBox[] boxes = dialog.Controls.OfType<TextBox>().ToArray();
+                    if (!(dialog is FactoryConfigurationSelector))
+                    {
+                        // The name that Add... asks for.
+                        boxes[0].Text = names[added++];
+                        dialog.AcceptButton.PerformClick();
+                        return;
+                    }
+                    ListBox list = dialog.Controls.OfType<ListBox>().First();
+                    Button add = dialog.Controls.OfType<Button>().First(button => button.Text == "Add...");
+                    switch (step++)
+                    {
+                        case 0:
+                        case 1:
+                            dialog.BeginInvoke((Action)add.PerformClick);
+                            break;
+                        case 2:
+                            boxes[1].Text = "CT-500";
+                            boxes[2].Text = "5.3";
+                            boxes[3].Text = "SetB";
+                            boxes[4].Text = "CalB";
+                            list.SelectedIndex = 0;
+                            break;
+                        case 3:
+                            boxes[1].Text = "CT-400";
+                            list.SelectedIndex = 1;
+                            break;
+                        case 4:
+                            Assert.Equal("CT-500", boxes[1].Text);
+                            dialog.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+                            dialog.AcceptButton.PerformClick();
+                            break;
+                    }
+                };
+                answer.Start();
+                ((Button)device.factoryControl.Controls["button1"]).PerformClick();
+            }
+
+            Assert.Equal("LineB", device.factoryControl.Controls["textBox1"].Text);
+            string path = Properties.Settings.Default.parameterPath;
+            FactoryConfigurationCollection saved;
+            using (FileStream stream = new FileStream(path.Insert(path.IndexOf(".xml", 1), "Factory"), FileMode.Open))
+                saved = FactoryConfigurationCollection.LoadFromXML(stream);
+            Assert.Equal(2, saved.Count);
+            Assert.Equal("CT-400", saved[0].toolname);
+            Assert.Equal(new[] { "LineB", "CT-500", "5.3", "SetB", "CalB" }, new[] { saved[1].name, saved[1].toolname, saved[1].firmware, saved[1].settings, saved[1].calibration });
+            device.Close();
+        }
+
         private static bool Verify(string tempMin, string tempMax)
         {
             DiagnosticControl diagnostic = new DiagnosticControl();
-            System.Windows.Forms.Form form = new System.Windows.Forms.Form();
+            Form form = new Form();
             form.Controls.Add(diagnostic);
             form.Show();
             bool ended = false;
