@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -72,22 +74,12 @@ namespace CrimpControlSoftware.Tests
             Calibrate(device, new CalibrationSetClass());
             Point atDefaultSpan = Peak(device);
 
-            using (Timer answer = new Timer())
+            using (Timer steps = TestEnvironment.Steps(delegate (Form dialog)
             {
-                answer.Interval = 200;
-                answer.Tick += delegate
-                {
-                    foreach (Form form in Application.OpenForms)
-                    {
-                        if (form is UserSettingsDialog)
-                        {
-                            ((NumericUpDown)form.Controls.Find("numericXmax", true)[0]).Value = 5;
-                            ((Button)form.Controls.Find("button1", true)[0]).PerformClick();
-                            return;
-                        }
-                    }
-                };
-                answer.Start();
+                ((NumericUpDown)dialog.Controls.Find("numericXmax", true)[0]).Value = 5;
+                ((Button)dialog.Controls.Find("button1", true)[0]).PerformClick();
+            }))
+            {
                 foreach (Control button in device.calibrationControl.Controls.Find("button2", true))
                     if (button.Text == "Display scale...")
                         ((Button)button).PerformClick();
@@ -106,6 +98,77 @@ namespace CrimpControlSoftware.Tests
             // Half the span: the peak about twice as far from the left edge.
             Assert.InRange(atShortSpan.X, 2 * atDefaultSpan.X - 6, 2 * atDefaultSpan.X + 6);
             device.Close();
+        }
+
+        [Fact]
+        public void SetAddedEditedAndSavedInTheSelectorIsTheSetTheCalibrationRunsWith()
+        {
+            DeviceForm device = new DeviceForm();
+            device.Show();
+            device.ReadTool();
+            device.pages.SelectedTab = (TabPage)device.calibrationControl.Parent;
+            bool ended = false;
+            device.calibrationControl.OnCalibrationTestEnd += delegate { ended = true; };
+            using (Timer steps = TestEnvironment.Steps(
+                selector => TestEnvironment.Later(selector, "Add..."), TestEnvironment.Type("Bench"),
+                delegate (Form selector)
+                {
+                    ((NumericUpDown)selector.Controls.Find("Calib_ICut_above", true)[0]).Value = 5;
+                    selector.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+                    selector.AcceptButton.PerformClick();
+                },
+                warning => warning.AcceptButton.PerformClick()))
+            {
+                ((Button)device.calibrationControl.Controls["button1"]).PerformClick();
+                Assert.True(TestEnvironment.Pump(() => ended, 20000));
+            }
+
+            Assert.Equal("Test selected : Bench", device.calibrationControl.Controls["TestName_label"].Text);
+            // The stand-in's first cycle peaks at 21.0 A, and the set adds 5.
+            Assert.Equal("26.0", device.calibrationControl.CalibrationDisjunct);
+            string path = Properties.Settings.Default.parameterPath;
+            CalibrationSetCollection saved;
+            using (FileStream stream = new FileStream(path.Insert(path.IndexOf(".xml", 1), "Calibration"), FileMode.Open))
+                saved = CalibrationSetCollection.LoadFromXML(stream);
+            Assert.Equal("Bench", saved[0].Parameters_Name);
+            Assert.Equal("5", saved[0].calibIDisjAbove);
+            device.Close();
+        }
+
+        [Fact]
+        public void CalibrationDataAndCurveSavedFromTheMenuHoldTheCycle()
+        {
+            MainApplicationForm main = new MainApplicationForm();
+            main.Show();
+            DeviceForm device = (DeviceForm)main.MdiChildren[0];
+            device.ReadTool();
+            Calibrate(device, new CalibrationSetClass());
+            string data = Path.Combine(TestEnvironment.Folder, "data.xml");
+            string curve = Path.Combine(TestEnvironment.Folder, "curve.csv");
+            string image = Path.Combine(TestEnvironment.Folder, "curve.jpg");
+            List<string> seen = new List<string>();
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen, data))
+                TestEnvironment.Click(main, "&Calibration", "Save calibration &data...");
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen, curve))
+                TestEnvironment.Click(main, "&Calibration", "Save calibration curve as &text...");
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen, image))
+                TestEnvironment.Click(main, "&Calibration", "Save calibration curve as &image...");
+
+            CalibrationDataCollection saved;
+            using (FileStream stream = new FileStream(data, FileMode.Open))
+                saved = CalibrationDataCollection.LoadFromXML(stream);
+            Assert.Equal("21.0", saved[0].dataImax);
+            Assert.Equal("12.6", saved[0].dataIuser);
+            // A header, then a row a sample but the last: the peak, then the end-of-cycle drop.
+            string[] rows = File.ReadAllLines(curve);
+            CrimpOscillo scope = (CrimpOscillo)device.calibrationControl.Controls.Find("oscillo", true)[0];
+            Assert.Equal(scope.I.Length, rows.Length);
+            int peak = System.Array.FindIndex(rows, row => row.StartsWith("21;"));
+            Assert.Equal("-15", rows[peak + 1].Split(';')[1]);
+            foreach (string box in new[] { "I", "DI" })
+                using (Image picture = Image.FromFile(Path.Combine(TestEnvironment.Folder, "curve" + box + ".jpg")))
+                    Assert.Equal(scope.Controls.Find("pbWaveOsci", true)[0].Width, picture.Width);
+            main.Close();
         }
 
         [Fact]

@@ -89,15 +89,6 @@ namespace CrimpControlSoftware.Tests
             Assert.Equal("Line 1", factories[0].name);
         }
 
-        private static void Click(MainApplicationForm main, string menu, string item)
-        {
-            foreach (ToolStripMenuItem top in main.MainMenuStrip.Items)
-                if (top.Text == menu)
-                    foreach (ToolStripItem entry in top.DropDownItems)
-                        if (entry.Text == item)
-                            entry.PerformClick();
-        }
-
         [Fact]
         public void MenuTellsOfAMistypedProxyAddressAndShowsTheRepliesToTheSetsSent()
         {
@@ -110,10 +101,10 @@ namespace CrimpControlSoftware.Tests
             List<string> seen = new List<string>();
             using (Timer answer = TestEnvironment.AnswerDialogs(seen))
             {
-                Click(main, "&Database", "&Synchronize");
+                TestEnvironment.Click(main, "&Database", "&Synchronize");
                 Assert.Contains(seen, text => text.Contains("Database Server connection impossible!"));
                 window.netOptions.proxyAddress = "http://127.0.0.1:" + Port;
-                Click(main, "&Database", "Send &local sets");
+                TestEnvironment.Click(main, "&Database", "Send &local sets");
             }
             Assert.Contains(seen, text => text.Contains("Success: added Workshop") && text.Contains("Success: added Std") && text.Contains("Success: added Line 1"));
             main.Close();

@@ -61,54 +61,32 @@ namespace CrimpControlSoftware.Tests
             DeviceForm device = new DeviceForm();
             device.Show();
             device.pages.SelectedTab = (TabPage)device.factoryControl.Parent;
-            string[] names = { "LineA", "LineB" };
-            int added = 0;
-            int step = 0;
-            using (Timer answer = new Timer())
+            Action<Form> edit = delegate (Form selector)
             {
-                answer.Interval = 200;
-                answer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal);
-                    if (dialog == null)
-                        return;
-                    TextBox[] boxes = dialog.Controls.OfType<TextBox>().ToArray();
-                    if (!(dialog is FactoryConfigurationSelector))
-                    {
-                        // The name that Add... asks for.
-                        boxes[0].Text = names[added++];
-                        dialog.AcceptButton.PerformClick();
-                        return;
-                    }
-                    ListBox list = dialog.Controls.OfType<ListBox>().First();
-                    Button add = dialog.Controls.OfType<Button>().First(button => button.Text == "Add...");
-                    switch (step++)
-                    {
-                        case 0:
-                        case 1:
-                            dialog.BeginInvoke((Action)add.PerformClick);
-                            break;
-                        case 2:
-                            boxes[1].Text = "CT-500";
-                            boxes[2].Text = "5.3";
-                            boxes[3].Text = "SetB";
-                            boxes[4].Text = "CalB";
-                            list.SelectedIndex = 0;
-                            break;
-                        case 3:
-                            boxes[1].Text = "CT-400";
-                            list.SelectedIndex = 1;
-                            break;
-                        case 4:
-                            Assert.Equal("CT-500", boxes[1].Text);
-                            dialog.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
-                            dialog.AcceptButton.PerformClick();
-                            break;
-                    }
-                };
-                answer.Start();
+                TextBox[] boxes = selector.Controls.OfType<TextBox>().ToArray();
+                boxes[1].Text = "CT-500";
+                boxes[2].Text = "5.3";
+                boxes[3].Text = "SetB";
+                boxes[4].Text = "CalB";
+                // LineA clicked before Save.
+                selector.Controls.OfType<ListBox>().First().SelectedIndex = 0;
+            };
+            Action<Form> editOther = delegate (Form selector)
+            {
+                selector.Controls.OfType<TextBox>().ToArray()[1].Text = "CT-400";
+                selector.Controls.OfType<ListBox>().First().SelectedIndex = 1;
+            };
+            Action<Form> saveAndChoose = delegate (Form selector)
+            {
+                Assert.Equal("CT-500", selector.Controls.OfType<TextBox>().ToArray()[1].Text);
+                selector.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+                selector.AcceptButton.PerformClick();
+            };
+            using (Timer steps = TestEnvironment.Steps(
+                selector => TestEnvironment.Later(selector, "Add..."), TestEnvironment.Type("LineA"),
+                selector => TestEnvironment.Later(selector, "Add..."), TestEnvironment.Type("LineB"),
+                edit, editOther, saveAndChoose))
                 ((Button)device.factoryControl.Controls["button1"]).PerformClick();
-            }
 
             Assert.Equal("LineB", device.factoryControl.Controls["textBox1"].Text);
             string path = Properties.Settings.Default.parameterPath;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using FTD2XX_NET;
 using Xunit;
@@ -54,9 +55,9 @@ namespace CrimpControlSoftware.Tests
         }
 
         /// <summary>
-        /// Answers with its default button each dialog (message box, warning, file dialog given
-        /// fileName) that opens while the returned timer runs; the texts of the closed ones are
-        /// collected in seen.
+        /// Answers with its default button each dialog (message box, warning, file or folder dialog
+        /// given fileName) that opens while the returned timer runs; the texts of the closed ones
+        /// are collected in seen.
         /// </summary>
         public static Timer AnswerDialogs(System.Collections.Generic.List<string> seen, string fileName = null)
         {
@@ -72,6 +73,11 @@ namespace CrimpControlSoftware.Tests
                         ComboBox name = Find<ComboBox>(form, box => box.DropDownStyle == ComboBoxStyle.DropDown);
                         if (name != null)
                             name.Text = fileName;
+                        // Mono's folder dialog is a form that holds its dialog as owner.
+                        System.Reflection.FieldInfo owner = form.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                        FolderBrowserDialog folder = owner == null ? null : owner.GetValue(form) as FolderBrowserDialog;
+                        if (folder != null)
+                            folder.SelectedPath = fileName;
                         Button yes = Find<Button>(form, button => button.DialogResult == DialogResult.Yes);
                         if (yes != null)
                             yes.PerformClick();
@@ -85,6 +91,59 @@ namespace CrimpControlSoftware.Tests
             };
             timer.Start();
             return timer;
+        }
+
+        /// <summary>
+        /// Runs, while the returned timer runs, one step a tick on the topmost open dialog. A step
+        /// whose click opens another dialog posts it with Later, so the next step can answer it.
+        /// </summary>
+        public static Timer Steps(params Action<Form>[] steps)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            int next = 0;
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal);
+                if (dialog != null && next < steps.Length)
+                    steps[next++](dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Clicks the dialog's button of that text once the current step has returned.
+        /// </summary>
+        public static void Later(Form dialog, string text)
+        {
+            Button button = Find<Button>(dialog, found => found.Text == text);
+            dialog.BeginInvoke((Action)button.PerformClick);
+        }
+
+        /// <summary>
+        /// A step that types text into the dialog's first text box and accepts it, as the name a
+        /// selector's Add... asks for.
+        /// </summary>
+        public static Action<Form> Type(string text)
+        {
+            return delegate (Form dialog)
+            {
+                Find<TextBox>(dialog, box => true).Text = text;
+                dialog.AcceptButton.PerformClick();
+            };
+        }
+
+        /// <summary>
+        /// Clicks item of the main window's menu.
+        /// </summary>
+        public static void Click(MainApplicationForm main, string menu, string item)
+        {
+            foreach (ToolStripMenuItem top in main.MainMenuStrip.Items)
+                if (top.Text == menu)
+                    foreach (ToolStripItem entry in top.DropDownItems)
+                        if (entry.Text == item)
+                            entry.PerformClick();
         }
 
         private static T Find<T>(Control control, Func<T, bool> match) where T : Control
