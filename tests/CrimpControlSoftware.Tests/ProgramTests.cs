@@ -54,7 +54,7 @@ namespace CrimpControlSoftware.Tests
             Assert.Equal(problem, seen.Exists(text => text.Contains("Problem with CrimpControl.ini")));
             Assert.Equal(TestEnvironment.ProgramFolder + "\\Settings.xml", Properties.Settings.Default.parameterPath);
             foreach (string name in files)
-                Assert.True(File.Exists(Path.Combine(TestEnvironment.ProgramFolder, name + ".xml")), name);
+                Assert.StartsWith("<?xml", File.ReadAllText(Path.Combine(TestEnvironment.ProgramFolder, name + ".xml")));
             Assert.Equal(history + "\\History.xml", Properties.Settings.Default.historyPath);
             Assert.True(File.Exists(Path.Combine(history, "History.xml")));
         }
