@@ -40,6 +40,16 @@ namespace CrimpControlSoftware.Tests
         }
 
         /// <summary>
+        /// A set whose run of 3 + 3 s holds the stand-in's cycle of 2.8 s.
+        /// </summary>
+        private static CalibrationSetClass ShortRun()
+        {
+            CalibrationSetClass set = new CalibrationSetClass();
+            set.calibTimeMax = "3";
+            return set;
+        }
+
+        /// <summary>
         /// One calibration cycle on the tool window's page; true when every check passed.
         /// </summary>
         private static bool Calibrate(DeviceForm device, CalibrationSetClass set)
@@ -71,7 +81,7 @@ namespace CrimpControlSoftware.Tests
             device.Show();
             device.ReadTool();
             device.pages.SelectedTab = (TabPage)device.calibrationControl.Parent;
-            Calibrate(device, new CalibrationSetClass());
+            Calibrate(device, ShortRun());
             Point atDefaultSpan = Peak(device);
 
             using (Timer steps = TestEnvironment.Steps(delegate (Form dialog)
@@ -90,7 +100,7 @@ namespace CrimpControlSoftware.Tests
 
             // The stand-in's first cycle again (peak 21.0 A), seen on the first page.
             FTD2XX_NET.SimulatedTool.Reset();
-            Calibrate(device, new CalibrationSetClass());
+            Calibrate(device, ShortRun());
             ((HScrollBar)device.calibrationControl.Controls.Find("hScrollBar1", true)[0]).Value = 0;
             Point atShortSpan = Peak(device);
             // At the same height, within the pen's width.
@@ -114,6 +124,7 @@ namespace CrimpControlSoftware.Tests
                 delegate (Form selector)
                 {
                     ((NumericUpDown)selector.Controls.Find("Calib_ICut_above", true)[0]).Value = 5;
+                    ((NumericUpDown)selector.Controls.Find("Calib_Cycle_Duration_max", true)[0]).Value = 3;
                     selector.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
                     selector.AcceptButton.PerformClick();
                 },
@@ -142,7 +153,7 @@ namespace CrimpControlSoftware.Tests
             main.Show();
             DeviceForm device = (DeviceForm)main.MdiChildren[0];
             device.ReadTool();
-            Calibrate(device, new CalibrationSetClass());
+            Calibrate(device, ShortRun());
             string data = Path.Combine(TestEnvironment.Folder, "data.xml");
             string curve = Path.Combine(TestEnvironment.Folder, "curve.csv");
             string image = Path.Combine(TestEnvironment.Folder, "curve.jpg");
