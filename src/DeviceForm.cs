@@ -239,6 +239,11 @@ namespace CrimpControlSoftware
         {
             string path = Properties.Settings.Default.parameterPath;
             System.Collections.Generic.List<string> replies = new System.Collections.Generic.List<string>();
+            Action<string> reply = delegate (string text)
+            {
+                Logger.log("DeviceForm: " + text);
+                replies.Add(text);
+            };
             SettingsCollection toolSets = (SettingsCollection)client.GetXMLfromSQL("ToolSetCollection");
             using (FileStream stream = new FileStream(path, FileMode.Open))
             {
@@ -247,7 +252,7 @@ namespace CrimpControlSoftware
                     bool held = false;
                     foreach (SettingsClass other in toolSets)
                         held |= other.Parameters_Name == set.Parameters_Name;
-                    replies.Add(held ? client.ToolSetChangeSql(set) : client.ToolSetToSql(set));
+                    reply(held ? client.ToolSetChangeSql(set) : client.ToolSetToSql(set));
                 }
             }
             CalibrationSetCollection calibrationSets = (CalibrationSetCollection)client.GetXMLfromSQL("CalibrationSetCollection");
@@ -258,7 +263,7 @@ namespace CrimpControlSoftware
                     bool held = false;
                     foreach (CalibrationSetClass other in calibrationSets)
                         held |= other.Parameters_Name == set.Parameters_Name;
-                    replies.Add(held ? client.CalibrationSetChangeSql(set) : client.CalibrationSetToSql(set));
+                    reply(held ? client.CalibrationSetChangeSql(set) : client.CalibrationSetToSql(set));
                 }
             }
             FactoryConfigurationCollection factorySets = (FactoryConfigurationCollection)client.GetXMLfromSQL("FactoryConfigurationCollection");
@@ -269,11 +274,9 @@ namespace CrimpControlSoftware
                     bool held = false;
                     foreach (FactoryConfigurationClass other in factorySets)
                         held |= other.name == set.name;
-                    replies.Add(held ? client.FactorySetChangeSql(set) : client.FactorySetToSql(set));
+                    reply(held ? client.FactorySetChangeSql(set) : client.FactorySetToSql(set));
                 }
             }
-            foreach (string reply in replies)
-                Logger.log("DeviceForm: " + reply);
             return String.Join("\r\n", replies.ToArray());
         }
 

@@ -96,7 +96,6 @@ namespace CrimpControlSoftware
             string name = MainApplicationForm.AskText("Factory configurations", "Name of the new configuration:", "");
             if (!String.IsNullOrEmpty(name))
             {
-                FormToConfig();
                 FactoryConfigurationClass config = new FactoryConfigurationClass();
                 config.name = name;
                 configs.Add(config);

@@ -62,6 +62,18 @@ namespace CrimpControlSoftware.Tests
         }
 
         /// <summary>
+        /// A tool window that has read the tool, on its calibration page.
+        /// </summary>
+        private static DeviceForm OpenCalibrationPage()
+        {
+            DeviceForm device = new DeviceForm();
+            device.Show();
+            device.ReadTool();
+            device.pages.SelectedTab = (TabPage)device.calibrationControl.Parent;
+            return device;
+        }
+
+        /// <summary>
         /// The highest point of the current trace (red) in the scope's upper box.
         /// </summary>
         private static Point Peak(DeviceForm device)
@@ -77,10 +89,7 @@ namespace CrimpControlSoftware.Tests
         [Fact]
         public void DisplayScaleIsSavedAndACycleAtAShortSpanKeepsItsPeakHeight()
         {
-            DeviceForm device = new DeviceForm();
-            device.Show();
-            device.ReadTool();
-            device.pages.SelectedTab = (TabPage)device.calibrationControl.Parent;
+            DeviceForm device = OpenCalibrationPage();
             Calibrate(device, ShortRun());
             Point atDefaultSpan = Peak(device);
 
@@ -113,10 +122,7 @@ namespace CrimpControlSoftware.Tests
         [Fact]
         public void SetAddedEditedAndSavedInTheSelectorIsTheSetTheCalibrationRunsWith()
         {
-            DeviceForm device = new DeviceForm();
-            device.Show();
-            device.ReadTool();
-            device.pages.SelectedTab = (TabPage)device.calibrationControl.Parent;
+            DeviceForm device = OpenCalibrationPage();
             bool ended = false;
             device.calibrationControl.OnCalibrationTestEnd += delegate { ended = true; };
             using (Timer steps = TestEnvironment.Steps(
