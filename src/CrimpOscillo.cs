@@ -121,15 +121,26 @@ namespace CrimpControlSoftware
             Bitmap b3 = new Bitmap(this.X, this.Y);
             Bitmap b4 = new Bitmap(this.X, this.Y);
 
+            // The previous run's bitmaps and their Graphics are released.
+            if (Gr != null)
+            {
+                Gr.Dispose();
+                Gr2.Dispose();
+                this.pbWaveOsci.Image.Dispose();
+                this.pbWaveDerived.Image.Dispose();
+            }
+
             this.pbWaveOsci.Image = b3;
             Gr = Graphics.FromImage(this.pbWaveOsci.Image);
-            Gr.DrawImage(new Bitmap(this.X, this.Y), 0, 0, new Rectangle(0, 0, this.X, this.Y), GraphicsUnit.Pixel);
+            using (Bitmap blank = new Bitmap(this.X, this.Y))
+                Gr.DrawImage(blank, 0, 0, new Rectangle(0, 0, this.X, this.Y), GraphicsUnit.Pixel);
             
             CreateGrid(Gr, XI_origin, gain_i, majorTick_i, minorTick_i);
 
             this.pbWaveDerived.Image = b4;
             Gr2 = Graphics.FromImage(this.pbWaveDerived.Image);
-            Gr2.DrawImage(new Bitmap(this.X, this.Y), 0, 0, new Rectangle(0, 0, this.X, this.Y), GraphicsUnit.Pixel);
+            using (Bitmap blank = new Bitmap(this.X, this.Y))
+                Gr2.DrawImage(blank, 0, 0, new Rectangle(0, 0, this.X, this.Y), GraphicsUnit.Pixel);
             
             CreateGrid(Gr2, XdI_origin, gain_di, majorTick_di, minorTick_di);
         }
@@ -175,10 +186,11 @@ namespace CrimpControlSoftware
                 else
                 {
                     DisplaySettingsCollection dispSetCol = new DisplaySettingsCollection();
-                    FileStream fs = new FileStream(file_pathname, FileMode.Open);
-                    dispSetCol = DisplaySettingsCollection.LoadFromXML(fs);
-                    displayOptions = dispSetCol[0];
-                    fs.Close();
+                    using (FileStream fs = new FileStream(file_pathname, FileMode.Open))
+                    {
+                        dispSetCol = DisplaySettingsCollection.LoadFromXML(fs);
+                        displayOptions = dispSetCol[0];
+                    }
                 }
             }
             catch
@@ -310,9 +322,9 @@ namespace CrimpControlSoftware
 
         #region Main scope procedure
         /// <summary>
-        /// Runs on the worker thread and draws the live trace one sample step per 10 ms. It stops
-        /// on cancel, on stop, once timescale seconds have passed, or after timescale * 50 points,
-        /// which is the 50 samples per second rate.
+        /// Runs on the worker thread and has the live trace drawn, one sample step per 10 ms, on the
+        /// UI thread. It stops on cancel, on stop, once timescale seconds have passed, or after
+        /// timescale * 50 points, which is the 50 samples per second rate.
         /// </summary>
         private void OnDisplayDoWork(object sender, DoWorkEventArgs e)
         {
@@ -353,110 +365,117 @@ namespace CrimpControlSoftware
                             {
                                 pointcounter++;
 
-                                // Once the trace passes the width of one page, the next page
-                                // starts. The grid is redrawn, which clears the old trace.
-                                if ((int)(pointcounter / (this.pbWaveOsci.Width * this.gainX)) > a)
+                                // The step is drawn on the UI thread, which owns the boxes and
+                                // paints the bitmaps that Gr and Gr2 draw on.
+                                this.Invoke((MethodInvoker)delegate
                                 {
-                                    a++;
-                                    this.CreateGrid(Gr, this.XI_origin, this.gain_i, this.majorTick_i, this.minorTick_i);
-                                    this.CreateGrid(Gr2, this.XdI_origin, this.gain_di, this.majorTick_di, this.minorTick_di);
-                                }
-
-                                // The previous averaged values become the start of the next
-                                // 1-pixel segment.
-                                temp_i1 = i1;
-                                temp_i2 = i2;
-                                temp_d2i2 = temp_i2off;
-
-                                // Each plotted point is the mean of the last gainX samples, scaled
-                                // to pixels. Until more than gainX samples exist, the values stay
-                                // at 0.
-                                if (pointcounter > this.gainX)
-                                {
-                                    i1 = 0;
-                                    i2 = 0;
-                                    temp_i2off = 0;
-                                    for (int k = 0; k < this.gainX; k++)
+                                    // Once the trace passes the width of one page, the next page
+                                    // starts. The grid is redrawn, which clears the old trace.
+                                    if ((int)(pointcounter / (this.pbWaveOsci.Width * this.gainX)) > a)
                                     {
-                                        i1 += (int)(Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_i);
-                                        i2 += (int)(dImotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
-                                        temp_i2off += (int)(d2Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
+                                        a++;
+                                        this.CreateGrid(Gr, this.XI_origin, this.gain_i, this.majorTick_i, this.minorTick_i);
+                                        this.CreateGrid(Gr2, this.XdI_origin, this.gain_di, this.majorTick_di, this.minorTick_di);
                                     }
 
-                                    i1 = (int)(i1 / Math.Ceiling(this.gainX));
-                                    i2 = (int)(i2 / Math.Ceiling(this.gainX));
-                                    temp_i2off = (int)(temp_i2off / Math.Ceiling(this.gainX));
-                                }
-
-                                // Pixel column within the current page. For example, gainX = 1,
-                                // width 500, pointcounter 620, page a = 1 gives x0 = 120.
-                                x0 = (int)(pointcounter / this.gainX) - a * (this.pbWaveOsci.Width);
-
-                                // pointcounter has been incremented before this test, so it cannot
-                                // be 0 here and the branch never runs.
-                                if (x0 == 0 && pointcounter == 0)
-                                {
+                                    // The previous averaged values become the start of the next
+                                    // 1-pixel segment.
                                     temp_i1 = i1;
                                     temp_i2 = i2;
                                     temp_d2i2 = temp_i2off;
-                                }
 
-                                if (pointcounter > this.gainX)
-                                {
-                                    bool rescale = false;
-
-                                    // When the trace would leave the top of the box, the range is
-                                    // widened around the latest raw sample, in tenths, with 5
-                                    // units of margin. For example, a raw 250 gives i_max = 30.
-                                    // The page is then redrawn at the new scale.
-                                    if (i1 > (this.Y / 2 + this.XI_origin))
+                                    // Each plotted point is the mean of the last gainX samples, scaled
+                                    // to pixels. Until more than gainX samples exist, the values stay
+                                    // at 0.
+                                    if (pointcounter > this.gainX)
                                     {
-                                        this.i_max = Imotor[pointcounter - 1] * 0.1 + 5;
-                                        rescale = true;
+                                        i1 = 0;
+                                        i2 = 0;
+                                        temp_i2off = 0;
+                                        for (int k = 0; k < this.gainX; k++)
+                                        {
+                                            i1 += (int)(Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_i);
+                                            i2 += (int)(dImotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
+                                            temp_i2off += (int)(d2Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
+                                        }
+
+                                        i1 = (int)(i1 / Math.Ceiling(this.gainX));
+                                        i2 = (int)(i2 / Math.Ceiling(this.gainX));
+                                        temp_i2off = (int)(temp_i2off / Math.Ceiling(this.gainX));
                                     }
 
-                                    // The rate box takes its new limit from whichever of the two
-                                    // curves went out of range, and the first curve wins when both
-                                    // did.
-                                    if (i2 > (this.Y / 2 + this.XdI_origin) ||
-                                        temp_i2off > (this.Y / 2 + this.XdI_origin))
+                                    // Pixel column within the current page. For example, gainX = 1,
+                                    // width 500, pointcounter 620, page a = 1 gives x0 = 120.
+                                    x0 = (int)(pointcounter / this.gainX) - a * (this.pbWaveOsci.Width);
+
+                                    // pointcounter has been incremented before this test, so it cannot
+                                    // be 0 here and the branch never runs.
+                                    if (x0 == 0 && pointcounter == 0)
                                     {
-                                        if (i2 > (this.Y / 2 + this.XdI_origin))
-                                            this.di_max = dImotor[pointcounter - 1] * 0.1 + 5;
+                                        temp_i1 = i1;
+                                        temp_i2 = i2;
+                                        temp_d2i2 = temp_i2off;
+                                    }
+
+                                    if (pointcounter > this.gainX)
+                                    {
+                                        bool rescale = false;
+
+                                        // When the trace would leave the top of the box, the range is
+                                        // widened around the latest raw sample, in tenths, with 5
+                                        // units of margin. For example, a raw 250 gives i_max = 30.
+                                        // The page is then redrawn at the new scale.
+                                        if (i1 > (this.Y / 2 + this.XI_origin))
+                                        {
+                                            this.i_max = Imotor[pointcounter - 1] * 0.1 + 5;
+                                            rescale = true;
+                                        }
+
+                                        // The rate box takes its new limit from whichever of the two
+                                        // curves went out of range, and the first curve wins when both
+                                        // did.
+                                        if (i2 > (this.Y / 2 + this.XdI_origin) ||
+                                            temp_i2off > (this.Y / 2 + this.XdI_origin))
+                                        {
+                                            if (i2 > (this.Y / 2 + this.XdI_origin))
+                                                this.di_max = dImotor[pointcounter - 1] * 0.1 + 5;
+                                            else
+                                                this.di_max = d2Imotor[pointcounter - 1] * 0.1 + 5;
+
+                                            rescale = true;
+                                        }
+
+                                        if (i2 < (this.XdI_origin - this.Y / 2) ||
+                                            temp_i2off < (this.XdI_origin - this.Y / 2))
+                                        {
+                                            if (i2 < (this.XdI_origin - this.Y / 2))
+                                                this.di_min = dImotor[pointcounter - 1] * 0.1 - 5;
+                                            else
+                                                this.di_min = d2Imotor[pointcounter - 1] * 0.1 - 5;
+
+                                            rescale = true;
+                                        }
+
+                                        if (rescale)
+                                        {
+                                            // The scroll overload takes a sample index: the first
+                                            // sample of page a.
+                                            this.ReScale();
+                                            this.ReDrawScope((int)(a * this.X * this.gainX));
+                                        }
                                         else
-                                            this.di_max = d2Imotor[pointcounter - 1] * 0.1 + 5;
-
-                                        rescale = true;
+                                        {
+                                            using (Pen pen = new Pen(Color.Red, 2))
+                                                Gr.DrawLine(pen, x0, this.Y / 2 + this.XI_origin - temp_i1, x0 + 1, this.Y / 2 + this.XI_origin - i1);
+                                            using (Pen pen = new Pen(Color.Red, 2))
+                                                Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - temp_i2, x0 + 1, this.Y / 2 + this.XdI_origin - i2);
+                                            using (Pen pen = new Pen(Color.Pink, 2))
+                                                Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - temp_d2i2, x0 + 1, this.Y / 2 + this.XdI_origin - temp_i2off);
+                                        }
                                     }
 
-                                    if (i2 < (this.XdI_origin - this.Y / 2) ||
-                                        temp_i2off < (this.XdI_origin - this.Y / 2))
-                                    {
-                                        if (i2 < (this.XdI_origin - this.Y / 2))
-                                            this.di_min = dImotor[pointcounter - 1] * 0.1 - 5;
-                                        else
-                                            this.di_min = d2Imotor[pointcounter - 1] * 0.1 - 5;
-
-                                        rescale = true;
-                                    }
-
-                                    if (rescale)
-                                    {
-                                        // The scroll overload takes a sample index: the first
-                                        // sample of page a.
-                                        this.ReScale();
-                                        this.ReDrawScope((int)(a * this.X * this.gainX));
-                                    }
-                                    else
-                                    {
-                                        Gr.DrawLine(new Pen(Color.Red, 2), x0, this.Y / 2 + this.XI_origin - temp_i1, x0 + 1, this.Y / 2 + this.XI_origin - i1);
-                                        Gr2.DrawLine(new Pen(Color.Red, 2), x0, this.Y / 2 + this.XdI_origin - temp_i2, x0 + 1, this.Y / 2 + this.XdI_origin - i2);
-                                        Gr2.DrawLine(new Pen(Color.Pink, 2), x0, this.Y / 2 + this.XdI_origin - temp_d2i2, x0 + 1, this.Y / 2 + this.XdI_origin - temp_i2off);
-                                    }
-                                }
-
-                                // Refresh is called from the worker thread here.
-                                this.Refresh();
+                                    this.Refresh();
+                                });
                             }
                             catch
                             {
@@ -498,16 +517,20 @@ namespace CrimpControlSoftware
             int y = (int)(this.dataIuser * 1f * this.gain_i);
             int y2 = (int)(this.dataD2Iuser * 1f * this.gain_di);
 
-            Gr.DrawLine(new Pen(Color.Yellow, 2), 0, this.Y / 2 + this.XI_origin - y, this.X, this.Y / 2 + this.XI_origin - y);
-            Gr2.DrawLine(new Pen(Color.Yellow, 2), 0, this.Y / 2 + this.XdI_origin - y2, this.X, this.Y / 2 + this.XdI_origin - y2);
+            using (Pen pen = new Pen(Color.Yellow, 2))
+                Gr.DrawLine(pen, 0, this.Y / 2 + this.XI_origin - y, this.X, this.Y / 2 + this.XI_origin - y);
+            using (Pen pen = new Pen(Color.Yellow, 2))
+                Gr2.DrawLine(pen, 0, this.Y / 2 + this.XdI_origin - y2, this.X, this.Y / 2 + this.XdI_origin - y2);
 
             // The blue marker is placed on the last page, the same one ReDrawScope() shows. It
             // only lands inside the box when the cycle end falls on that page.
             int a = (int)(Imotor.Count / (this.X * this.gainX));
             int x0 = (int)(this.dataCycleN / this.gainX) - a * (this.X);
 
-            Gr.DrawLine(new Pen(Color.Blue, 0.5f), x0, 0, x0, this.pbWaveOsci.Height);
-            Gr2.DrawLine(new Pen(Color.Blue, 0.5f), x0, 0, x0, this.pbWaveDerived.Height);
+            using (Pen pen = new Pen(Color.Blue, 0.5f))
+                Gr.DrawLine(pen, x0, 0, x0, this.pbWaveOsci.Height);
+            using (Pen pen = new Pen(Color.Blue, 0.5f))
+                Gr2.DrawLine(pen, x0, 0, x0, this.pbWaveDerived.Height);
 
             // get temperature
             this.datatype = 1;
@@ -640,7 +663,8 @@ namespace CrimpControlSoftware
         /// <summary>
         /// Clears the box and draws the grid. Vertical lines are placed every 50 * tick samples,
         /// which is tick seconds, converted to pixels by gainX. Horizontal lines are placed at
-        /// offsets from the signal zero, every 10 * tick * gain pixels, which is tick units.
+        /// offsets from the signal zero, every 10 * tick * gain pixels, which is tick units. A tick
+        /// spacing below one pixel draws no lines.
         /// </summary>
         private void CreateGrid(Graphics gfx, int origin, double gain, double majortick, double minortick)
         {
@@ -648,12 +672,14 @@ namespace CrimpControlSoftware
             
             for (double i = 0; i < this.X * this.gainX; i += 50 * this.minorTickX)
             {
-                gfx.DrawLine(new Pen(Color.Gray, 1), (float)(i / this.gainX), 0, (float)(i / this.gainX), this.Y);
+                using (Pen pen = new Pen(Color.Gray, 1))
+                    gfx.DrawLine(pen, (float)(i / this.gainX), 0, (float)(i / this.gainX), this.Y);
             }
             
             for (double j = 0; j < this.X * this.gainX; j += 50 * this.majorTickX)
             {
-                gfx.DrawLine(new Pen(Color.DarkGreen, 1), (float)(j / this.gainX), 0, (float)(j / this.gainX), this.Y);
+                using (Pen pen = new Pen(Color.DarkGreen, 1))
+                    gfx.DrawLine(pen, (float)(j / this.gainX), 0, (float)(j / this.gainX), this.Y);
             }          
             
 			for (double k = -this.Y / 2 ; k < this.Y / 2; k++)
@@ -662,16 +688,19 @@ namespace CrimpControlSoftware
                 // lines.
                 if (k == -origin)
                 {
-                    gfx.DrawLine(new Pen(Color.LightGray, 1), 0, this.Y / 2f - (float)k, this.X, this.Y / 2f - (float)k);
+                    using (Pen pen = new Pen(Color.LightGray, 1))
+                        gfx.DrawLine(pen, 0, this.Y / 2f - (float)k, this.X, this.Y / 2f - (float)k);
                     continue;
                 }
-				else if (((int)(k + origin) % (int)(10 * majortick * gain)) == 0)
+				else if ((int)(10 * majortick * gain) > 0 && ((int)(k + origin) % (int)(10 * majortick * gain)) == 0)
                 {
-                    gfx.DrawLine(new Pen(Color.DarkGreen, 1), 0, this.Y / 2f - (float)k, this.X, this.Y / 2f - (float)k);
+                    using (Pen pen = new Pen(Color.DarkGreen, 1))
+                        gfx.DrawLine(pen, 0, this.Y / 2f - (float)k, this.X, this.Y / 2f - (float)k);
                     continue;
                 }
-				else if (((int)(k + origin) % (int)(10 * minortick * gain)) == 0)
-                    gfx.DrawLine(new Pen(Color.Gray, 0.2f), 0, this.Y / 2f - (float)k, this.X, this.Y / 2f - (float)k);
+				else if ((int)(10 * minortick * gain) > 0 && ((int)(k + origin) % (int)(10 * minortick * gain)) == 0)
+                    using (Pen pen = new Pen(Color.Gray, 0.2f))
+                        gfx.DrawLine(pen, 0, this.Y / 2f - (float)k, this.X, this.Y / 2f - (float)k);
             }
         }
 
@@ -729,9 +758,12 @@ namespace CrimpControlSoftware
 
                         int x0 = (int)(pointcounter / this.gainX) - a * (this.pbWaveOsci.Width);
 
-                        Gr.DrawLine(new Pen(Color.Red, 2), x0, this.Y / 2 + this.XI_origin - yi1b, x0 + 1, this.Y / 2 + this.XI_origin - yi1);
-                        Gr2.DrawLine(new Pen(Color.Red, 2), x0, this.Y / 2 + this.XdI_origin - yi2b, x0 + 1, this.Y / 2 + this.XdI_origin - yi2);
-                        Gr2.DrawLine(new Pen(Color.Pink, 2), x0, this.Y / 2 + this.XdI_origin - d2yi2a, x0 + 1, this.Y / 2 + this.XdI_origin - d2yi2);
+                        using (Pen pen = new Pen(Color.Red, 2))
+                            Gr.DrawLine(pen, x0, this.Y / 2 + this.XI_origin - yi1b, x0 + 1, this.Y / 2 + this.XI_origin - yi1);
+                        using (Pen pen = new Pen(Color.Red, 2))
+                            Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - yi2b, x0 + 1, this.Y / 2 + this.XdI_origin - yi2);
+                        using (Pen pen = new Pen(Color.Pink, 2))
+                            Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - d2yi2a, x0 + 1, this.Y / 2 + this.XdI_origin - d2yi2);
                     }
                     catch { }
                 }
@@ -800,9 +832,12 @@ namespace CrimpControlSoftware
                         // at the left edge, unlike the page-aligned live view.
                         int x0 = (int)((pointcounter - j) / this.gainX);
 
-                        Gr.DrawLine(new Pen(Color.Red, 2), x0, this.Y / 2 + this.XI_origin - yi1b, x0 + 1, this.Y / 2 + this.XI_origin - yi1);
-                        Gr2.DrawLine(new Pen(Color.Red, 2), x0, this.Y / 2 + this.XdI_origin - yi2b, x0 + 1, this.Y / 2 + this.XdI_origin - yi2);
-                        Gr2.DrawLine(new Pen(Color.Pink, 2), x0, this.Y / 2 + this.XdI_origin - d2yi2a, x0 + 1, this.Y / 2 + this.XdI_origin - d2yi2);
+                        using (Pen pen = new Pen(Color.Red, 2))
+                            Gr.DrawLine(pen, x0, this.Y / 2 + this.XI_origin - yi1b, x0 + 1, this.Y / 2 + this.XI_origin - yi1);
+                        using (Pen pen = new Pen(Color.Red, 2))
+                            Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - yi2b, x0 + 1, this.Y / 2 + this.XdI_origin - yi2);
+                        using (Pen pen = new Pen(Color.Pink, 2))
+                            Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - d2yi2a, x0 + 1, this.Y / 2 + this.XdI_origin - d2yi2);
                     }
                     catch { }
                 }
@@ -907,15 +942,14 @@ namespace CrimpControlSoftware
 
                     ClearGraphics();
 
-                    // The port is flushed after "G", and the lists are made new before the worker
-                    // starts. DataReceived may already be adding to them, so this order decides
-                    // which samples are kept.
-                    this.serialPort1.Write("G");
-                    this.isStarted = true;
-                    this.serialPort1.ReadExisting();
+                    // The lists are made new before "G", so DataReceived adds every sample of
+                    // this run to them. The port is flushed right after "G".
                     this.Imotor = new List<int>();
                     this.dImotor = new List<int>();
                     this.d2Imotor = new List<int>();
+                    this.serialPort1.Write("G");
+                    this.isStarted = true;
+                    this.serialPort1.ReadExisting();
                     this.backgroundWorker1.RunWorkerAsync();
                 }
                 else
@@ -1097,14 +1131,21 @@ namespace CrimpControlSoftware
         /// <summary>
         /// Takes snapshots of the lists, then finds the cycle end in steps: the current threshold
         /// as ratioI percent of the peak, the rate's turn back up after its peak, the first
-        /// crossing of the threshold after that, and the next fall of the rate. The empty-recording
-        /// case throws on I[Ximax].
+        /// crossing of the threshold after that, and the next fall of the rate. A recording with
+        /// no sample gives 0 for every figure.
         /// </summary>
         public void ComputeData()
         {
             this.I = this.get_Imotor();
             this.dI = this.get_DImotor();
             this.d2I = this.get_D2Imotor();
+
+            if (this.I.Length == 0)
+            {
+                this.dataImax = this.dataImean = this.dataIuser = this.dataDImax = 0;
+                this.dataD2Imin = this.dataD2Iuser = this.dataDIuser = this.dataCycleN = 0;
+                return;
+            }
 
             int Ximax = GetXImax();
             int Imean = 0;
@@ -1147,8 +1188,8 @@ namespace CrimpControlSoftware
             // The extension is cut at the last dot, so a filename without a dot makes Substring
             // throw. Two files are written, with "I.jpg" and "DI.jpg" added to the base name.
             string filenoext = filename.Substring(0, filename.LastIndexOf("."));
-            pbWaveOsci.Image.Save(filenoext + "I.jpg");
-            pbWaveDerived.Image.Save(filenoext + "DI.jpg");
+            pbWaveOsci.Image.Save(filenoext + "I.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+            pbWaveDerived.Image.Save(filenoext + "DI.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
         }
 
         /// <summary>

@@ -175,7 +175,8 @@ namespace CrimpControlSoftware
                             {
                                 m = val;
                             }
-                            Gr.DrawLine(new Pen(Color.Red, 2), idx1, (pbWaveOsci.Height - (m)), idx1 + 1, (pbWaveOsci.Height - (val)));
+                            using (Pen pen = new Pen(Color.Red, 2))
+                                Gr.DrawLine(pen, idx1, (pbWaveOsci.Height - (m)), idx1 + 1, (pbWaveOsci.Height - (val)));
                             m = val;
                         }
                         catch
@@ -261,7 +262,8 @@ namespace CrimpControlSoftware
                         {
                             m = val;
                         }
-                        Gr.DrawLine(new Pen(Color.Red, 2), idx1, (pbWaveOsci.Height - (m)), idx1 + 1, (pbWaveOsci.Height - (val)));
+                        using (Pen pen = new Pen(Color.Red, 2))
+                            Gr.DrawLine(pen, idx1, (pbWaveOsci.Height - (m)), idx1 + 1, (pbWaveOsci.Height - (val)));
                         m = val;
                     }
                 }
@@ -283,9 +285,10 @@ namespace CrimpControlSoftware
                 try
                 {
                     string str = serialPort1.ReadLine();
-                    valstr += str + "\r\n";
 
                     int dataval = Convert.ToInt32(str.Substring(0, str.IndexOf(";")), 16);
+                    // Only a line that parses is kept, so valstr holds valcounter lines.
+                    valstr += str + "\r\n";
                     // Ignores the first 40 samples so the start-up current can't end the cycle. It
                     // stops only if the derivative field is also between 1 and 49.
                     if (endByValue && valcounter >= 40 && dataval >= endValue)
@@ -347,7 +350,8 @@ namespace CrimpControlSoftware
                 // second.
                 if (((idx1 + start) % 50) == 0)
                 {
-                    gfx.DrawLine(new Pen(Color.Gray, 1.0F), idx1, 0, idx1, height);
+                    using (Pen pen = new Pen(Color.Gray, 1.0F))
+                        gfx.DrawLine(pen, idx1, 0, idx1, height);
                 }
             }
 
@@ -358,11 +362,13 @@ namespace CrimpControlSoftware
                 // lines thin out as gain halves.
                 if ((idx2 % (100 * (gain))) == 0)
                 {
-                    gfx.DrawLine(new Pen(Color.Gray, 1.0F), 0, (height - idx2), width, (height - idx2));
+                    using (Pen pen = new Pen(Color.Gray, 1.0F))
+                        gfx.DrawLine(pen, 0, (height - idx2), width, (height - idx2));
                 }
                 else if ((idx2 % (10 * (gain))) == 0)
                 {
-                    gfx.DrawLine(new Pen(Color.DarkGreen, 0.2F), 0, (height - idx2), width, (height - idx2));
+                    using (Pen pen = new Pen(Color.DarkGreen, 0.2F))
+                        gfx.DrawLine(pen, 0, (height - idx2), width, (height - idx2));
                 }
             }
         }
@@ -689,7 +695,7 @@ namespace CrimpControlSoftware
             // Replaces the extension with "I.jpg", for example "run.xml" becomes "runI.jpg". A
             // name without '.' makes Substring throw.
             string imagefile = filename.Substring(0, filename.LastIndexOf("."));
-            pbWaveOsci.Image.Save(imagefile + "I" + ".jpg");
+            pbWaveOsci.Image.Save(imagefile + "I" + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
         }
 
         private void onMouseMove(object sender, MouseEventArgs e)

@@ -23,9 +23,12 @@ namespace CrimpControlSoftware.Tests
             form.Show();
             bool ended = false;
             scope.OnCycleEnd += delegate { ended = true; };
+            // The trace is drawn by the thread that owns the scope's boxes.
+            Control.CheckForIllegalCrossThreadCalls = true;
 
             scope.RunScope(3, 60, 60, 60);
             Assert.True(TestEnvironment.Pump(() => ended, 15000));
+            Control.CheckForIllegalCrossThreadCalls = false;
 
             // The stand-in's first cycle: peak 21.0 A, motor-start dI 15.0 A/s, end at sample 140.
             Assert.Equal(210, scope.dataImax);
@@ -36,6 +39,27 @@ namespace CrimpControlSoftware.Tests
             Assert.Equal(20, scope.dataTemperatue);
             // The end-of-cycle drop, -15.0 A/s, read as a negative two's complement value.
             Assert.Equal(-150, scope.dImotor[140]);
+            form.Close();
+        }
+
+        [Fact]
+        public void RunThatReceivesNoSampleEndsWithEveryFigureAtZero()
+        {
+            CrimpOscillo scope = new CrimpOscillo();
+            System.Windows.Forms.Form form = new System.Windows.Forms.Form();
+            form.Controls.Add(scope);
+            form.Show();
+            bool ended = false;
+            scope.OnCycleEnd += delegate { ended = true; };
+
+            scope.RunScope(1, 60, 60, 60);
+            // The tool's stream stops before its first sample.
+            FTD2XX_NET.SimulatedTool.Reset();
+            Assert.True(TestEnvironment.Pump(() => ended, 15000));
+
+            Assert.Empty(scope.I);
+            Assert.Equal(0, scope.dataImax);
+            Assert.Equal(0, scope.dataCycleN);
             form.Close();
         }
 
@@ -116,6 +140,27 @@ namespace CrimpControlSoftware.Tests
             Assert.InRange(atShortSpan.Y, atDefaultSpan.Y - 1, atDefaultSpan.Y + 1);
             // Half the span: the peak about twice as far from the left edge.
             Assert.InRange(atShortSpan.X, 2 * atDefaultSpan.X - 6, 2 * atDefaultSpan.X + 6);
+            device.Close();
+        }
+
+        [Fact]
+        public void DisplayScaleWithTicksCloserThanAPixelRedrawsTheScope()
+        {
+            DeviceForm device = OpenCalibrationPage();
+            // 0 to 50 A at half a pixel per count: the 0.1 A ticks are 0.5 pixels apart.
+            using (Timer steps = TestEnvironment.Steps(delegate (Form dialog)
+            {
+                ((NumericUpDown)dialog.Controls.Find("numericImin", true)[0]).Value = 0;
+                ((NumericUpDown)dialog.Controls.Find("numericImax", true)[0]).Value = 50;
+                ((NumericUpDown)dialog.Controls.Find("numericTickImin", true)[0]).Value = 0.1m;
+                ((Button)dialog.Controls.Find("button1", true)[0]).PerformClick();
+            }))
+            {
+                foreach (Control button in device.calibrationControl.Controls.Find("button2", true))
+                    if (button.Text == "Display scale...")
+                        ((Button)button).PerformClick();
+            }
+            Assert.Contains("<imax>500</imax>", File.ReadAllText(Path.Combine(TestEnvironment.ProgramFolder, "DisplaySettings.xml")));
             device.Close();
         }
 
