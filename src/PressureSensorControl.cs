@@ -393,13 +393,13 @@ namespace CrimpControlSoftware
 
 
                             // The loop scans for the first character that parses as a digit. It
-                            // stops before the last five positions so that Substring(i - 1, 5)
-                            // stays inside the string. The value returned is the five characters
-                            // starting at that digit.
+                            // stops at the start of the last five positions so that
+                            // Substring(i - 1, 5) stays inside the string. The value returned is
+                            // the five characters starting at that digit.
                             bool b = false;
                             int i = 0;
                             int result = 0;
-                            while ((b == false) && (i < (strValue.Length - 5)))
+                            while ((b == false) && (i <= (strValue.Length - 5)))
                             {
                                 b = int.TryParse(strValue.Substring(i++, 1), out result);
                             }

@@ -97,6 +97,7 @@ namespace CrimpControlSoftware
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
                 {
+                    myFtdiDevice.Close();
                     Logger.log("USBManager: error GetCOMPort in getSerialPort");
                     return ("Failed to get device list (error " + ftStatus.ToString() + ")");
                 }
@@ -113,10 +114,10 @@ namespace CrimpControlSoftware
 
 
         /// <summary>
-        /// Looks for the tool. If the first lookup throws, it polls again every 200 ms for up to
-        /// 100 tries, about 20 seconds, while showing a progress dialog. When no port is found it
-        /// shows a message in the language from the settings. This method returns nothing; callers
-        /// call getSerialPort again afterwards.
+        /// Looks for the tool. If the first lookup finds no port or throws, it polls again every
+        /// 200 ms for up to 100 tries, about 20 seconds, while showing a progress dialog. When no
+        /// port is found it shows a message in the language from the settings. This method returns
+        /// nothing; callers call getSerialPort again afterwards.
         /// </summary>
         public void WaitPort() {
 
@@ -135,7 +136,7 @@ namespace CrimpControlSoftware
             }
 
             // if FTDI not found, try to wait for the port to be detected during 20 seconds
-            if (detectedPort=="")
+            if (detectedPort.Equals("") || detectedPort.Contains("Failed"))
             {
                 ProgressForm progressForm = new ProgressForm();
 
@@ -281,6 +282,7 @@ namespace CrimpControlSoftware
                 ftStatus = myFtdiDevice.GetSerialNumber(out serial);
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
                 {
+                    myFtdiDevice.Close();
                     return ("Failed to get device list (error " + ftStatus.ToString() + ")");
 
                 }
@@ -349,6 +351,7 @@ namespace CrimpControlSoftware
                 ftStatus = myFtdiDevice.GetDescription(ref description);
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
                 {
+                    myFtdiDevice.Close();
                     return ("Failed to get device list (error " + ftStatus.ToString() + ")");
 
                 }
@@ -629,6 +632,7 @@ namespace CrimpControlSoftware
                 }
             }
 
+            myFtdiDevice.Close();
             return ("OK");
         }
 

@@ -61,11 +61,16 @@ namespace CrimpControlSoftware {
         }
 
         /// <summary>
-        /// Returns the value of the last registry entry whose name contains "VCP". If any such port
-        /// cannot be opened, it returns "" at once, even if an earlier port was fine.
+        /// Returns the value of the last registry entry whose name contains "VCP", or "" when the
+        /// registry lists no serial port. If any such port cannot be opened, it returns "" at once,
+        /// even if an earlier port was fine.
         /// </summary>
         public string getSerialPort() {
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("HARDWARE\\DEVICEMAP\\SERIALCOMM");
+            // A machine with no serial port has no such key.
+            if (rk == null) {
+                return "";
+            }
             string[] ss = rk.GetValueNames();
             string portname = "";
 
@@ -85,11 +90,13 @@ namespace CrimpControlSoftware {
                     }
                     catch {
                         Logger.log("USBManagerFactory: error checking port " + s + " in getSerialPort");
+                        rk.Close();
                         return "";
                     }
                 }
             }
 
+            rk.Close();
             return portname;
         }
 
@@ -188,6 +195,7 @@ namespace CrimpControlSoftware {
             // "" when no free VCP port exists.
             if (!getSerialPort().Equals("")) {
                 SerialPort port = new SerialPort(getSerialPort(), baudrate, Parity.None, 8, StopBits.One);
+                port.ReadTimeout = 1000;
 
                 try {
                     port.Open();
@@ -196,20 +204,21 @@ namespace CrimpControlSoftware {
                     string readBuffer = "";
                     int i = 0;
                     // The replies are appended one char at a time and must form exactly "OK". Any
-                    // other leading char means the loop runs all 30 tries and still returns true.
+                    // other leading char means the loop runs all 30 tries and the switch failed.
                     while ( !readBuffer.Equals("OK") && i++ < 30) {
                         port.Write("M");
                         System.Threading.Thread.Sleep(100);
-                        // ReadChar blocks until a byte arrives. A read failure goes to the catch
-                        // and yields false.
+                        // ReadChar waits up to ReadTimeout for a byte. A read failure or a tool
+                        // that does not answer goes to the catch and yields false.
                         readBuffer += (char)port.ReadChar();
                     }
 
                     port.Close();
+                    return readBuffer.Equals("OK");
                 } catch {
+                    port.Close();
                     return false;
                 }
-                return true;
             }
             return false;
         }
@@ -253,15 +262,9 @@ namespace CrimpControlSoftware {
             }
 
             if (deviceList[0].Type == FTD2XX_NET.FTDI.FT_DEVICE.FT_DEVICE_232R) {
-                // These busy loops stand in for the Sleep pauses used in SwitchToFlashMode. Their
-                // length depends on CPU speed rather than a fixed time.
-                int cycle=0;
-                int wait = 0;
-                for (; cycle++ < 10000; ) {
-                    for (; wait++ < 10000; ) {
-                        ;
-                    }
-                }
+                // The same pauses as in SwitchToFlashMode: each CBUS level is held 100 ms before
+                // the next write.
+                System.Threading.Thread.Sleep(100);
                 
                 ftStatus = ftdi.SetBitMode(0xFF, 0x20);
 
@@ -271,12 +274,7 @@ namespace CrimpControlSoftware {
                     return "Failed to set BitBang CBUS (error " + ftStatus.ToString() + ")";
                 }
 
-                cycle=wait = 0;
-                for (; cycle++ < 10000; ) {
-                    for (; wait++ < 10000; ) {
-                        ;
-                    }
-                }
+                System.Threading.Thread.Sleep(100);
                 // The reset sequence passes through 0xF8 where flash mode uses 0xF2. Both start
                 // from 0xFF and end at 0xF0.
                 ftStatus = ftdi.SetBitMode(0xF8, 0x20);
@@ -287,12 +285,7 @@ namespace CrimpControlSoftware {
                     return "Failed to set BitBang CBUS (error " + ftStatus.ToString() + ")";
                 }
 
-                cycle = wait = 0;
-                for (; cycle++ < 10000; ) {
-                    for (; wait++ < 10000; ) {
-                        ;
-                    }
-                }
+                System.Threading.Thread.Sleep(100);
                 ftStatus = ftdi.SetBitMode(0xF0, 0x20);
 
                 if (ftStatus != FTD2XX_NET.FTDI.FT_STATUS.FT_OK) {

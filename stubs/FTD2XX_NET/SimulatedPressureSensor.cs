@@ -4,7 +4,7 @@
 // 'm' mean mode (the mode at power-up). A reading, sent 100 ms after 'k', is
 // "\x02 ddd.d bar SIM-PS100\r\n": in peak mode the highest pressure of the last cycle the tool
 // streamed (SimulatedTool.PeakPressure), in mean mode the pressure the tool holds now
-// (SimulatedTool.Pressure).
+// (SimulatedTool.Pressure). A test may have it send another text in place of each reading (Reply).
 
 using System;
 using System.Globalization;
@@ -26,10 +26,21 @@ namespace FTD2XX_NET
         private static readonly object sync = new object();
         private static bool peakMode;
         private static int keys;
+        private static string reply;
 
         public static bool PeakMode
         {
             get { lock (sync) return peakMode; }
+        }
+
+        /// <summary>
+        /// null: the sensor sends its reading; else the text it sends in place of each reading, as
+        /// a sensor that words it otherwise does. Reset gives null back.
+        /// </summary>
+        public static string Reply
+        {
+            get { lock (sync) return reply; }
+            set { lock (sync) reply = value; }
         }
 
         public static void Reset()
@@ -38,6 +49,7 @@ namespace FTD2XX_NET
             {
                 peakMode = false;
                 keys = 0;
+                reply = null;
             }
         }
 
@@ -91,7 +103,7 @@ namespace FTD2XX_NET
                         if (pending[0] == '\x02' && pending[1] == '\0')
                         {
                             if (Command(pending[2]))
-                                Send(Reading(), ReplyMs);
+                                Send(Reply ?? Reading(), ReplyMs);
                             pending = pending.Substring(3);
                         }
                         else

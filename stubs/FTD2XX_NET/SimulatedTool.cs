@@ -4,8 +4,9 @@
 // FTDI.Write/Read it answers "R " (the frame), "C " (the live counter, 5 digits), "S " (clears the
 // history, "DONE"), "E " (clears the live counter, "DONE"), "W" + 105 characters (the new frame; the
 // live counter is cleared) and "H " (the history, one "crimp number;0 or 1\n" a cycle). On its
-// virtual COM port (ComPort) it answers "M" with "OK", streams one crimp cycle on "G" until "T",
-// answers " A " with the temperature line "001D\n" (20 degrees) and takes " D ".
+// virtual COM port (ComPort) it answers "M" with "OK" (MaintenanceAnswer), streams one crimp
+// cycle on "G" until "T", answers " A " with the temperature line "001D\n" (20 degrees) and
+// takes " D ".
 // CRIMP_TOOL_UNPLUGGED=1 in the environment unplugs it (no device, no COM port).
 //
 // The cycle, one line "IIII;DDDD\n" every 20 ms, the first 60 ms after "G" (I: motor current in
@@ -91,6 +92,7 @@ namespace FTD2XX_NET
         private static StringBuilder frameIn;
         private static int cbus;
         private static bool inBootMode;
+        private static string maintenanceAnswer;
 
         // the cycle being streamed (streamer is null when none is)
         private static Link streamer;
@@ -152,6 +154,16 @@ namespace FTD2XX_NET
         {
             get { lock (sync) return description; }
             internal set { lock (sync) description = value; }
+        }
+
+        /// <summary>
+        /// What the tool answers each "M" with on its virtual COM port: "OK", or for a test another
+        /// text or "" (no answer). Reset gives "OK" back.
+        /// </summary>
+        public static string MaintenanceAnswer
+        {
+            get { lock (sync) return maintenanceAnswer; }
+            set { lock (sync) maintenanceAnswer = value; }
         }
 
         /// <summary>
@@ -229,6 +241,7 @@ namespace FTD2XX_NET
                 frameIn = null;
                 cbus = 0;
                 inBootMode = false;
+                maintenanceAnswer = "OK";
                 streamer = null;
                 generation++;
                 pressure = 0;
@@ -535,8 +548,8 @@ namespace FTD2XX_NET
                 }
                 foreach (char ch in data)
                 {
-                    if (ch == 'M')
-                        Send("OK", 5);
+                    if (ch == 'M' && MaintenanceAnswer.Length > 0)
+                        Send(MaintenanceAnswer, 5);
                     else if (ch == 'G')
                     {
                         int gen = StartStream(this);

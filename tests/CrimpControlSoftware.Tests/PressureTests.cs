@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Reflection;
+using FTD2XX_NET;
 using Xunit;
 
 namespace CrimpControlSoftware.Tests
@@ -65,6 +67,24 @@ namespace CrimpControlSoftware.Tests
             Assert.Contains("connected is diffiérent from the one defined (PS-OTHER)", seen[0]);
             Assert.False(device.pressureSensorControl.IsSensorOpen());
             device.Close();
+        }
+
+        [Fact]
+        public void ReadingWithItsValueInTheLastFiveCharactersIsRead()
+        {
+            PressureSensorControl page = new PressureSensorControl();
+            MethodInfo readValue = typeof(PressureSensorControl).GetMethod("ReadValue", BindingFlags.Instance | BindingFlags.NonPublic);
+            List<string> seen = new List<string>();
+            Assert.True(page.OpenSensorPort());
+            using (System.Windows.Forms.Timer answer = TestEnvironment.AnswerDialogs(seen))
+            {
+                SimulatedPressureSensor.Reply = "012.5";
+                Assert.Equal(12.5, (double)readValue.Invoke(page, null));
+                SimulatedPressureSensor.Reply = "\x02 012.5";
+                Assert.Equal(12.5, (double)readValue.Invoke(page, null));
+            }
+            page.CloseSensorPort();
+            Assert.Empty(seen);
         }
     }
 }

@@ -1,6 +1,11 @@
 extern alias program;
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
+using FTD2XX_NET;
 using Xunit;
 
 namespace CrimpControlSoftware.Tests
@@ -82,6 +87,58 @@ namespace CrimpControlSoftware.Tests
             USBManagerFactory factory = new USBManagerFactory();
             Assert.Equal("COM7", factory.getSerialPort());
             Assert.True(factory.SwitchToMaintenanceMode());
+        }
+
+        [Fact]
+        public void MaintenanceModeFailsUnlessTheToolAnswersOKAndLeavesThePortFree()
+        {
+            USBManagerFactory factory = new USBManagerFactory();
+            SimulatedTool.MaintenanceAnswer = "NO";
+            Assert.False(factory.SwitchToMaintenanceMode());
+
+            // A tool that does not answer at all.
+            SimulatedTool.MaintenanceAnswer = "";
+            Task<bool> silent = Task.Run(() => factory.SwitchToMaintenanceMode());
+            Assert.True(silent.Wait(10000));
+            Assert.False(silent.Result);
+
+            SimulatedTool.MaintenanceAnswer = "OK";
+            Assert.True(factory.SwitchToMaintenanceMode());
+        }
+
+        [Fact]
+        public void ResetPausesBeforeEachCbusWriteAsTheSwitchToFlashModeDoes()
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.Equal("OK", new USBManagerFactory().ResetDevice());
+            Assert.True(watch.ElapsedMilliseconds >= 300);
+            Assert.False(SimulatedTool.InBootMode);
+        }
+
+        [Fact]
+        public void MachineWithoutSerialPortsHasNoToolPort()
+        {
+            // Mono reads MONO_REGISTRY_PATH once a domain: a new domain sees this empty registry.
+            string registry = Path.Combine(TestEnvironment.Folder, "registry");
+            Directory.CreateDirectory(registry);
+            string kept = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+            AppDomain domain = AppDomain.CreateDomain("no serial ports", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(LookForTheToolPort);
+                Assert.Equal("", domain.GetData("port"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", kept);
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void LookForTheToolPort()
+        {
+            AppDomain.CurrentDomain.SetData("port", new USBManagerFactory().getSerialPort());
         }
 
         [Fact]
