@@ -262,9 +262,16 @@ namespace CrimpControlSoftware {
             }
 
             if (deviceList[0].Type == FTD2XX_NET.FTDI.FT_DEVICE.FT_DEVICE_232R) {
-                // The same pauses as in SwitchToFlashMode: each CBUS level is held 100 ms before
-                // the next write.
-                System.Threading.Thread.Sleep(100);
+                // These busy loops stand in for the Sleep pauses used in SwitchToFlashMode. Their
+                // length depends on CPU speed rather than a fixed time. The inner counter starts
+                // again on each outer pass.
+                int cycle=0;
+                int wait = 0;
+                for (; cycle++ < 10000; ) {
+                    for (wait = 0; wait++ < 10000; ) {
+                        ;
+                    }
+                }
                 
                 ftStatus = ftdi.SetBitMode(0xFF, 0x20);
 
@@ -274,7 +281,12 @@ namespace CrimpControlSoftware {
                     return "Failed to set BitBang CBUS (error " + ftStatus.ToString() + ")";
                 }
 
-                System.Threading.Thread.Sleep(100);
+                cycle=wait = 0;
+                for (; cycle++ < 10000; ) {
+                    for (wait = 0; wait++ < 10000; ) {
+                        ;
+                    }
+                }
                 // The reset sequence passes through 0xF8 where flash mode uses 0xF2. Both start
                 // from 0xFF and end at 0xF0.
                 ftStatus = ftdi.SetBitMode(0xF8, 0x20);
@@ -285,7 +297,12 @@ namespace CrimpControlSoftware {
                     return "Failed to set BitBang CBUS (error " + ftStatus.ToString() + ")";
                 }
 
-                System.Threading.Thread.Sleep(100);
+                cycle = wait = 0;
+                for (; cycle++ < 10000; ) {
+                    for (wait = 0; wait++ < 10000; ) {
+                        ;
+                    }
+                }
                 ftStatus = ftdi.SetBitMode(0xF0, 0x20);
 
                 if (ftStatus != FTD2XX_NET.FTDI.FT_STATUS.FT_OK) {

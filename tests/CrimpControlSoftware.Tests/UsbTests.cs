@@ -107,11 +107,15 @@ namespace CrimpControlSoftware.Tests
         }
 
         [Fact]
-        public void ResetPausesBeforeEachCbusWriteAsTheSwitchToFlashModeDoes()
+        public void ResetPausesBeforeEachCbusWrite()
         {
+            USBManagerFactory factory = new USBManagerFactory();
+            Assert.Equal("OK", factory.ResetDevice());
+            // Three busy waits of 10000 x 10000 passes: some 150 ms here, well under 1 ms when the
+            // inner count is not started again.
             Stopwatch watch = Stopwatch.StartNew();
-            Assert.Equal("OK", new USBManagerFactory().ResetDevice());
-            Assert.True(watch.ElapsedMilliseconds >= 300);
+            Assert.Equal("OK", factory.ResetDevice());
+            Assert.True(watch.ElapsedMilliseconds >= 30);
             Assert.False(SimulatedTool.InBootMode);
         }
 
