@@ -324,7 +324,8 @@ namespace CrimpControlSoftware
 
 
                 //Page Number
-                int nb_extra_pages = (history.historic.Count / 64)+1;
+                // One detail page per 64 crimps or part of it: 64 crimps give one, none give none.
+                int nb_extra_pages = (history.historic.Count + 63) / 64;
                 
                 if (Properties.Settings.Default.language.Contains("fr"))
                     page.addText("Page 1/" + (nb_extra_pages + 1).ToString() , 550, 20, predefinedFont.csHelveticaBold, 8, new pdfColor(predefinedColor.csBlack));
@@ -338,7 +339,7 @@ namespace CrimpControlSoftware
                     page.addText("Page 1/" + (nb_extra_pages + 1).ToString(), 550, 20, predefinedFont.csHelveticaBold, 8, new pdfColor(predefinedColor.csBlack));
                 
                 // Extra pages are added only when there is at least one crimp, so an empty history
-                // gives a single-page PDF even though the page label above reads "1/2".
+                // gives a single-page PDF labelled "1/1".
                 if (history.historic.Count > 0)
                 {                               
                     // Page i holds history entries i*64 up to i*64+63. The later page label uses
@@ -732,7 +733,9 @@ namespace CrimpControlSoftware
             // returning.
             System.Drawing.Image Quality = new System.Drawing.Bitmap(NewImage);           
             
-            // The full-size image is released here; the caller owns the returned image.
+            // The full-size and intermediate images are released here; the caller owns the
+            // returned image.
+            NewImage.Dispose();
             FullsizeImage.Dispose();
             return Quality;
         }

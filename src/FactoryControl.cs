@@ -761,6 +761,7 @@ namespace CrimpControlSoftware
             if (result == DialogResult.Yes)
             {
                 Logger.log("FactoryControl: start ExportTool");
+                WaitForm wait = null;
                 try
                 {
                     DeviceForm form = (DeviceForm)this.ParentForm;
@@ -803,7 +804,7 @@ namespace CrimpControlSoftware
                             title = "Exportar";
                             message = "Exportación en curso. Por favor, espere...";
                         }
-                        WaitForm wait = new WaitForm(title, message);
+                        wait = new WaitForm(title, message);
                         wait.Show();
                         // Declining creation aborts the export and returns false. Accepting it
                         // sends NewToolToSql, whose result is not checked before the data upload.
@@ -903,6 +904,8 @@ namespace CrimpControlSoftware
                 }
                 catch
                 {
+                    if (wait != null)
+                        wait.Close();
                     string msg = "Synchronization failed. Try again!";
                     if (CrimpControlSoftware.Properties.Settings.Default.language.Contains("fr"))
                         msg = "Synchronisation échouée. Re-essayez!";

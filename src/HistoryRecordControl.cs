@@ -29,8 +29,9 @@ namespace CrimpControlSoftware
                 // Skipped if opening the file throws, and then historyCollection stays null.
                 UpdateRecordList();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
 
         }
@@ -62,11 +63,13 @@ namespace CrimpControlSoftware
                 historyCollection.SaveAsXML(fsr);
                 fsr.Close();
             }
-            catch
-            {}
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
                 
-                // The row is added even if saving failed, so the list can show a record that the
-                // file does not hold.
+                // The row is added even if saving failed (the message above tells so), so the
+                // list can show a record that the file does not hold.
                 string[] strings = {historyRecord.worksite.title,
                                         historyRecord.toolName, 
                                         historyRecord.toolID, 

@@ -41,7 +41,8 @@ namespace CrimpControlSoftware
                                 string header = reader.ReadLine();
                                 if (header.Equals("[InstallSettings]"))
                                 {
-                                    iniLanguage = reader.ReadLine();
+                                    // A file with only the header line gives no language line.
+                                    iniLanguage = reader.ReadLine() ?? "";
                                     if (iniLanguage.Contains("Language=") && iniLanguage.Length - 2 > 0)
                                     {
                                         // Takes the last two characters as the code, e.g.
@@ -165,8 +166,9 @@ namespace CrimpControlSoftware
                 }
                 catch
                 {
+                    // The message loop has not started, so leaving Main is what ends the program.
                     MessageBox.Show("Reading settings problem on initialization...", "Error loading", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    Application.Exit();
+                    return;
                 }
             }
 
@@ -217,13 +219,22 @@ namespace CrimpControlSoftware
                     // The history file name is fixed; only its folder is chosen by the user.
                     Properties.Settings.Default.historyPath = folderDialog.SelectedPath + "\\History.xml";
                     Properties.Settings.Default.Save();
-                    FileInfo historyFile = new FileInfo(Properties.Settings.Default.historyPath);
-                    if (!historyFile.Exists)
+                    try
                     {
-                        FileStream stream = new FileStream(Properties.Settings.Default.historyPath, FileMode.CreateNew);
-                        HistoryRecordCollection history = new HistoryRecordCollection();
-                        history.SaveAsXML(stream);
-                        stream.Close();
+                        FileInfo historyFile = new FileInfo(Properties.Settings.Default.historyPath);
+                        if (!historyFile.Exists)
+                        {
+                            FileStream stream = new FileStream(Properties.Settings.Default.historyPath, FileMode.CreateNew);
+                            HistoryRecordCollection history = new HistoryRecordCollection();
+                            history.SaveAsXML(stream);
+                            stream.Close();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A folder that takes no file leaves the history file missing, so the
+                        // prompt reappears on the next start, as after a cancel.
+                        MessageBox.Show("History file creation problem on initialization...\r\n" + ex.Message, "Error loading", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
             }

@@ -207,9 +207,10 @@ namespace CrimpControlSoftware
         /// <returns>Données de la réponse http à laa requête</returns>
         private String Post(String url, String data)
         {
-            // The result is the trimmed body plus one "\n", or exactly "Failed\n" after any
-            // exception. Callers compare against that exact string.
-            String retVal = null;
+            // The result is the trimmed body (empty for a success status other than 200) plus one
+            // "\n", or exactly "Failed\n" after any exception. Callers compare against that exact
+            // string.
+            String retVal = "";
             // huge try/catch to protect
             try
             {
@@ -234,14 +235,15 @@ namespace CrimpControlSoftware
                 Stream RS = httpWReq.GetRequestStream();
                 RS.Write(bytes, 0, bytes.Length);
                 RS.Close();
-                HttpWebResponse HW_Response = (HttpWebResponse)httpWReq.GetResponse();
-                if (HW_Response.StatusCode == HttpStatusCode.OK)
+                using (HttpWebResponse HW_Response = (HttpWebResponse)httpWReq.GetResponse())
                 {
-                    Stream respStream = HW_Response.GetResponseStream();
-                    StreamReader STR_Stream = new StreamReader(respStream);
-                    retVal = STR_Stream.ReadToEnd();
+                    if (HW_Response.StatusCode == HttpStatusCode.OK)
+                    {
+                        Stream respStream = HW_Response.GetResponseStream();
+                        StreamReader STR_Stream = new StreamReader(respStream);
+                        retVal = STR_Stream.ReadToEnd();
+                    }
                 }
-                HW_Response.Close();
             }
             catch (Exception e)
             {
@@ -360,18 +362,18 @@ namespace CrimpControlSoftware
                 Stream RS = httpWReq.GetRequestStream();
                 RS.Write(bytes, 0, bytes.Length);
                 RS.Close();
-                HttpWebResponse HW_Response = (HttpWebResponse)httpWReq.GetResponse();
-
-                // Get response
-                StreamReader STR_Stream = new StreamReader(HW_Response.GetResponseStream());
                 DataSet toRead = new DataSet();
-                XmlReaderSettings readerSettings = new XmlReaderSettings();
-                // A response that contains a DOCTYPE makes the reader throw, and the catch below
-                // reports it. No external entities or DTDs are fetched.
-                readerSettings.DtdProcessing = DtdProcessing.Prohibit;
-                readerSettings.XmlResolver = null;
-                toRead.ReadXml(XmlReader.Create(STR_Stream, readerSettings));
-                HW_Response.Close();
+                using (HttpWebResponse HW_Response = (HttpWebResponse)httpWReq.GetResponse())
+                {
+                    // Get response
+                    StreamReader STR_Stream = new StreamReader(HW_Response.GetResponseStream());
+                    XmlReaderSettings readerSettings = new XmlReaderSettings();
+                    // A response that contains a DOCTYPE makes the reader throw, and the catch
+                    // below reports it. No external entities or DTDs are fetched.
+                    readerSettings.DtdProcessing = DtdProcessing.Prohibit;
+                    readerSettings.XmlResolver = null;
+                    toRead.ReadXml(XmlReader.Create(STR_Stream, readerSettings));
+                }
 
                 // Write to memory stream
                 MemoryStream stream = new System.IO.MemoryStream();
@@ -642,7 +644,7 @@ namespace CrimpControlSoftware
         {
             // Any reply other than "Failed\n" counts as true, whatever the body says, so only a
             // failed exchange gives false.
-            String result = Post(serverName + serverPath + "existIDfromSQL.php", "id=" + id);
+            String result = Post(serverName + serverPath + "existIDfromSQL.php", "id=" + WebUtility.UrlEncode(id));
 
             if (result != "Failed\n")
             {
@@ -656,10 +658,10 @@ namespace CrimpControlSoftware
         /// </summary>
         public Boolean NewToolToSql(String id, String name, String version)
         {
-            // Registration goes to the NewUserToSQL script with id, name and ver form fields.
-            // Values are appended without URL encoding.
+            // Registration goes to the NewUserToSQL script with id, name and ver form fields,
+            // each URL-encoded.
             String tmp = serverName + serverPath + "NewUserToSQL.php";
-            String result = Post(tmp, "id=" + id + "&name=" + name + "&ver=" + version);
+            String result = Post(tmp, "id=" + WebUtility.UrlEncode(id) + "&name=" + WebUtility.UrlEncode(name) + "&ver=" + WebUtility.UrlEncode(version));
 
             if (result != "Failed\n")
             {
@@ -744,10 +746,14 @@ namespace CrimpControlSoftware
                     // Get ToolSet from database
                     otalSetCol = (SettingsCollection)GetXMLfromSQL("ToolSetCollection");
                     // FileMode.Truncate needs the parameter file to exist, and its contents are
-                    // replaced by the server copy.
-                    FileStream stream = new FileStream(Properties.Settings.Default.parameterPath, FileMode.Truncate);
-                    otalSetCol.SaveAsXML(stream);
-                    stream.Close();
+                    // replaced by the server copy; a failed download (null, already reported)
+                    // leaves the file as it is.
+                    if (otalSetCol != null)
+                    {
+                        FileStream stream = new FileStream(Properties.Settings.Default.parameterPath, FileMode.Truncate);
+                        otalSetCol.SaveAsXML(stream);
+                        stream.Close();
+                    }
 
                     // Get CalibrationSet from database
                     string calsetPath = Properties.Settings.Default.parameterPath;
@@ -757,9 +763,12 @@ namespace CrimpControlSoftware
                     string calsetName = calsetPath.Insert(calsetPath.IndexOf(".xml", 1), "Calibration");
                     CalibrationSetCollection calSetCol = new CalibrationSetCollection();
                     calSetCol = (CalibrationSetCollection)GetXMLfromSQL("CalibrationSetCollection");
-                    FileStream stream2 = new FileStream(calsetName, FileMode.Truncate);
-                    calSetCol.SaveAsXML(stream2);
-                    stream2.Close();
+                    if (calSetCol != null)
+                    {
+                        FileStream stream2 = new FileStream(calsetName, FileMode.Truncate);
+                        calSetCol.SaveAsXML(stream2);
+                        stream2.Close();
+                    }
                 }
             }
             else

@@ -106,13 +106,12 @@ namespace CrimpControlSoftware
         {
             settingsDoc = settings;
             isExpert = expert;
-            // Non-experts cannot ask for a counter reset. Unchecking here raises CheckedChanged,
-            // which also clears updateOnFlash, so a reset requested in an earlier expert session
-            // is dropped. For experts the checkbox is left as it was; nothing here enables it
-            // again.
+            // Only experts can ask for a counter reset: the checkbox is enabled for them and
+            // disabled otherwise. Unchecking here raises CheckedChanged, which also clears
+            // updateOnFlash, so a reset requested in an earlier expert session is dropped.
+            ResetCrimpCycleCheck.Enabled = isExpert;
             if (!isExpert)
             {
-                ResetCrimpCycleCheck.Enabled = false;
                 ResetCrimpCycleCheck.Checked = false;
             }
             SettingsToForm();

@@ -225,8 +225,8 @@ namespace CrimpControlSoftware
             if (info.Exists == true)
             {
                 FileStream stream = new FileStream(path, FileMode.Open);
-                // A file that cannot be deserialized leaves users null.
-                users = UserDataCollection.LoadFromXML(stream);
+                // A file that cannot be deserialized gives null: the list then starts empty.
+                users = UserDataCollection.LoadFromXML(stream) ?? users;
                 stream.Close();
             }
             else

@@ -75,6 +75,13 @@ namespace DataServer
             switch (script.ToLowerInvariant())
             {
                 case "getxmlfromsql.php":
+                    // A getXMLfromSQL.txt in the data folder is the reply, as from a script that
+                    // prints an error in place of the XML.
+                    if (File.Exists(Path.Combine(dataDir, "getXMLfromSQL.txt")))
+                    {
+                        text = File.ReadAllText(Path.Combine(dataDir, "getXMLfromSQL.txt"));
+                        return 200;
+                    }
                     form.TryGetValue("object", out v);
                     if (v == "CalibrationDataClass")
                     {

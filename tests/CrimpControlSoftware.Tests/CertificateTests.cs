@@ -78,6 +78,10 @@ namespace CrimpControlSoftware.Tests
 
             UserDataForm form = new UserDataForm();
             Assert.Equal("jdoe", form.selection.username);
+
+            // A users file in another form lists nobody.
+            File.WriteAllText(Path.Combine(TestEnvironment.Folder, "SettingsUsers.xml"), "<users />");
+            Assert.Equal("", new UserDataForm().selection.username);
         }
     }
 }

@@ -90,6 +90,24 @@ namespace CrimpControlSoftware.Tests
         }
 
         [Fact]
+        public void SynchronizationWhoseDownloadsFailKeepsTheLocalSetsAndTheServerStillAnswers()
+        {
+            WriteLocalSets("Workshop", "Std", "5");
+            File.WriteAllText(Path.Combine(TestEnvironment.Folder, "server", "getXMLfromSQL.txt"), "Warning: no database");
+            List<string> seen = new List<string>();
+            using (Timer answer = TestEnvironment.AnswerDialogs(seen))
+                device.CreateConnector().SynchronizeDatabase();
+
+            string path = Properties.Settings.Default.parameterPath;
+            using (FileStream stream = new FileStream(path, FileMode.Open))
+                Assert.Equal("Workshop", SettingsCollection.LoadFromXML(stream)[0].Parameters_Name);
+            using (FileStream stream = new FileStream(path.Insert(path.IndexOf(".xml", 1), "Calibration"), FileMode.Open))
+                Assert.Equal("Std", CalibrationSetCollection.LoadFromXML(stream)[0].Parameters_Name);
+            // The two failed replies hold no connection: the next request is answered.
+            Assert.True(device.CreateConnector().NewToolToSql("SN0042", "CT-400", "6.2"));
+        }
+
+        [Fact]
         public void MenuTellsOfAMistypedProxyAddressAndShowsTheRepliesToTheSetsSent()
         {
             WriteLocalSets("Workshop", "Std", "5");

@@ -90,6 +90,20 @@ namespace CrimpControlSoftware.Tests
         }
 
         [Fact]
+        public void CounterResetIsOfferedOnlyToAnExpertViewAgainAfterAnotherView()
+        {
+            DeviceForm device = new DeviceForm();
+            System.Windows.Forms.CheckBox reset = (System.Windows.Forms.CheckBox)device.toolSettingsControl.Controls.Find("ResetCrimpCycleCheck", true)[0];
+            device.toolSettingsControl.UpdateSettingsControl(device.doc.mSettingsDoc, false);
+            Assert.False(reset.Enabled);
+
+            device.SettingsToForm(null);
+            Assert.True(reset.Enabled);
+            reset.Checked = true;
+            Assert.True(device.toolSettingsControl.updateOnFlash);
+        }
+
+        [Fact]
         public void ReadingAnUnpluggedToolSaysSoAndChangesNothing()
         {
             DeviceForm device = new DeviceForm();
