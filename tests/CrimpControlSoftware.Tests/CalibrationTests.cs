@@ -15,7 +15,7 @@ namespace CrimpControlSoftware.Tests
         }
 
         [Fact]
-        public void ScopeParsesTheStreamedCycleIntoItsFigures()
+        public void ScopeParsesTheStreamedCycleIntoItsFiguresAndAnEmptyRunIntoZeros()
         {
             CrimpOscillo scope = new CrimpOscillo();
             System.Windows.Forms.Form form = new System.Windows.Forms.Form();
@@ -39,24 +39,12 @@ namespace CrimpControlSoftware.Tests
             Assert.Equal(20, scope.dataTemperatue);
             // The end-of-cycle drop, -15.0 A/s, read as a negative two's complement value.
             Assert.Equal(-150, scope.dImotor[140]);
-            form.Close();
-        }
 
-        [Fact]
-        public void RunThatReceivesNoSampleEndsWithEveryFigureAtZero()
-        {
-            CrimpOscillo scope = new CrimpOscillo();
-            System.Windows.Forms.Form form = new System.Windows.Forms.Form();
-            form.Controls.Add(scope);
-            form.Show();
-            bool ended = false;
-            scope.OnCycleEnd += delegate { ended = true; };
-
+            // A run whose stream stops before its first sample has every figure at 0.
+            ended = false;
             scope.RunScope(1, 60, 60, 60);
-            // The tool's stream stops before its first sample.
             FTD2XX_NET.SimulatedTool.Reset();
             Assert.True(TestEnvironment.Pump(() => ended, 15000));
-
             Assert.Empty(scope.I);
             Assert.Equal(0, scope.dataImax);
             Assert.Equal(0, scope.dataCycleN);
