@@ -28,10 +28,8 @@ namespace CrimpControlSoftware
         public CalibrationSettingsControl(CalibrationSetClass CalibrationSettings)
         {
             InitializeComponent();
-            // This instance is replaced on the next line by the caller's set.
-            CalibrationSet = new CalibrationSetClass();
             CalibrationSet = CalibrationSettings;
-            CalibrationSettingsToFrom();
+            CalibrationSettingsToForm();
         }
 
         /// <summary>
@@ -40,20 +38,17 @@ namespace CrimpControlSoftware
         /// </summary>
         public void SetCalibrationSettings(CalibrationSetClass CalibrationSettings)
         {
-            CalibrationSet = new CalibrationSetClass();
             CalibrationSet = CalibrationSettings;
-            CalibrationSettingsToFrom();
+            CalibrationSettingsToForm();
 
         }
-        private void CalibrationSettingsToFrom()
+        private void CalibrationSettingsToForm()
         {
 
             // Probes the current culture's decimal separator: formatting 1.5 yields "1.5" only
             // when the separator is a dot, so sep is false under a comma culture such as French or
             // German.
-            double test = 1.5;
-            string decimal_test = Convert.ToString(test);
-            bool sep = decimal_test.Contains(".");
+            bool sep = Convert.ToString(1.5).Contains(".");
             if (sep == false)
             {
                 // Comma culture: stored text is rewritten to use commas before Convert.ToDecimal
@@ -103,9 +98,7 @@ namespace CrimpControlSoftware
 
         private void FormToCalibrationSettings()
         {
-            double test = 1.5;
-            string decimal_test = Convert.ToString(test);
-            bool sep = decimal_test.Contains(".");
+            bool sep = Convert.ToString(1.5).Contains(".");
             if (sep == false)
             {
                 // Every value is saved with a comma as the separator, whatever the culture.
@@ -159,9 +152,7 @@ namespace CrimpControlSoftware
         /// </summary>
         private decimal CalibrationSettingsConvert(string value)
         {
-            double test = 1.5;
-            string decimal_test = Convert.ToString(test);
-            bool sep = decimal_test.Contains(".");
+            bool sep = Convert.ToString(1.5).Contains(".");
             if (sep == false)
             {
                 return Convert.ToDecimal(value);
