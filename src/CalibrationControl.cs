@@ -114,9 +114,7 @@ namespace CrimpControlSoftware {
                 // Probes the current culture's decimal separator: 1.5 formats as "1.5" or as
                 // "1,5". The result picks whether stored settings keep their commas or have them
                 // turned into points before they are shown.
-                double val = 1.5;
-                string a = Convert.ToString(val);
-                bool res = a.Contains(".");
+                bool res = Convert.ToString(1.5).Contains(".");
 
                 // Both branches set the crimp counter label the same way; only the decimal text of
                 // the four limit fields differs.
@@ -184,18 +182,18 @@ namespace CrimpControlSoftware {
 
             // The oscillo counters are integers in tenths of a unit, so each is scaled by 0.1
             // before display. Example: a raw Imax of 123 shows as 12.3.
-            this.Calib_Imax.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataImax * 0.1));
-            this.Calib_Ihigh.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataIuser * 0.1));
-            this.Calib_DImax.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataDImax * 0.1));
-            this.Calib_DIhigh.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataDIuser * 0.1));
-            this.Calib_D2Imin.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataD2Imin * 0.1));
-            this.Calib_DIlow.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataD2Iuser * 0.1));
+            this.Calib_Imax.Text = string.Format("{0:0.0}", this.oscillo.dataImax * 0.1);
+            this.Calib_Ihigh.Text = string.Format("{0:0.0}", this.oscillo.dataIuser * 0.1);
+            this.Calib_DImax.Text = string.Format("{0:0.0}", this.oscillo.dataDImax * 0.1);
+            this.Calib_DIhigh.Text = string.Format("{0:0.0}", this.oscillo.dataDIuser * 0.1);
+            this.Calib_D2Imin.Text = string.Format("{0:0.0}", this.oscillo.dataD2Imin * 0.1);
+            this.Calib_DIlow.Text = string.Format("{0:0.0}", this.oscillo.dataD2Iuser * 0.1);
             // Each cycle sample counts 0.02 in duration units, so 250 samples display as 5.0.
-            this.CDuration.Text = string.Format("{0:0.0}", (double)(this.oscillo.dataCycleN * 0.02));
+            this.CDuration.Text = string.Format("{0:0.0}", this.oscillo.dataCycleN * 0.02);
             this.CTemp.Text = string.Format("{0:0}", this.oscillo.dataTemperatue);
             // The disjunct value is the measured peak plus the configured offset, stored with a
             // comma ("10,5"). Example: raw Imax 123 with an offset of 1.5 gives 13.8.
-            this.Calib_IDisj.Text = string.Format("{0:0.0}", (double)((this.oscillo.dataImax * 0.1) + double.Parse(this.CalibrationSet.calibIDisjAbove.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture)));
+            this.Calib_IDisj.Text = string.Format("{0:0.0}", (this.oscillo.dataImax * 0.1) + double.Parse(this.CalibrationSet.calibIDisjAbove.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture));
 
             this.CalibrationData.dataDImax = this.Calib_DImax.Text;
             this.CalibrationData.dataDIuser = this.Calib_DIhigh.Text;
@@ -203,13 +201,13 @@ namespace CrimpControlSoftware {
             this.CalibrationData.dataD2Iuser = this.Calib_DIlow.Text;
             // The stored duration adds a margin of 5 to the measured time and is rounded to a
             // whole number, so 250 samples give 10 rather than the 5.0 shown on screen.
-            this.CalibrationData.dataDuration = string.Format("{0:0}", (double)((double)(this.oscillo.dataCycleN * 0.02) + 5.0));
+            this.CalibrationData.dataDuration = string.Format("{0:0}", this.oscillo.dataCycleN * 0.02 + 5.0);
             this.CalibrationData.dataImax = this.Calib_Imax.Text;
             this.CalibrationData.dataIuser = this.Calib_Ihigh.Text;
             this.CalibrationData.dataTemperatue = this.CTemp.Text;
             // Reparses the displayed text, so this copy holds the one-decimal rounded value rather
             // than the unrounded sum.
-            CalibrationDisjunct = string.Format("{0:0.0}", (double.Parse(this.Calib_IDisj.Text)));
+            CalibrationDisjunct = string.Format("{0:0.0}", double.Parse(this.Calib_IDisj.Text));
             //increase crimp number
 
             CalibrationCrimpNumber++;
@@ -321,7 +319,7 @@ namespace CrimpControlSoftware {
             this.OnCalibrationTestEnd();
         }
 
-        public void SaveCalibrationDataAsXmL()
+        public void SaveCalibrationDataAsXML()
         {
             CalibrationDataCollection caldata = new CalibrationDataCollection();
             caldata.Add(this.CalibrationData);
@@ -343,7 +341,7 @@ namespace CrimpControlSoftware {
                 }
                 if (fs != null)
                 {
-                    Logger.log("CalibrationControl: saving to file " + sfd.FileName + " in SaveCalibrationDataAsXmL");
+                    Logger.log("CalibrationControl: saving to file " + sfd.FileName + " in SaveCalibrationDataAsXML");
                     caldata.SaveAsXML(fs);
                     fs.Close();
                 }

@@ -32,7 +32,7 @@ namespace CrimpControlSoftware
             toolMenu.DropDownItems.Add("Save history re&cord", null, delegate { Device.SaveHistoryRecord(); });
             toolMenu.DropDownItems.Add("Save settings &set...", null, OnSaveSettingsSet);
             ToolStripMenuItem calibrationMenu = new ToolStripMenuItem("&Calibration");
-            calibrationMenu.DropDownItems.Add("Save calibration &data...", null, delegate { Device.calibrationControl.SaveCalibrationDataAsXmL(); });
+            calibrationMenu.DropDownItems.Add("Save calibration &data...", null, delegate { Device.calibrationControl.SaveCalibrationDataAsXML(); });
             calibrationMenu.DropDownItems.Add("Save calibration curve as &text...", null, delegate { Device.calibrationControl.SaveCalibrationCurveAsText(); });
             calibrationMenu.DropDownItems.Add("Save calibration curve as &image...", null, delegate { Device.calibrationControl.SaveCalibrationCurveAsImage(); });
             ToolStripMenuItem historyMenu = new ToolStripMenuItem("&History");
