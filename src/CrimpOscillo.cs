@@ -333,13 +333,13 @@ namespace CrimpControlSoftware
 
             int i2 = 0;
             int temp_i2 = 0;
-            int temp_i2off = 0;
+            int d2i2 = 0;
 
             int temp_d2i2 = 0;
 
             int x0 = 0;
             int pointcounter = 0;
-            int a = 0;
+            int page = 0;
 
             DateTime start = DateTime.Now;
             // This is zero or slightly negative, so the first loop test always passes.
@@ -371,9 +371,9 @@ namespace CrimpControlSoftware
                                 {
                                     // Once the trace passes the width of one page, the next page
                                     // starts. The grid is redrawn, which clears the old trace.
-                                    if ((int)(pointcounter / (this.pbWaveOsci.Width * this.gainX)) > a)
+                                    if ((int)(pointcounter / (this.pbWaveOsci.Width * this.gainX)) > page)
                                     {
-                                        a++;
+                                        page++;
                                         this.CreateGrid(Gr, this.XI_origin, this.gain_i, this.majorTick_i, this.minorTick_i);
                                         this.CreateGrid(Gr2, this.XdI_origin, this.gain_di, this.majorTick_di, this.minorTick_di);
                                     }
@@ -382,7 +382,7 @@ namespace CrimpControlSoftware
                                     // 1-pixel segment.
                                     temp_i1 = i1;
                                     temp_i2 = i2;
-                                    temp_d2i2 = temp_i2off;
+                                    temp_d2i2 = d2i2;
 
                                     // Each plotted point is the mean of the last gainX samples, scaled
                                     // to pixels. Until more than gainX samples exist, the values stay
@@ -391,22 +391,22 @@ namespace CrimpControlSoftware
                                     {
                                         i1 = 0;
                                         i2 = 0;
-                                        temp_i2off = 0;
+                                        d2i2 = 0;
                                         for (int k = 0; k < this.gainX; k++)
                                         {
                                             i1 += (int)(Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_i);
                                             i2 += (int)(dImotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
-                                            temp_i2off += (int)(d2Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
+                                            d2i2 += (int)(d2Imotor[pointcounter - (int)this.gainX + k] * 1f * this.gain_di);
                                         }
 
                                         i1 = (int)(i1 / Math.Ceiling(this.gainX));
                                         i2 = (int)(i2 / Math.Ceiling(this.gainX));
-                                        temp_i2off = (int)(temp_i2off / Math.Ceiling(this.gainX));
+                                        d2i2 = (int)(d2i2 / Math.Ceiling(this.gainX));
                                     }
 
                                     // Pixel column within the current page. For example, gainX = 1,
-                                    // width 500, pointcounter 620, page a = 1 gives x0 = 120.
-                                    x0 = (int)(pointcounter / this.gainX) - a * (this.pbWaveOsci.Width);
+                                    // width 500, pointcounter 620, page = 1 gives x0 = 120.
+                                    x0 = (int)(pointcounter / this.gainX) - page * (this.pbWaveOsci.Width);
 
                                     // pointcounter has been incremented before this test, so it cannot
                                     // be 0 here and the branch never runs.
@@ -414,7 +414,7 @@ namespace CrimpControlSoftware
                                     {
                                         temp_i1 = i1;
                                         temp_i2 = i2;
-                                        temp_d2i2 = temp_i2off;
+                                        temp_d2i2 = d2i2;
                                     }
 
                                     if (pointcounter > this.gainX)
@@ -435,7 +435,7 @@ namespace CrimpControlSoftware
                                         // curves went out of range, and the first curve wins when both
                                         // did.
                                         if (i2 > (this.Y / 2 + this.XdI_origin) ||
-                                            temp_i2off > (this.Y / 2 + this.XdI_origin))
+                                            d2i2 > (this.Y / 2 + this.XdI_origin))
                                         {
                                             if (i2 > (this.Y / 2 + this.XdI_origin))
                                                 this.di_max = dImotor[pointcounter - 1] * 0.1 + 5;
@@ -446,7 +446,7 @@ namespace CrimpControlSoftware
                                         }
 
                                         if (i2 < (this.XdI_origin - this.Y / 2) ||
-                                            temp_i2off < (this.XdI_origin - this.Y / 2))
+                                            d2i2 < (this.XdI_origin - this.Y / 2))
                                         {
                                             if (i2 < (this.XdI_origin - this.Y / 2))
                                                 this.di_min = dImotor[pointcounter - 1] * 0.1 - 5;
@@ -459,9 +459,9 @@ namespace CrimpControlSoftware
                                         if (rescale)
                                         {
                                             // The scroll overload takes a sample index: the first
-                                            // sample of page a.
+                                            // sample of the page.
                                             this.ReScale();
-                                            this.ReDrawScope((int)(a * this.X * this.gainX));
+                                            this.ReDrawScope((int)(page * this.X * this.gainX));
                                         }
                                         else
                                         {
@@ -470,7 +470,7 @@ namespace CrimpControlSoftware
                                             using (Pen pen = new Pen(Color.Red, 2))
                                                 Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - temp_i2, x0 + 1, this.Y / 2 + this.XdI_origin - i2);
                                             using (Pen pen = new Pen(Color.Pink, 2))
-                                                Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - temp_d2i2, x0 + 1, this.Y / 2 + this.XdI_origin - temp_i2off);
+                                                Gr2.DrawLine(pen, x0, this.Y / 2 + this.XdI_origin - temp_d2i2, x0 + 1, this.Y / 2 + this.XdI_origin - d2i2);
                                         }
                                     }
 
@@ -524,8 +524,8 @@ namespace CrimpControlSoftware
 
             // The blue marker is placed on the last page, the same one ReDrawScope() shows. It
             // only lands inside the box when the cycle end falls on that page.
-            int a = (int)(Imotor.Count / (this.X * this.gainX));
-            int x0 = (int)(this.dataCycleN / this.gainX) - a * (this.X);
+            int page = (int)(Imotor.Count / (this.X * this.gainX));
+            int x0 = (int)(this.dataCycleN / this.gainX) - page * (this.X);
 
             using (Pen pen = new Pen(Color.Blue, 0.5f))
                 Gr.DrawLine(pen, x0, 0, x0, this.pbWaveOsci.Height);
@@ -562,7 +562,7 @@ namespace CrimpControlSoftware
             // the first sample index of the last page, so it opens on the tail.
             if (this.I.Length > this.X * this.gainX)
             {
-                this.hScrollBar1.Maximum = (int)(a * this.X * this.gainX);
+                this.hScrollBar1.Maximum = (int)(page * this.X * this.gainX);
                 this.hScrollBar1.Value = this.hScrollBar1.Maximum;
                 this.hScrollBar1.Enabled = true;
             }
@@ -586,13 +586,13 @@ namespace CrimpControlSoftware
                 // get data
                 try
                 {
-                    string test = this.serialPort1.ReadLine();
+                    string line = this.serialPort1.ReadLine();
                     // A sample line is two hex fields split by ';', the first the current and the
                     // second its rate of change. Malformed lines are skipped here or by the empty
                     // catch, so a bad line drops only that sample.
-                    if (test != null && (test.Contains(";") && test.Length >= 3))
+                    if (line != null && (line.Contains(";") && line.Length >= 3))
                     {
-                        string[] results = test.Split(';');
+                        string[] results = line.Split(';');
                         if (results != null && results.Length == 2)
                         {
                             int i1 = System.Convert.ToInt32(results[0], 16);
@@ -642,10 +642,10 @@ namespace CrimpControlSoftware
             {
                 try
                 {
-                    string test = this.serialPort1.ReadLine();
+                    string line = this.serialPort1.ReadLine();
                     // Only the first 4 characters are read as hex, so a shorter line throws and is
                     // ignored.
-                    this.dataTemperatue = System.Convert.ToInt32(test.Substring(0, 4), 16);
+                    this.dataTemperatue = System.Convert.ToInt32(line.Substring(0, 4), 16);
                     // The raw value is scaled to units of 0.01 and reworked, then 5 is subtracted.
                     // For example, raw 0x07D0 = 2000: (20 + 0.5) * 0.95 - 0.5 = 18.975, / 0.01 =
                     // 1897, minus 5 gives 1892.
@@ -719,7 +719,7 @@ namespace CrimpControlSoftware
             int d2yi2a = 0;
 
             int j = 0;
-            int a = 0;
+            int page = 0;
             int pointcounter = 0;
 
             this.CreateGrid(Gr, this.XI_origin, this.gain_i, this.majorTick_i, this.minorTick_i);
@@ -727,8 +727,8 @@ namespace CrimpControlSoftware
 
             if (Imotor != null && dImotor != null && Imotor.Count > 0)
             {
-                a = (int)(Imotor.Count / (this.X * this.gainX));
-                j = (int)(a * this.X * this.gainX);
+                page = (int)(Imotor.Count / (this.X * this.gainX));
+                j = (int)(page * this.X * this.gainX);
 
                 for (pointcounter = j; pointcounter < Imotor.Count; pointcounter++)
                 {
@@ -756,7 +756,7 @@ namespace CrimpControlSoftware
                             d2yi2 = (int)(d2yi2 / Math.Ceiling(this.gainX));
                         }
 
-                        int x0 = (int)(pointcounter / this.gainX) - a * (this.pbWaveOsci.Width);
+                        int x0 = (int)(pointcounter / this.gainX) - page * (this.pbWaveOsci.Width);
 
                         using (Pen pen = new Pen(Color.Red, 2))
                             Gr.DrawLine(pen, x0, this.Y / 2 + this.XI_origin - yi1b, x0 + 1, this.Y / 2 + this.XI_origin - yi1);
@@ -1087,9 +1087,7 @@ namespace CrimpControlSoftware
         /// </summary>
         private int FindXdInegtopos()
         {
-            int xdImax = GetXdImax();
-            int i = 0;
-            i = xdImax;
+            int i = GetXdImax();
             for (; i < dI.Length - 4; i++)
             {
                 if (dI[i] <= 0 && dI[i + 1] <= 0 &&
@@ -1101,9 +1099,7 @@ namespace CrimpControlSoftware
 
         private int FindXdInull()
         {
-            int xdImax = GetXdImax();
-            int i = 0;
-            i = xdImax;
+            int i = GetXdImax();
             for (; i < dI.Length - 3; i++)
             {
                 if (dI[i] == 0 && dI[i + 1] == 0 && dI[i + 2] == 0)
@@ -1118,8 +1114,7 @@ namespace CrimpControlSoftware
         /// </summary>
         private int FindXdIEnd(int xIthreshold)
         {
-            int i = 0;
-            i = xIthreshold;
+            int i = xIthreshold;
             for (; i < dI.Length - 3; i++)
             {
                 if (dI[i] < -1)
@@ -1154,11 +1149,9 @@ namespace CrimpControlSoftware
             int IcriterionY = (this.ratioI * (I[Ximax] - Imean)) / 100 + Imean;
 
             int dIxmax = GetXdImax();
-            int criterionYd = (int)(((double)this.ratiodI / (double)100) * dI[dIxmax]);
+            int criterionYd = (int)((this.ratiodI / 100.0) * dI[dIxmax]);
 
-            int dIXIthreshold = 0;
-
-            dIXIthreshold = FindXdInegtopos();
+            int dIXIthreshold = FindXdInegtopos();
 
             int IXcriterionX = GetFirstXfromI(IcriterionY, dIXIthreshold);
 
@@ -1178,7 +1171,7 @@ namespace CrimpControlSoftware
             this.dataImean = Imean;
             this.dataIuser = IcriterionY;
             this.dataDImax = dI[dIxmax];
-            this.dataD2Iuser = (int)(((double)this.ratiod2I / (double)100) * minD2I);
+            this.dataD2Iuser = (int)((this.ratiod2I / 100.0) * minD2I);
             this.dataDIuser = criterionYd;
             this.dataCycleN = XIendthreshold;
         }
