@@ -169,7 +169,7 @@ namespace CrimpControlSoftware
                             if (val >= pbWaveOsci.Height)
                             {
                                 gain = gain / 2;
-                                val = (int)(val / 2);
+                                val = val / 2;
                             }
                             if (idx1 == 0)
                             {
@@ -256,7 +256,7 @@ namespace CrimpControlSoftware
                         if (val >= pbWaveOsci.Height)
                         {
                             gain = gain / 2;
-                            val = (int)(val / 2);
+                            val = val / 2;
                         }
                         if (idx1 == 0)
                         {
@@ -491,7 +491,7 @@ namespace CrimpControlSoftware
         public int[] get_DImotor()
         {
             int samples = (timescale * 50) - 1;
-            int[] I = new int[samples];
+            int[] dIsamples = new int[samples];
             System.IO.StringReader reader = new System.IO.StringReader(valstr);
             for (int idx = 0; idx < samples; idx++)
             {
@@ -505,11 +505,11 @@ namespace CrimpControlSoftware
                         // becomes -10.
                         if (val >= 0x8000)
                         {
-                            I[idx] = val - 0x10000;
+                            dIsamples[idx] = val - 0x10000;
                         }
                         else
                         {
-                            I[idx] = val;
+                            dIsamples[idx] = val;
                         }
                     }
                     catch
@@ -517,7 +517,7 @@ namespace CrimpControlSoftware
                     }
                 }
             }
-            return I;
+            return dIsamples;
         }
 
         private int GetXImax()
@@ -556,21 +556,21 @@ namespace CrimpControlSoftware
         private int GetImedian()
         {
             int samples = 0;
-            long mean = 0;
-            int Xdimax = GetXImax();
+            long sum = 0;
+            int Ximax = GetXImax();
 
-            for (int i = 3; i < Xdimax; i++)
+            for (int i = 3; i < Ximax; i++)
             {
                 if (dI[i] == 0)
                 {
-                    mean += I[i];
+                    sum += I[i];
                     samples++;
                 }
             }
             if (samples == 0)
                 return 0;
             else
-                return (int)(mean / samples);
+                return (int)(sum / samples);
         }
 
         private int GetFirstXfromDI(int Yvalue, int startindex)
@@ -658,9 +658,7 @@ namespace CrimpControlSoftware
             int IIthreshold = (ratioI * (I[Xmax] - IImean) / 100) + IImean;
             int Xdmax = GetXdImax();
             int dIIthreshold = (ratiodI * dI[Xdmax] / 100);
-            int Xnullend = 0;
-
-            Xnullend = FindXdInegtopos();
+            int Xnullend = FindXdInegtopos();
 
             // Searches for the threshold crossing only after the derivative turn that follows the
             // steepest rise. Returning 0 means none, and the user values are then reported as 0.
