@@ -847,9 +847,9 @@ namespace CrimpControlSoftware
                         // Convert.ToString formats with the current culture, and any '.' is then
                         // replaced with ','. For example, 12.5 becomes "12,5", so the numbers are
                         // sent with a decimal comma whatever the culture.
-                        string strength = Convert.ToString((double)pressureSensorControl2.Result_Strength).Replace('.', ',');
-                        string leaklow = Convert.ToString((double)pressureSensorControl2.Result_Leakage_min).Replace('.', ',');
-                        string leakhigh = Convert.ToString((double)pressureSensorControl2.Result_Leakage_max).Replace('.', ',');
+                        string strength = Convert.ToString(pressureSensorControl2.Result_Strength).Replace('.', ',');
+                        string leaklow = Convert.ToString(pressureSensorControl2.Result_Leakage_min).Replace('.', ',');
+                        string leakhigh = Convert.ToString(pressureSensorControl2.Result_Leakage_max).Replace('.', ',');
                         Logger.log("FactoryControl: ToolDataToSql with " + strength + ", " + leaklow + ", " + leakhigh + " in ExportTool");
                         string sql = client.ToolDataToSql(this.settings, this.serialNum,
                             this.factory.firmware, strength, leaklow, leakhigh);
