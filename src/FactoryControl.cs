@@ -574,8 +574,7 @@ namespace CrimpControlSoftware
                 if (fp.Exists)
                 {
                     Logger.log("FactoryControl: found file " + fn + " in LoadFirmware");
-                    bool ret = UpdateFirmware(fn);
-                    return ret;
+                    return UpdateFirmware(fn);
                 }
                 else
                 {
