@@ -732,9 +732,9 @@ namespace CrimpControlSoftware
         public void ApplyCalibration()
         {
             this.settings.Motor_I_High = calibrationControl2.CalibrationData.dataIuser;
-            this.settings.Motor_dI_High = calibrationControl2.CalibrationData.dataDIuser; ;
-            this.settings.Motor_dI_Low = calibrationControl2.CalibrationData.dataD2Iuser; ;
-            this.settings.Motor_I_Over = calibrationControl2.CalibrationDisjunct; ;
+            this.settings.Motor_dI_High = calibrationControl2.CalibrationData.dataDIuser;
+            this.settings.Motor_dI_Low = calibrationControl2.CalibrationData.dataD2Iuser;
+            this.settings.Motor_I_Over = calibrationControl2.CalibrationDisjunct;
             Application.DoEvents();
             Logger.log("FactoryControl: loadParameters with " + this.settings.Motor_I_High + ", " +
                 this.settings.Motor_dI_High + ", " + this.settings.Motor_I_Over + " in ApplyCalibration");
