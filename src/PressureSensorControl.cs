@@ -1320,8 +1320,8 @@ namespace CrimpControlSoftware
                 {
                     // Only the strength phase goes on to the leakage phase. A call in the leakage
                     // state does nothing.
-                    Logger.log("PressureSensorControl: TestType.Strength with result "+ Convert.ToString((double)pressureResult) +"in OnEventStengthUpdate");
-                    SetPressureValue(Convert.ToString((double)pressureResult));
+                    Logger.log("PressureSensorControl: TestType.Strength with result "+ Convert.ToString(pressureResult) +"in OnEventStengthUpdate");
+                    SetPressureValue(Convert.ToString(pressureResult));
                     Logger.log("PressureSensorControl: TestStrengthValue in OnEventStengthUpdate");
                     TestStrengthValue(pressureResult);
 
@@ -1378,10 +1378,10 @@ namespace CrimpControlSoftware
                 {
                     // "00.00" pads to two integer digits and two decimals. For example, 5.1 is
                     // shown as 05.10.
-                    Logger.log("PressureSensorControl: TestType.Leakage with result "+ string.Format("{0:00.00}", (double)pressureResult) +" in OnEventStengthUpdate");
+                    Logger.log("PressureSensorControl: TestType.Leakage with result "+ string.Format("{0:00.00}", pressureResult) +" in OnEventStengthUpdate");
                     Result_Leakage_min = pressureResult;
                     
-                    SetLeakageValue(string.Format("{0:00.00}",(double)pressureResult));
+                    SetLeakageValue(string.Format("{0:00.00}",pressureResult));
                     Logger.log("PressureSensorControl: TestLeakageValue in OnEventStengthUpdate");
                     TestLeakageValue();
                     SetPressureBtn("Start");
