@@ -1468,16 +1468,16 @@ namespace CrimpControlSoftware
 
                 if (!isDot)
                 {
-                    min = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(".", ","));
-                    max = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(".", ","));
+                    max = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(".", ","));
+                    min = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(".", ","));
                 }else{
-                    min = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(",", "."));
-                    max = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(",", "."));
+                    max = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(",", "."));
+                    min = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(",", "."));
                 }
 
                 // The LED is lit only when strength lies within the two parsed limits, with both
                 // limits counting as a pass.
-                if ((strength >= max) && (strength <= min))
+                if ((strength >= min) && (strength <= max))
                 {
                     Logger.log("PressureSensorControl: Test true with strength:"+strength+" in TestStrengthValue");
                     ledControl1.Set(true);
