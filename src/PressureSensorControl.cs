@@ -87,7 +87,7 @@ namespace CrimpControlSoftware
             // toward strength or leakage.
             this.crimpOscilloSimple1.OnCycleEnd += new CrimpOscilloSimple.CycleEnd(OnCrimpCycleEnd);
 
-            this.OnStrengthUpdate  += new StrengthUpdate(OnEventStengthUpdate);
+            this.OnStrengthUpdate  += new StrengthUpdate(OnEventStrengthUpdate);
             this.OnLeakageUpdate   += new LeakageUpdate(OnEventLeakageUpdate);
 
             //turn off all the controls
@@ -932,7 +932,7 @@ namespace CrimpControlSoftware
 
                         //this Invoke completes the strength test and then start the leakage test
                         Result_Strength = pressureResult;
-                        // OnEventStengthUpdate shows the strength, checks it, then reopens the
+                        // OnEventStrengthUpdate shows the strength, checks it, then reopens the
                         // port and starts the leakage phase. The arrays and pressureResult must be
                         // filled before this call.
                         OnStrengthUpdate();
@@ -1314,27 +1314,27 @@ namespace CrimpControlSoftware
                 }
             }
 		
-            private void OnEventStengthUpdate()
+            private void OnEventStrengthUpdate()
             {
                 if (TestType == TestTypes.Strength)
                 {
                     // Only the strength phase goes on to the leakage phase. A call in the leakage
                     // state does nothing.
-                    Logger.log("PressureSensorControl: TestType.Strength with result "+ Convert.ToString(pressureResult) +"in OnEventStengthUpdate");
+                    Logger.log("PressureSensorControl: TestType.Strength with result "+ Convert.ToString(pressureResult) +"in OnEventStrengthUpdate");
                     SetPressureValue(Convert.ToString(pressureResult));
-                    Logger.log("PressureSensorControl: TestStrengthValue in OnEventStengthUpdate");
+                    Logger.log("PressureSensorControl: TestStrengthValue in OnEventStrengthUpdate");
                     TestStrengthValue(pressureResult);
 
                     // The port is closed and reopened so the leakage phase starts on a fresh
                     // connection, as every strength cycle does.
                     if (IsSensorOpen())
                     {
-                    	Logger.log("PressureSensorControl: IsSensorOpen true and CloseSensorPort in OnEventStengthUpdate");
+                    	Logger.log("PressureSensorControl: IsSensorOpen true and CloseSensorPort in OnEventStrengthUpdate");
                         CloseSensorPort();
                     }
                     if (OpenSensorPort())
                     {
-                        Logger.log("PressureSensorControl: OpenSensorPort true and StartLeakageTest in OnEventStengthUpdate");
+                        Logger.log("PressureSensorControl: OpenSensorPort true and StartLeakageTest in OnEventStrengthUpdate");
                         StartLeakageTest();
                     }
                     else
@@ -1355,7 +1355,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
-                        Logger.log("PressureSensorControl: error OpenSensorPort in OnEventStengthUpdate");
+                        Logger.log("PressureSensorControl: error OpenSensorPort in OnEventStrengthUpdate");
                     }
                 }
             }
