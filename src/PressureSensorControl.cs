@@ -241,31 +241,31 @@ namespace CrimpControlSoftware
             /// Send the command to set the sensor in peak mode or mean mode
             /// </summary>
             /// <param name="peak"></param>
-            private void SetMesureMode(bool peak)
+            private void SetMeasureMode(bool peak)
             {
                 // Peak mode needs a fixed five-command sequence with 1 s between commands. Mean
                 // mode needs one command.
                 if(peak)
                 {
-                    Logger.log("PressureSensorControl: start peak in SetMesureMode");
+                    Logger.log("PressureSensorControl: start peak in SetMeasureMode");
                     try
                     {
                         if(IsSensorOpen())
                         {
 
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6C in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6C in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6C},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6B},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6D},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6B},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6D},0,3);
                             System.Threading.Thread.Sleep(1000);
 
@@ -286,7 +286,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             }
-                            Logger.log("PressureSensorControl: error port not open in SetMesureMode");
+                            Logger.log("PressureSensorControl: error port not open in SetMeasureMode");
                         }
                     }catch{
                         if (Properties.Settings.Default.language.Contains("fr")) {
@@ -305,10 +305,10 @@ namespace CrimpControlSoftware
                         MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                        "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
-                        Logger.log("PressureSensorControl: error catched in SetMesureMode");
+                        Logger.log("PressureSensorControl: error catched in SetMeasureMode");
                     }
                 }else{
-                    Logger.log("PressureSensorControl: start not peak in SetMesureMode");
+                    Logger.log("PressureSensorControl: start not peak in SetMeasureMode");
                     try
                     {
                         // Mean mode checks serialport.IsOpen directly rather than calling
@@ -316,7 +316,7 @@ namespace CrimpControlSoftware
                         if(serialport.IsOpen)
                         {
 
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6D},0,3);
                             System.Threading.Thread.Sleep(1000);
 
@@ -337,7 +337,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             }
-                            Logger.log("PressureSensorControl: error port not open in SetMesureMode");
+                            Logger.log("PressureSensorControl: error port not open in SetMeasureMode");
                         }
                     }catch{
                         if (Properties.Settings.Default.language.Contains("fr")) {
@@ -356,7 +356,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
-                        Logger.log("PressureSensorControl: error catched in SetMesureMode");
+                        Logger.log("PressureSensorControl: error catched in SetMeasureMode");
                     }
                 }
             }
@@ -741,7 +741,7 @@ namespace CrimpControlSoftware
                             ledControl3.Set(true);
                             // Peak mode sends five commands with 1 s between them, so this call
                             // blocks for about 5 s before the scope starts.
-                            SetMesureMode(true);
+                            SetMeasureMode(true);
                             // The strength cycle counter restarts here. OnCrimpCycleEnd increments
                             // it once per completed scope cycle.
                             timescounter = 0;
@@ -1018,11 +1018,11 @@ namespace CrimpControlSoftware
                             tmRefresh.Interval = testtimeout * 1000;
                             tmRefresh.Enabled = true;
                             tmRefresh.Start();
-                            Logger.log("PressureSensorControl: SetMesureMode in OnCrimpCycleEnd");
+                            Logger.log("PressureSensorControl: SetMeasureMode in OnCrimpCycleEnd");
                             // Switching to mean mode after the peak reading means the reading
                             // taken when the timer fires is the held pressure, not the earlier
                             // peak.
-                            SetMesureMode(false);
+                            SetMeasureMode(false);
                             Logger.log("PressureSensorControl: write 02 00 6B in OnCrimpCycleEnd");
                             serialport.Write(new byte[]{0x02,0x00,0x6B},0,3);
                             System.Threading.Thread.Sleep(1000);
