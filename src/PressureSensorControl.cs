@@ -1247,17 +1247,17 @@ namespace CrimpControlSoftware
                         // "testsCalibration.xml". A path without ".xml" after its first character
                         // makes IndexOf return -1, and Insert throws.
                         string CalibrationFile = testpath.Insert(testpath.IndexOf(".xml", 1), "Calibration");
-                        CalibrationSettingsSelector CalibrationSettingsSelecto = new CalibrationSettingsSelector(CalibrationFile);
+                        CalibrationSettingsSelector calibSelector = new CalibrationSettingsSelector(CalibrationFile);
 
                         //ShowDialog display it modal, new is as basic window
-                        if (CalibrationSettingsSelecto.ShowDialog() == DialogResult.OK)
+                        if (calibSelector.ShowDialog() == DialogResult.OK)
                         {
                             DeviceForm mainform = (DeviceForm)this.ParentForm;
 
                             // Both calls take GetSelectedSettings from the same dialog, so the
                             // form and the control share the chosen set.
-                            mainform.SetCalibrationSettings(CalibrationSettingsSelecto.GetSelectedSettings());
-                            this.SetCalibrationSettings(CalibrationSettingsSelecto.GetSelectedSettings());
+                            mainform.SetCalibrationSettings(calibSelector.GetSelectedSettings());
+                            this.SetCalibrationSettings(calibSelector.GetSelectedSettings());
                             if (Properties.Settings.Default.language.Contains("fr")) {
                                 TestName_label.Text = "Test sélectionné : " + this.CalibrationSet.Parameters_Name;
                             } else if (Properties.Settings.Default.language.Contains("de")) {
