@@ -863,7 +863,7 @@ namespace CrimpControlSoftware
                     // leakage upper limit to the strength result. For example, leakage_max 60,
                     // pressureResult 120 and mean current 400 give a ratio of 0.5 and a PtoI of
                     // 200.
-                    double coefPressureToAir = (leakage_max * 1.0)/(pressureResult * 1.0)*1.0;
+                    double coefPressureToAir = leakage_max/pressureResult;
                     // The cast drops the fraction, so 200.9 becomes 200.
                     int PtoI = (int)(coefPressureToAir*meancurrent);
 
