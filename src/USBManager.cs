@@ -1276,8 +1276,8 @@ namespace CrimpControlSoftware
                     return ("");
                 }
 
-                uint bytesWriteconfirm = 0;
-                ftStatus = myFtdiDevice.Read(out readResult, flashsize, ref bytesWriteconfirm);
+                uint bytesRead = 0;
+                ftStatus = myFtdiDevice.Read(out readResult, flashsize, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1374,9 +1374,9 @@ namespace CrimpControlSoftware
                 }
 
 
-                uint bytesWriteconfirm = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 5, ref bytesWriteconfirm);
+                ftStatus = myFtdiDevice.Read(out readResult, 5, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1473,10 +1473,10 @@ namespace CrimpControlSoftware
                     return false;
                 }
 
-                uint bytesWriteconfirm = 0;
+                uint bytesRead = 0;
 
                 Thread.Sleep(500);
-                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesWriteconfirm);
+                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1677,9 +1677,9 @@ namespace CrimpControlSoftware
                     return false;
                 }
 
-                uint bytesWriteconfirm = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesWriteconfirm);
+                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK || (!readResult.StartsWith("DONE")))
@@ -1777,9 +1777,9 @@ namespace CrimpControlSoftware
                     return null;
                 }
 
-                uint bytesWritten2 = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 5000, ref bytesWritten2);
+                ftStatus = myFtdiDevice.Read(out readResult, 5000, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1929,9 +1929,9 @@ namespace CrimpControlSoftware
                     return false;
                 }
 
-                uint bytesWritten2 = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesWritten2);
+                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
