@@ -806,8 +806,8 @@ namespace CrimpControlSoftware
             // convert number regarding user computer
             double tmpdouble = 1.5;
             string dotString = Convert.ToString(tmpdouble);
-            bool retBool = dotString.Contains(".");
-            if (retBool==false)
+            bool isDot = dotString.Contains(".");
+            if (isDot==false)
             {
                 dotString = ",";
             }
@@ -881,8 +881,8 @@ namespace CrimpControlSoftware
             // culture as they are. The other branch first turns a comma typed by the user into the
             // culture's dot.
             string dotString = Convert.ToString(tmpdouble);
-            bool retBool = dotString.Contains(".");
-            if (retBool == false)
+            bool isDot = dotString.Contains(".");
+            if (isDot == false)
             {
                 // The decimal is scaled to an integer, so 240.5 * 10 = 2405 and is written as
                 // "2405". 24.5 becomes "0245".
