@@ -164,8 +164,8 @@ namespace CrimpControlSoftware
             // runs; under pl-PL it becomes "1,5" and the stored strings are shown unchanged.
             double myTest = 1.5;
             string myTestString = Convert.ToString(myTest);
-            bool decimalSeparator = myTestString.Contains(".");
-            if (decimalSeparator == false)
+            bool isDot = myTestString.Contains(".");
+            if (isDot == false)
             {
                 //polish etc
                 Batt_Nom_Label.Text = settingsDoc.Battery_U_Nominal;
