@@ -71,11 +71,11 @@ namespace CrimpControlSoftware {
             if (rk == null) {
                 return "";
             }
-            string[] ss = rk.GetValueNames();
+            string[] valueNames = rk.GetValueNames();
             string portname = "";
 
             Logger.log("USBManagerFactory: list ports ");
-            foreach (string s in ss) {
+            foreach (string s in valueNames) {
                 Logger.log("USBManagerFactory: check port " + s + " in getSerialPort");
                 if (s.Contains("VCP")) {
                     portname = (string)rk.GetValue(s);
