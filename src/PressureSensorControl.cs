@@ -1556,22 +1556,22 @@ namespace CrimpControlSoftware
             /// </summary>
             public string[] GetRemarks()
             {
-                string[] lineso = textBox11.Lines;
+                string[] remarkLines = textBox11.Lines;
                 string lines="";
 
-                for(int j = 0;j<lineso.Length;j++)
+                for(int j = 0;j<remarkLines.Length;j++)
                 {
-                    int longline = lineso[j].Length;
+                    int lineLength = remarkLines[j].Length;
                     int z=0;
-                    for(z=0;z<(longline/32);z++)
+                    for(z=0;z<(lineLength/32);z++)
                     {
-                        lines +=   lineso[j].Substring(z*32,32) + "\r\n";
+                        lines +=   remarkLines[j].Substring(z*32,32) + "\r\n";
                     }
                     // The remainder after the full 32-character pieces is kept as its own line. An
                     // empty line adds nothing, because 0 is not greater than 0.
-                    if(lineso[j].Length>(z*32))
+                    if(remarkLines[j].Length>(z*32))
                     {
-                        lines +=   lineso[j].Substring(z*32,lineso[j].Length-(z*32)) + "\r\n";
+                        lines +=   remarkLines[j].Substring(z*32,remarkLines[j].Length-(z*32)) + "\r\n";
                     }
                 }
                 // The box text is replaced with the wrapped form, so the operator sees exactly
