@@ -396,12 +396,12 @@ namespace CrimpControlSoftware
                             // stops at the start of the last five positions so that
                             // Substring(i - 1, 5) stays inside the string. The value returned is
                             // the five characters starting at that digit.
-                            bool b = false;
+                            bool isDigit = false;
                             int i = 0;
                             int result = 0;
-                            while ((b == false) && (i <= (strValue.Length - 5)))
+                            while ((isDigit == false) && (i <= (strValue.Length - 5)))
                             {
-                                b = int.TryParse(strValue.Substring(i++, 1), out result);
+                                isDigit = int.TryParse(strValue.Substring(i++, 1), out result);
                             }
 
                             // The five-character value is parsed with the current culture, so its
