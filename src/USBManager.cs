@@ -140,24 +140,24 @@ namespace CrimpControlSoftware
             {
                 ProgressForm progressForm = new ProgressForm();
 
-                string messageEn = "Tool search in progress...";
+                string message = "Tool search in progress...";
                 if (Properties.Settings.Default.language.Contains("fr"))
                 {
-                    messageEn = "Recherche de l'outil en cours...";
+                    message = "Recherche de l'outil en cours...";
                 }
                 if (Properties.Settings.Default.language.Contains("de"))
                 {
-                    messageEn = "Suchfunktion im Gange...";
+                    message = "Suchfunktion im Gange...";
                 }
                 if (Properties.Settings.Default.language.Contains("it"))
                 {
-                    messageEn = "Cerca strumento in corso...";
+                    message = "Cerca strumento in corso...";
                 }
                 if (Properties.Settings.Default.language.Contains("es"))
                 {
-                    messageEn = "Herramienta de búsqueda en curso...";
+                    message = "Herramienta de búsqueda en curso...";
                 }
-                progressForm.SetupAndShow(null, messageEn, true, true);
+                progressForm.SetupAndShow(null, message, true, true);
 
                 try
                 {
