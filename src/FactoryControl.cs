@@ -574,8 +574,7 @@ namespace CrimpControlSoftware
                 if (fp.Exists)
                 {
                     Logger.log("FactoryControl: found file " + fn + " in LoadFirmware");
-                    bool ret = UpdateFirmware(fn);
-                    return ret;
+                    return UpdateFirmware(fn);
                 }
                 else
                 {
@@ -733,9 +732,9 @@ namespace CrimpControlSoftware
         public void ApplyCalibration()
         {
             this.settings.Motor_I_High = calibrationControl2.CalibrationData.dataIuser;
-            this.settings.Motor_dI_High = calibrationControl2.CalibrationData.dataDIuser; ;
-            this.settings.Motor_dI_Low = calibrationControl2.CalibrationData.dataD2Iuser; ;
-            this.settings.Motor_I_Over = calibrationControl2.CalibrationDisjunct; ;
+            this.settings.Motor_dI_High = calibrationControl2.CalibrationData.dataDIuser;
+            this.settings.Motor_dI_Low = calibrationControl2.CalibrationData.dataD2Iuser;
+            this.settings.Motor_I_Over = calibrationControl2.CalibrationDisjunct;
             Application.DoEvents();
             Logger.log("FactoryControl: loadParameters with " + this.settings.Motor_I_High + ", " +
                 this.settings.Motor_dI_High + ", " + this.settings.Motor_I_Over + " in ApplyCalibration");
@@ -847,9 +846,9 @@ namespace CrimpControlSoftware
                         // Convert.ToString formats with the current culture, and any '.' is then
                         // replaced with ','. For example, 12.5 becomes "12,5", so the numbers are
                         // sent with a decimal comma whatever the culture.
-                        string strength = Convert.ToString((double)pressureSensorControl2.Result_Strength).Replace('.', ',');
-                        string leaklow = Convert.ToString((double)pressureSensorControl2.Result_Leakage_min).Replace('.', ',');
-                        string leakhigh = Convert.ToString((double)pressureSensorControl2.Result_Leakage_max).Replace('.', ',');
+                        string strength = Convert.ToString(pressureSensorControl2.Result_Strength).Replace('.', ',');
+                        string leaklow = Convert.ToString(pressureSensorControl2.Result_Leakage_min).Replace('.', ',');
+                        string leakhigh = Convert.ToString(pressureSensorControl2.Result_Leakage_max).Replace('.', ',');
                         Logger.log("FactoryControl: ToolDataToSql with " + strength + ", " + leaklow + ", " + leakhigh + " in ExportTool");
                         string sql = client.ToolDataToSql(this.settings, this.serialNum,
                             this.factory.firmware, strength, leaklow, leakhigh);

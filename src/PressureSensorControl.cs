@@ -87,7 +87,7 @@ namespace CrimpControlSoftware
             // toward strength or leakage.
             this.crimpOscilloSimple1.OnCycleEnd += new CrimpOscilloSimple.CycleEnd(OnCrimpCycleEnd);
 
-            this.OnStrengthUpdate  += new StrengthUpdate(OnEventStengthUpdate);
+            this.OnStrengthUpdate  += new StrengthUpdate(OnEventStrengthUpdate);
             this.OnLeakageUpdate   += new LeakageUpdate(OnEventLeakageUpdate);
 
             //turn off all the controls
@@ -241,31 +241,31 @@ namespace CrimpControlSoftware
             /// Send the command to set the sensor in peak mode or mean mode
             /// </summary>
             /// <param name="peak"></param>
-            private void SetMesureMode(bool peak)
+            private void SetMeasureMode(bool peak)
             {
                 // Peak mode needs a fixed five-command sequence with 1 s between commands. Mean
                 // mode needs one command.
                 if(peak)
                 {
-                    Logger.log("PressureSensorControl: start peak in SetMesureMode");
+                    Logger.log("PressureSensorControl: start peak in SetMeasureMode");
                     try
                     {
                         if(IsSensorOpen())
                         {
 
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6C in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6C in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6C},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6B},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6D},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6B in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6B},0,3);
                             System.Threading.Thread.Sleep(1000);
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6D},0,3);
                             System.Threading.Thread.Sleep(1000);
 
@@ -286,7 +286,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             }
-                            Logger.log("PressureSensorControl: error port not open in SetMesureMode");
+                            Logger.log("PressureSensorControl: error port not open in SetMeasureMode");
                         }
                     }catch{
                         if (Properties.Settings.Default.language.Contains("fr")) {
@@ -305,10 +305,10 @@ namespace CrimpControlSoftware
                         MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                        "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
-                        Logger.log("PressureSensorControl: error catched in SetMesureMode");
+                        Logger.log("PressureSensorControl: error catched in SetMeasureMode");
                     }
                 }else{
-                    Logger.log("PressureSensorControl: start not peak in SetMesureMode");
+                    Logger.log("PressureSensorControl: start not peak in SetMeasureMode");
                     try
                     {
                         // Mean mode checks serialport.IsOpen directly rather than calling
@@ -316,7 +316,7 @@ namespace CrimpControlSoftware
                         if(serialport.IsOpen)
                         {
 
-                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMesureMode");
+                            Logger.log("PressureSensorControl: port is open and write 02 00 6D in SetMeasureMode");
                             serialport.Write(new byte[]{0x02,0x00,0x6D},0,3);
                             System.Threading.Thread.Sleep(1000);
 
@@ -337,7 +337,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             }
-                            Logger.log("PressureSensorControl: error port not open in SetMesureMode");
+                            Logger.log("PressureSensorControl: error port not open in SetMeasureMode");
                         }
                     }catch{
                         if (Properties.Settings.Default.language.Contains("fr")) {
@@ -356,7 +356,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
-                        Logger.log("PressureSensorControl: error catched in SetMesureMode");
+                        Logger.log("PressureSensorControl: error catched in SetMeasureMode");
                     }
                 }
             }
@@ -396,12 +396,12 @@ namespace CrimpControlSoftware
                             // stops at the start of the last five positions so that
                             // Substring(i - 1, 5) stays inside the string. The value returned is
                             // the five characters starting at that digit.
-                            bool b = false;
+                            bool isDigit = false;
                             int i = 0;
                             int result = 0;
-                            while ((b == false) && (i <= (strValue.Length - 5)))
+                            while ((isDigit == false) && (i <= (strValue.Length - 5)))
                             {
-                                b = int.TryParse(strValue.Substring(i++, 1), out result);
+                                isDigit = int.TryParse(strValue.Substring(i++, 1), out result);
                             }
 
                             // The five-character value is parsed with the current culture, so its
@@ -741,7 +741,7 @@ namespace CrimpControlSoftware
                             ledControl3.Set(true);
                             // Peak mode sends five commands with 1 s between them, so this call
                             // blocks for about 5 s before the scope starts.
-                            SetMesureMode(true);
+                            SetMeasureMode(true);
                             // The strength cycle counter restarts here. OnCrimpCycleEnd increments
                             // it once per completed scope cycle.
                             timescounter = 0;
@@ -863,7 +863,7 @@ namespace CrimpControlSoftware
                     // leakage upper limit to the strength result. For example, leakage_max 60,
                     // pressureResult 120 and mean current 400 give a ratio of 0.5 and a PtoI of
                     // 200.
-                    double coefPressureToAir = (leakage_max * 1.0)/(pressureResult * 1.0)*1.0;
+                    double coefPressureToAir = leakage_max/pressureResult;
                     // The cast drops the fraction, so 200.9 becomes 200.
                     int PtoI = (int)(coefPressureToAir*meancurrent);
 
@@ -932,7 +932,7 @@ namespace CrimpControlSoftware
 
                         //this Invoke completes the strength test and then start the leakage test
                         Result_Strength = pressureResult;
-                        // OnEventStengthUpdate shows the strength, checks it, then reopens the
+                        // OnEventStrengthUpdate shows the strength, checks it, then reopens the
                         // port and starts the leakage phase. The arrays and pressureResult must be
                         // filled before this call.
                         OnStrengthUpdate();
@@ -1018,11 +1018,11 @@ namespace CrimpControlSoftware
                             tmRefresh.Interval = testtimeout * 1000;
                             tmRefresh.Enabled = true;
                             tmRefresh.Start();
-                            Logger.log("PressureSensorControl: SetMesureMode in OnCrimpCycleEnd");
+                            Logger.log("PressureSensorControl: SetMeasureMode in OnCrimpCycleEnd");
                             // Switching to mean mode after the peak reading means the reading
                             // taken when the timer fires is the held pressure, not the earlier
                             // peak.
-                            SetMesureMode(false);
+                            SetMeasureMode(false);
                             Logger.log("PressureSensorControl: write 02 00 6B in OnCrimpCycleEnd");
                             serialport.Write(new byte[]{0x02,0x00,0x6B},0,3);
                             System.Threading.Thread.Sleep(1000);
@@ -1247,17 +1247,17 @@ namespace CrimpControlSoftware
                         // "testsCalibration.xml". A path without ".xml" after its first character
                         // makes IndexOf return -1, and Insert throws.
                         string CalibrationFile = testpath.Insert(testpath.IndexOf(".xml", 1), "Calibration");
-                        CalibrationSettingsSelector CalibrationSettingsSelecto = new CalibrationSettingsSelector(CalibrationFile);
+                        CalibrationSettingsSelector calibSelector = new CalibrationSettingsSelector(CalibrationFile);
 
                         //ShowDialog display it modal, new is as basic window
-                        if (CalibrationSettingsSelecto.ShowDialog() == DialogResult.OK)
+                        if (calibSelector.ShowDialog() == DialogResult.OK)
                         {
                             DeviceForm mainform = (DeviceForm)this.ParentForm;
 
                             // Both calls take GetSelectedSettings from the same dialog, so the
                             // form and the control share the chosen set.
-                            mainform.SetCalibrationSettings(CalibrationSettingsSelecto.GetSelectedSettings());
-                            this.SetCalibrationSettings(CalibrationSettingsSelecto.GetSelectedSettings());
+                            mainform.SetCalibrationSettings(calibSelector.GetSelectedSettings());
+                            this.SetCalibrationSettings(calibSelector.GetSelectedSettings());
                             if (Properties.Settings.Default.language.Contains("fr")) {
                                 TestName_label.Text = "Test sélectionné : " + this.CalibrationSet.Parameters_Name;
                             } else if (Properties.Settings.Default.language.Contains("de")) {
@@ -1314,27 +1314,27 @@ namespace CrimpControlSoftware
                 }
             }
 		
-            private void OnEventStengthUpdate()
+            private void OnEventStrengthUpdate()
             {
                 if (TestType == TestTypes.Strength)
                 {
                     // Only the strength phase goes on to the leakage phase. A call in the leakage
                     // state does nothing.
-                    Logger.log("PressureSensorControl: TestType.Strength with result "+ Convert.ToString((double)pressureResult) +"in OnEventStengthUpdate");
-                    SetPressureValue(Convert.ToString((double)pressureResult));
-                    Logger.log("PressureSensorControl: TestStrengthValue in OnEventStengthUpdate");
+                    Logger.log("PressureSensorControl: TestType.Strength with result "+ Convert.ToString(pressureResult) +"in OnEventStrengthUpdate");
+                    SetPressureValue(Convert.ToString(pressureResult));
+                    Logger.log("PressureSensorControl: TestStrengthValue in OnEventStrengthUpdate");
                     TestStrengthValue(pressureResult);
 
                     // The port is closed and reopened so the leakage phase starts on a fresh
                     // connection, as every strength cycle does.
                     if (IsSensorOpen())
                     {
-                    	Logger.log("PressureSensorControl: IsSensorOpen true and CloseSensorPort in OnEventStengthUpdate");
+                    	Logger.log("PressureSensorControl: IsSensorOpen true and CloseSensorPort in OnEventStrengthUpdate");
                         CloseSensorPort();
                     }
                     if (OpenSensorPort())
                     {
-                        Logger.log("PressureSensorControl: OpenSensorPort true and StartLeakageTest in OnEventStengthUpdate");
+                        Logger.log("PressureSensorControl: OpenSensorPort true and StartLeakageTest in OnEventStrengthUpdate");
                         StartLeakageTest();
                     }
                     else
@@ -1355,7 +1355,7 @@ namespace CrimpControlSoftware
                             MessageBox.Show("The serial port " + Properties.Settings.Default.sensorPort + "does not work properly.",
                                            "Serial port error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
-                        Logger.log("PressureSensorControl: error OpenSensorPort in OnEventStengthUpdate");
+                        Logger.log("PressureSensorControl: error OpenSensorPort in OnEventStrengthUpdate");
                     }
                 }
             }
@@ -1378,10 +1378,10 @@ namespace CrimpControlSoftware
                 {
                     // "00.00" pads to two integer digits and two decimals. For example, 5.1 is
                     // shown as 05.10.
-                    Logger.log("PressureSensorControl: TestType.Leakage with result "+ string.Format("{0:00.00}", (double)pressureResult) +" in OnEventStengthUpdate");
+                    Logger.log("PressureSensorControl: TestType.Leakage with result "+ string.Format("{0:00.00}", pressureResult) +" in OnEventStengthUpdate");
                     Result_Leakage_min = pressureResult;
                     
-                    SetLeakageValue(string.Format("{0:00.00}",(double)pressureResult));
+                    SetLeakageValue(string.Format("{0:00.00}",pressureResult));
                     Logger.log("PressureSensorControl: TestLeakageValue in OnEventStengthUpdate");
                     TestLeakageValue();
                     SetPressureBtn("Start");
@@ -1468,16 +1468,16 @@ namespace CrimpControlSoftware
 
                 if (!isDot)
                 {
-                    min = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(".", ","));
-                    max = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(".", ","));
+                    max = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(".", ","));
+                    min = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(".", ","));
                 }else{
-                    min = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(",", "."));
-                    max = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(",", "."));
+                    max = Convert.ToDouble(CalibrationSet.calibStrengthMax.Replace(",", "."));
+                    min = Convert.ToDouble(CalibrationSet.calibStrengthMin.Replace(",", "."));
                 }
 
                 // The LED is lit only when strength lies within the two parsed limits, with both
                 // limits counting as a pass.
-                if ((strength >= max) && (strength <= min))
+                if ((strength >= min) && (strength <= max))
                 {
                     Logger.log("PressureSensorControl: Test true with strength:"+strength+" in TestStrengthValue");
                     ledControl1.Set(true);
@@ -1556,22 +1556,22 @@ namespace CrimpControlSoftware
             /// </summary>
             public string[] GetRemarks()
             {
-                string[] lineso = textBox11.Lines;
+                string[] remarkLines = textBox11.Lines;
                 string lines="";
 
-                for(int j = 0;j<lineso.Length;j++)
+                for(int j = 0;j<remarkLines.Length;j++)
                 {
-                    int longline = lineso[j].Length;
+                    int lineLength = remarkLines[j].Length;
                     int z=0;
-                    for(z=0;z<(longline/32);z++)
+                    for(z=0;z<(lineLength/32);z++)
                     {
-                        lines +=   lineso[j].Substring(z*32,32) + "\r\n";
+                        lines +=   remarkLines[j].Substring(z*32,32) + "\r\n";
                     }
                     // The remainder after the full 32-character pieces is kept as its own line. An
                     // empty line adds nothing, because 0 is not greater than 0.
-                    if(lineso[j].Length>(z*32))
+                    if(remarkLines[j].Length>(z*32))
                     {
-                        lines +=   lineso[j].Substring(z*32,lineso[j].Length-(z*32)) + "\r\n";
+                        lines +=   remarkLines[j].Substring(z*32,remarkLines[j].Length-(z*32)) + "\r\n";
                     }
                 }
                 // The box text is replaced with the wrapped form, so the operator sees exactly

@@ -140,24 +140,24 @@ namespace CrimpControlSoftware
             {
                 ProgressForm progressForm = new ProgressForm();
 
-                string messageEn = "Tool search in progress...";
+                string message = "Tool search in progress...";
                 if (Properties.Settings.Default.language.Contains("fr"))
                 {
-                    messageEn = "Recherche de l'outil en cours...";
+                    message = "Recherche de l'outil en cours...";
                 }
                 if (Properties.Settings.Default.language.Contains("de"))
                 {
-                    messageEn = "Suchfunktion im Gange...";
+                    message = "Suchfunktion im Gange...";
                 }
                 if (Properties.Settings.Default.language.Contains("it"))
                 {
-                    messageEn = "Cerca strumento in corso...";
+                    message = "Cerca strumento in corso...";
                 }
                 if (Properties.Settings.Default.language.Contains("es"))
                 {
-                    messageEn = "Herramienta de búsqueda en curso...";
+                    message = "Herramienta de búsqueda en curso...";
                 }
-                progressForm.SetupAndShow(null, messageEn, true, true);
+                progressForm.SetupAndShow(null, message, true, true);
 
                 try
                 {
@@ -806,8 +806,8 @@ namespace CrimpControlSoftware
             // convert number regarding user computer
             double tmpdouble = 1.5;
             string dotString = Convert.ToString(tmpdouble);
-            bool retBool = dotString.Contains(".");
-            if (retBool==false)
+            bool isDot = dotString.Contains(".");
+            if (isDot==false)
             {
                 dotString = ",";
             }
@@ -881,8 +881,8 @@ namespace CrimpControlSoftware
             // culture as they are. The other branch first turns a comma typed by the user into the
             // culture's dot.
             string dotString = Convert.ToString(tmpdouble);
-            bool retBool = dotString.Contains(".");
-            if (retBool == false)
+            bool isDot = dotString.Contains(".");
+            if (isDot == false)
             {
                 // The decimal is scaled to an integer, so 240.5 * 10 = 2405 and is written as
                 // "2405". 24.5 becomes "0245".
@@ -1276,8 +1276,8 @@ namespace CrimpControlSoftware
                     return ("");
                 }
 
-                uint bytesWriteconfirm = 0;
-                ftStatus = myFtdiDevice.Read(out readResult, flashsize, ref bytesWriteconfirm);
+                uint bytesRead = 0;
+                ftStatus = myFtdiDevice.Read(out readResult, flashsize, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1374,9 +1374,9 @@ namespace CrimpControlSoftware
                 }
 
 
-                uint bytesWriteconfirm = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 5, ref bytesWriteconfirm);
+                ftStatus = myFtdiDevice.Read(out readResult, 5, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1473,10 +1473,10 @@ namespace CrimpControlSoftware
                     return false;
                 }
 
-                uint bytesWriteconfirm = 0;
+                uint bytesRead = 0;
 
                 Thread.Sleep(500);
-                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesWriteconfirm);
+                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1677,9 +1677,9 @@ namespace CrimpControlSoftware
                     return false;
                 }
 
-                uint bytesWriteconfirm = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesWriteconfirm);
+                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK || (!readResult.StartsWith("DONE")))
@@ -1777,9 +1777,9 @@ namespace CrimpControlSoftware
                     return null;
                 }
 
-                uint bytesWritten2 = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 5000, ref bytesWritten2);
+                ftStatus = myFtdiDevice.Read(out readResult, 5000, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
@@ -1929,9 +1929,9 @@ namespace CrimpControlSoftware
                     return false;
                 }
 
-                uint bytesWritten2 = 0;
+                uint bytesRead = 0;
 
-                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesWritten2);
+                ftStatus = myFtdiDevice.Read(out readResult, 4, ref bytesRead);
 
                 // Check status
                 if (ftStatus != FTDI.FT_STATUS.FT_OK)
