@@ -739,19 +739,19 @@ namespace CrimpControlSoftware
                 if (Properties.Settings.Default.language.Contains("it")) { msg = "Sei sicuro che si desidera sincronizzare con il database?"; }
                 if (Properties.Settings.Default.language.Contains("es")) { msg = "¿Está seguro de que desea sincronizar con la base de datos?"; }
                 DialogResult result = MessageBox.Show(msg, "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                SettingsCollection otalSetCol = new SettingsCollection();
+                SettingsCollection toolSetCol = new SettingsCollection();
                 // Proceed synchronization if yes
                 if (result == DialogResult.Yes)
                 {
                     // Get ToolSet from database
-                    otalSetCol = (SettingsCollection)GetXMLfromSQL("ToolSetCollection");
+                    toolSetCol = (SettingsCollection)GetXMLfromSQL("ToolSetCollection");
                     // FileMode.Truncate needs the parameter file to exist, and its contents are
                     // replaced by the server copy; a failed download (null, already reported)
                     // leaves the file as it is.
-                    if (otalSetCol != null)
+                    if (toolSetCol != null)
                     {
                         FileStream stream = new FileStream(Properties.Settings.Default.parameterPath, FileMode.Truncate);
-                        otalSetCol.SaveAsXML(stream);
+                        toolSetCol.SaveAsXML(stream);
                         stream.Close();
                     }
 
