@@ -392,7 +392,7 @@ namespace CrimpControlSoftware
                     CalibrationDataCollection caldata = new CalibrationDataCollection();
                     caldata = CalibrationDataCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return CalibrationDataClass Object
@@ -401,7 +401,7 @@ namespace CrimpControlSoftware
                     CalibrationDataClass caldata = new CalibrationDataClass();
                     caldata = CalibrationDataClass.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return ToolSetCollection Object
@@ -412,7 +412,7 @@ namespace CrimpControlSoftware
                     SettingsCollection caldata = new SettingsCollection();
                     caldata = SettingsCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return CalibrationSetCollection Object
@@ -421,7 +421,7 @@ namespace CrimpControlSoftware
                     CalibrationSetCollection caldata = new CalibrationSetCollection();
                     caldata = CalibrationSetCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return FactoryConfigurationCollection Object
@@ -430,7 +430,7 @@ namespace CrimpControlSoftware
                     FactoryConfigurationCollection caldata = new FactoryConfigurationCollection();
                     caldata = FactoryConfigurationCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
 
