@@ -660,8 +660,7 @@ namespace CrimpControlSoftware
         {
             // Registration goes to the NewUserToSQL script with id, name and ver form fields,
             // each URL-encoded.
-            String tmp = serverName + serverPath + "NewUserToSQL.php";
-            String result = Post(tmp, "id=" + WebUtility.UrlEncode(id) + "&name=" + WebUtility.UrlEncode(name) + "&ver=" + WebUtility.UrlEncode(version));
+            String result = Post(serverName + serverPath + "NewUserToSQL.php", "id=" + WebUtility.UrlEncode(id) + "&name=" + WebUtility.UrlEncode(name) + "&ver=" + WebUtility.UrlEncode(version));
 
             if (result != "Failed\n")
             {
