@@ -50,7 +50,7 @@ namespace CrimpControlSoftware
                 {
                   // Coordinates are PDF points measured up from the bottom-left corner. The logo
                   // at y=660 sits beside the header text, which runs from y=720 down to y=660.
-                  page.addImage((System.Drawing.Image)System.Drawing.Image.FromFile(LogoPicture), 350, 660);
+                  page.addImage(System.Drawing.Image.FromFile(LogoPicture), 350, 660);
                 }
                 else
                 {
@@ -351,7 +351,7 @@ namespace CrimpControlSoftware
                         pdfPage page2 = pdf.addPage();	//add the next page                  
                         if (fl.Exists)
                         {                            
-                            page2.addImage((System.Drawing.Image)System.Drawing.Image.FromFile(LogoPicture), 350, 660);
+                            page2.addImage(System.Drawing.Image.FromFile(LogoPicture), 350, 660);
                         }
                         else
                         {
@@ -660,9 +660,9 @@ namespace CrimpControlSoftware
                 // This bound check is what makes the last page's tables shorter than 32 rows.
                 if (i < history.historic.Count)
                 {
-                    // The cast assumes every element of historic is a HistoryClass; any other
-                    // element type throws here.
-                    HistoryClass currenthistory = (HistoryClass)(history.historic[i]);
+                    // The collection's indexer casts, so an element of historic that is not a
+                    // HistoryClass throws here.
+                    HistoryClass currenthistory = history.historic[i];
                     row = table.createRow();
                     row[0].columnValue = currenthistory.nb_worksite.ToString();
                     // A cycle_conformity of 0 means conform. Any other value, whatever it is, is
