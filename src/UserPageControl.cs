@@ -80,7 +80,7 @@ namespace CrimpControlSoftware
         /// Handler for checkBox1.CheckedChanged. When checked, only the non-conforming cycles are
         /// listed. mHistoric starts as an empty collection, so it is never null here.
         /// </summary>
-        private void OnShowOnlyConform(object sender, EventArgs e)
+        private void OnShowOnlyNotConform(object sender, EventArgs e)
         {
             if (checkBox1.Checked == true)
             {
@@ -168,7 +168,7 @@ namespace CrimpControlSoftware
             resources.ApplyResources(this.checkBox1, "checkBox1");
             this.checkBox1.Name = "checkBox1";
             this.checkBox1.UseVisualStyleBackColor = true;
-            this.checkBox1.CheckedChanged += new System.EventHandler(this.OnShowOnlyConform);
+            this.checkBox1.CheckedChanged += new System.EventHandler(this.OnShowOnlyNotConform);
             // 
             // deviceHistoryControl1
             // 
