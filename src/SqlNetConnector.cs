@@ -392,7 +392,7 @@ namespace CrimpControlSoftware
                     CalibrationDataCollection caldata = new CalibrationDataCollection();
                     caldata = CalibrationDataCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return CalibrationDataClass Object
@@ -401,7 +401,7 @@ namespace CrimpControlSoftware
                     CalibrationDataClass caldata = new CalibrationDataClass();
                     caldata = CalibrationDataClass.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return ToolSetCollection Object
@@ -412,7 +412,7 @@ namespace CrimpControlSoftware
                     SettingsCollection caldata = new SettingsCollection();
                     caldata = SettingsCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return CalibrationSetCollection Object
@@ -421,7 +421,7 @@ namespace CrimpControlSoftware
                     CalibrationSetCollection caldata = new CalibrationSetCollection();
                     caldata = CalibrationSetCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
                 // Return FactoryConfigurationCollection Object
@@ -430,7 +430,7 @@ namespace CrimpControlSoftware
                     FactoryConfigurationCollection caldata = new FactoryConfigurationCollection();
                     caldata = FactoryConfigurationCollection.LoadFromXML(stream);
                     stream.Close();
-                    return (Object)caldata;
+                    return caldata;
                 }
 
 
@@ -660,8 +660,7 @@ namespace CrimpControlSoftware
         {
             // Registration goes to the NewUserToSQL script with id, name and ver form fields,
             // each URL-encoded.
-            String tmp = serverName + serverPath + "NewUserToSQL.php";
-            String result = Post(tmp, "id=" + WebUtility.UrlEncode(id) + "&name=" + WebUtility.UrlEncode(name) + "&ver=" + WebUtility.UrlEncode(version));
+            String result = Post(serverName + serverPath + "NewUserToSQL.php", "id=" + WebUtility.UrlEncode(id) + "&name=" + WebUtility.UrlEncode(name) + "&ver=" + WebUtility.UrlEncode(version));
 
             if (result != "Failed\n")
             {
@@ -739,19 +738,19 @@ namespace CrimpControlSoftware
                 if (Properties.Settings.Default.language.Contains("it")) { msg = "Sei sicuro che si desidera sincronizzare con il database?"; }
                 if (Properties.Settings.Default.language.Contains("es")) { msg = "¿Está seguro de que desea sincronizar con la base de datos?"; }
                 DialogResult result = MessageBox.Show(msg, "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                SettingsCollection otalSetCol = new SettingsCollection();
+                SettingsCollection toolSetCol = new SettingsCollection();
                 // Proceed synchronization if yes
                 if (result == DialogResult.Yes)
                 {
                     // Get ToolSet from database
-                    otalSetCol = (SettingsCollection)GetXMLfromSQL("ToolSetCollection");
+                    toolSetCol = (SettingsCollection)GetXMLfromSQL("ToolSetCollection");
                     // FileMode.Truncate needs the parameter file to exist, and its contents are
                     // replaced by the server copy; a failed download (null, already reported)
                     // leaves the file as it is.
-                    if (otalSetCol != null)
+                    if (toolSetCol != null)
                     {
                         FileStream stream = new FileStream(Properties.Settings.Default.parameterPath, FileMode.Truncate);
-                        otalSetCol.SaveAsXML(stream);
+                        toolSetCol.SaveAsXML(stream);
                         stream.Close();
                     }
 
